@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using View.Structures;
+using View.Capacity_Report;
+using Resources;
+namespace View.Wizard.Controls
+{
+    /// <summary>
+    /// Interaction logic for CapacityReportStaticTextControl.xaml
+    /// </summary>
+    public partial class CapacityReportStaticTextControl : UserControl
+    {
+        /// <summary>
+        /// Constructor for CapacityReportStaticTextControl 
+        /// </summary>
+        public CapacityReportStaticTextControl()
+        {
+            // Loads the XAML layout, a single capacity label; no content is set in this
+            // constructor.
+            InitializeComponent();
+        }
+
+       
+    }
+}

@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using View.Wizard.Utility;
+using View.Wizard.Controls.ViewModel;
+using View.Wizard.Controls.Model;
+
+namespace View.Wizard.Controls
+{
+    /// <summary>
+    /// Interaction logic for ReportFailureControl.xaml
+    /// </summary>
+    public partial class ReportFailureControl : UserControl
+    {
+        public ReportFailureControl()
+        {
+            // Creates machineResourceFailureLabel and machineFailureReportDataGrid; filling the
+            // grid before this returns would hit null references.
+            InitializeComponent();
+        }        
+    }
+}

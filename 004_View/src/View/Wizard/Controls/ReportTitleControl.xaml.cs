@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using View.Helper;
+
+using Resources;
+
+
+namespace View.Wizard.Controls
+{
+    public partial class ReportTitleControl : UserControl
+    {
+        public ReportTitleControl()
+        {
+            // Builds the visual tree from the paired XAML; must run first.
+            InitializeComponent();
+        }
+    }
+}

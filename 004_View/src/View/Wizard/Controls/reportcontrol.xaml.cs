@@ -1,0 +1,20 @@
+namespace View.Wizard.Controls
+{
+    using System.Windows.Controls;
+    using View.Wizard.Reports;
+
+    /// <summary>
+    /// Bedat Report control
+    /// </summary>
+    public partial class ReportControl : UserControl
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        public ReportControl()
+        {
+            // Loads the XAML, which holds only the bedatReportViewer scroll viewer.
+            InitializeComponent();
+        }
+    }
+}

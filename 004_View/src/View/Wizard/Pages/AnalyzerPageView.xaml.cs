@@ -1,0 +1,22 @@
+using System.Windows;
+using System.Windows.Controls;
+using View.Wizard.Utility;
+using View.Wizard.Controls.ViewModel;
+using View.Wizard.Controls.Model;
+
+
+namespace View.Wizard.Pages
+{
+    /// <summary>
+    /// Interaction logic for AnalyzerPageView.xaml
+    /// </summary>
+    public partial class AnalyzerPageView : UserControl
+    {
+        public AnalyzerPageView()
+        {
+            // Assigns progressBar1 and ProgressLabel; a progress update that runs before this call
+            // would find both null.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using Microsoft.VisualC;
+
+namespace WrapSelfUpdate
+{
+    /// <summary>
+    /// Provides access to the SelfUpdate library via managed code
+    /// </summary>
+    public unsafe class WrapperSelfUpdate : IDisposable
+    {
+        private SelfUpdate* m_pSelfUpdater = null; //handle to external SelfUpdate interface
+        private WrapperSelfUpdate()
+        // Class can only be instantiated from within, as the static factory method is the
+        // only place we throw exceptions
+        //
+        {
+        }
+        /// <summary>
+        /// Performs the same release steps as WrapCleanup and Dispose(true).
+        /// </summary>
+        private void ReleaseSelfUpdater()
+        {
+            SelfUpdate* pSelfUpdater = null;
+            SelfUpdate* pCurrent = m_pSelfUpdater;
+            if (pCurrent != null)
+            {
+                pSelfUpdater = pCurrent;
+                Module1.jh(pSelfUpdater);
+                // jh must run before delete, since the pointer is dangling once deleted.
+                Module1.delete(pSelfUpdater);
+                // Clearing the field makes any later call to this method, WrapCleanup or Dispose
+                // do nothing, so the native object is deleted at most once.
+                m_pSelfUpdater = null;
+            }
+            return;
+        }
+
+        /// <summary>
+        /// Is the object valid?  Callers should check this before using the object.
+        /// Note that all failure cases will return false;
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        public unsafe bool IsValid()
+        {
+            SelfUpdate* pSelfUpdater = m_pSelfUpdater;
+            if (pSelfUpdater != null)
+            {
+                return Module1.jd(pSelfUpdater);
+            }
+
+            // A null pointer, whether never set or already released, reports invalid.
+            return false;
+        }
+
+        /// <summary>
+        /// Cleanup the logging information
+        /// </summary>
+        public void WrapCleanup()
+        {
+            SelfUpdate* pSelfUpdater = null;
+            SelfUpdate* pCurrent = m_pSelfUpdater;
+            if (pCurrent != null)
+            {
+                pSelfUpdater = pCurrent;
+                Module1.jh(pCurrent);
+                Module1.delete(pSelfUpdater);
+                m_pSelfUpdater = null;
+            }
+            return;
+        }
+
+        /// <summary>
+        /// Api call to determine if BEPT is available 
+        /// </summary>
+        public long WrapIsBEPTAvailable()
+        {
+            SelfUpdate* pSelfUpdater = m_pSelfUpdater;
+            if (pSelfUpdater != null)
+            {
+                return Module1.jg(pSelfUpdater);
+            }
+            // Once released, 0 is returned without calling jg.
+            return (long)0L;
+        }
+
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool bDisposing)
+        {
+            // When bDisposing is false, the native object is neither released nor cleared.
+            if (bDisposing)
+            {
+                SelfUpdate* pSelfUpdater = null;
+                SelfUpdate* pCurrent = m_pSelfUpdater;
+                if (pCurrent != null)
+                {
+                    pSelfUpdater = pCurrent;
+                    Module1.jh(pSelfUpdater);
+                    Module1.delete(pSelfUpdater);
+                    m_pSelfUpdater = null;
+                }
+            }
+            return;
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+    }
+}
