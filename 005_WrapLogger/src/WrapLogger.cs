@@ -12,7 +12,16 @@ namespace WrapLogger
 		WL_DEBUG = 8,
 		WL_INFO = 4,
 		WL_WARNING = 2,
-		WL_ERROR = 1
+		WL_ERROR = 1,
+
+		// The other names the callers use, each joined to the level it means.
+		DEBUG = WL_DEBUG, Debug = WL_DEBUG, DEBUG1 = WL_DEBUG, TRACE = WL_DEBUG, VERB = WL_DEBUG,
+		Verbose = WL_DEBUG, VERBOSE = WL_DEBUG, RESULT = WL_DEBUG,
+		INFO = WL_INFO, Info = WL_INFO, INFORMATION = WL_INFO, LOG_INFORMATION = WL_INFO, MESSAGE = WL_INFO,
+		WARN = WL_WARNING, Warning = WL_WARNING, WARNING = WL_WARNING, LOG_WARNING = WL_WARNING,
+		ERROR = WL_ERROR, Error = WL_ERROR, SEVERE = WL_ERROR, LOG_ERROR = WL_ERROR, DPM_LOG_ERROR = WL_ERROR,
+		// The most severe value, so it passes every level filter.
+		ALWAYS = WL_ERROR
 	};
 
     public class WrapLogger : IDisposable
@@ -27,6 +36,14 @@ namespace WrapLogger
         WrapLogger()
         {
             m_pLogger = null;
+        }
+
+        /// <summary>
+        /// Creates the logger for the module; its lines go to "module.log" in logFolder.
+        /// </summary>
+        unsafe public WrapLogger(string module, LogLevel level, string logFolder, bool enableLogging = true)
+        {
+            m_pLogger = LoggerExports.CreateLogger(module, (Logger.LOGLEVEL) level, logFolder, enableLogging);
         }
 
         unsafe private 
@@ -58,6 +75,12 @@ namespace WrapLogger
         public string FormatAString(string format, params object[] args)
         {
             return string.Format(format, args);
+        }
+
+        unsafe public int WriteLog(LogLevel level, string format, params object[] args)
+        {
+            Logger.Logger* pLogger = m_pLogger;
+            return (pLogger != null? LoggerExports.WriteLog(pLogger, (Logger.LOGLEVEL) level, FormatAString(format, args)) : - 1);
         }
 
         unsafe public int EnableLogging([MarshalAs(UnmanagedType.U1)] bool enableLogging)
