@@ -2,7 +2,6 @@ using System;
 using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using Microsoft.VisualC;
 
 namespace WrapSelfUpdate
 {
@@ -18,6 +17,15 @@ namespace WrapSelfUpdate
         //
         {
         }
+
+        /// <summary>
+        /// Creates the SelfUpdate object for the config file that holds the current version.
+        /// </summary>
+        public WrapperSelfUpdate(string configPath)
+        {
+            m_pSelfUpdater = Module1.CreateSelfUpdate(configPath);
+        }
+
         /// <summary>
         /// Performs the same release steps as WrapCleanup and Dispose(true).
         /// </summary>
@@ -84,6 +92,20 @@ namespace WrapSelfUpdate
             }
             // Once released, 0 is returned without calling jg.
             return (long)0L;
+        }
+
+        /// <summary>
+        /// Api call to read the current version from the config file; 0 when it was read. The
+        /// version is left unchanged when it was not.
+        /// </summary>
+        public long WrapShowCurrentVersion(ref string version)
+        {
+            SelfUpdate* pSelfUpdater = m_pSelfUpdater;
+            if (pSelfUpdater != null)
+            {
+                return Module1.ShowCurrentVersion(pSelfUpdater, ref version);
+            }
+            return (long)1L;
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool bDisposing)
