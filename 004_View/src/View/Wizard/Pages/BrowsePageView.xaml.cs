@@ -127,7 +127,7 @@ namespace View.Wizard.Pages
                         fingerPrintLocation.Text = defaultText;
                         // The message is built before Text is reset, so it still names the path
                         // the user typed.
-                        MessageBox.Show(msg, Resources.Strings.WizardBEPTDialog_Title, MessageBoxButton.OK, MessageBoxImage.Warning);
+                        MessageBox.Show(msg, global::Resources.Strings.WizardBEPTDialog_Title, MessageBoxButton.OK, MessageBoxImage.Warning);
                     }
                     else
                     {

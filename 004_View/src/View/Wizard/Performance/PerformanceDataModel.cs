@@ -70,177 +70,177 @@ namespace View.Wizard.Performance
             PerformanceTestDetail testDetail = new PerformanceTestDetail();
             
             // Environment
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Environment;
-            testDetail.TestName = WrapView.Resources.Strings.Text_Processors;
+            testDetail.TestGroup = Resources.Strings.Text_Environment;
+            testDetail.TestName = Resources.Strings.Text_Processors;
             // Checks with no article reference use Text_Dash. Several references share one string,
             // such as "TECH8326 and TECH5027".
             testDetail.TechID = "HOWTO73231";
-            testDetail.Description = WrapView.Resources.Strings.Text_Processors_Desc;
+            testDetail.Description = Resources.Strings.Text_Processors_Desc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Environment;
-            testDetail.TestName = WrapView.Resources.Strings.Text_ProcessorType;
-            testDetail.TechID = WrapView.Resources.Strings.Text_Dash;
-            testDetail.Description = WrapView.Resources.Strings.Text_ProcessorTypeDesc;
+            testDetail.TestGroup = Resources.Strings.Text_Environment;
+            testDetail.TestName = Resources.Strings.Text_ProcessorType;
+            testDetail.TechID = Resources.Strings.Text_Dash;
+            testDetail.Description = Resources.Strings.Text_ProcessorTypeDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Environment;
-            testDetail.TestName = WrapView.Resources.Strings.Text_DedupeOptionRequirement;
+            testDetail.TestGroup = Resources.Strings.Text_Environment;
+            testDetail.TestName = Resources.Strings.Text_DedupeOptionRequirement;
             testDetail.TechID = "HOWTO70489";
-            testDetail.Description = WrapView.Resources.Strings.Text_DedupeOptionRequirementDesc;
+            testDetail.Description = Resources.Strings.Text_DedupeOptionRequirementDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Environment;
-            testDetail.TestName = WrapView.Resources.Strings.Text_CASOOptionRequirement;
-            testDetail.TechID = WrapView.Resources.Strings.Text_Dash;
-            testDetail.Description = WrapView.Resources.Strings.Text_CASOOptionRequirementDesc;
+            testDetail.TestGroup = Resources.Strings.Text_Environment;
+            testDetail.TestName = Resources.Strings.Text_CASOOptionRequirement;
+            testDetail.TechID = Resources.Strings.Text_Dash;
+            testDetail.Description = Resources.Strings.Text_CASOOptionRequirementDesc;
             TestDetailList.Add(testDetail);
 
             // Software
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Software;
-            testDetail.TestName = WrapView.Resources.Strings.Text_AntivirusSoftwareCoexistence;
+            testDetail.TestGroup = Resources.Strings.Text_Software;
+            testDetail.TestName = Resources.Strings.Text_AntivirusSoftwareCoexistence;
             testDetail.TechID = "TECH76327 , TECH74529 and TECH73433";
-            testDetail.Description = WrapView.Resources.Strings.Text_AntivirusSoftwareCoexistenceDesc;
+            testDetail.Description = Resources.Strings.Text_AntivirusSoftwareCoexistenceDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Software;
-            testDetail.TestName = WrapView.Resources.Strings.Text_SystemRebootRequired;
+            testDetail.TestGroup = Resources.Strings.Text_Software;
+            testDetail.TestName = Resources.Strings.Text_SystemRebootRequired;
             testDetail.TechID = "TECH78037";
-            testDetail.Description = WrapView.Resources.Strings.Text_SystemRebootRequiredDesc;
+            testDetail.Description = Resources.Strings.Text_SystemRebootRequiredDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Software;
-            testDetail.TestName = WrapView.Resources.Strings.Text_TCP_OffloadEngineFeature;
+            testDetail.TestGroup = Resources.Strings.Text_Software;
+            testDetail.TestName = Resources.Strings.Text_TCP_OffloadEngineFeature;
             testDetail.TechID = "TECH52727";
-            testDetail.Description = WrapView.Resources.Strings.Text_TCP_OffloadEngineFeatureDesc;
+            testDetail.Description = Resources.Strings.Text_TCP_OffloadEngineFeatureDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Software;
-            testDetail.TestName = WrapView.Resources.Strings.Text_BackupExecDebugging;
+            testDetail.TestGroup = Resources.Strings.Text_Software;
+            testDetail.TestName = Resources.Strings.Text_BackupExecDebugging;
             testDetail.TechID = "TECH128046 and TECH23853";
-            testDetail.Description = WrapView.Resources.Strings.Text_BackupExecDebuggingDesc;
+            testDetail.Description = Resources.Strings.Text_BackupExecDebuggingDesc;
             TestDetailList.Add(testDetail);
 
             // Hardware Volume
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_DiskFreeSpace;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_DiskFreeSpace;
             testDetail.TechID = "TECH175582";
-            testDetail.Description = WrapView.Resources.Strings.Text_DiskFreeSpaceDesc;
+            testDetail.Description = Resources.Strings.Text_DiskFreeSpaceDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_BackupExecSupportDisk;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_BackupExecSupportDisk;
             testDetail.TechID = "TECH175582";
-            testDetail.Description = WrapView.Resources.Strings.Text_BackupExecSupportDiskDesc;
+            testDetail.Description = Resources.Strings.Text_BackupExecSupportDiskDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_LocalDisk;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_LocalDisk;
             testDetail.TechID = "TECH143402";
-            testDetail.Description = WrapView.Resources.Strings.Text_LocalDiskDesc;
+            testDetail.Description = Resources.Strings.Text_LocalDiskDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_DirtyBit;
-            testDetail.TechID = WrapView.Resources.Strings.Text_Dash;
-            testDetail.Description = WrapView.Resources.Strings.Text_DirtyBitDescription;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_DirtyBit;
+            testDetail.TechID = Resources.Strings.Text_Dash;
+            testDetail.Description = Resources.Strings.Text_DirtyBitDescription;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_DiskCompression;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_DiskCompression;
             testDetail.TechID = "TECH34346 and TECH49521";
-            testDetail.Description = WrapView.Resources.Strings.Text_DiskCompressionDesc;
+            testDetail.Description = Resources.Strings.Text_DiskCompressionDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_DiskEncryption;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_DiskEncryption;
             testDetail.TechID = "HOWTO73699 and DOC5481";
-            testDetail.Description = WrapView.Resources.Strings.Text_DiskEncryptionDesc;
+            testDetail.Description = Resources.Strings.Text_DiskEncryptionDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_SCSI_BIOS_Settings;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_SCSI_BIOS_Settings;
             testDetail.TechID = "TECH8326 and TECH5027";
-            testDetail.Description = WrapView.Resources.Strings.Text_SCSI_BIOS_SettingsDesc;
+            testDetail.Description = Resources.Strings.Text_SCSI_BIOS_SettingsDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_SizeAndNumberFiles;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_SizeAndNumberFiles;
             testDetail.TechID = "TECH8326 and TECH49521";
-            testDetail.Description = WrapView.Resources.Strings.Text_SizeAndNumberFilesDesc;
+            testDetail.Description = Resources.Strings.Text_SizeAndNumberFilesDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_BlockSize;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_BlockSize;
             testDetail.TechID = "TECH49521";
-            testDetail.Description = WrapView.Resources.Strings.Text_BlockSizeDesc;
+            testDetail.Description = Resources.Strings.Text_BlockSizeDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_DiskThroughput;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_DiskThroughput;
             testDetail.TechID = "TECH8326";
-            testDetail.Description = WrapView.Resources.Strings.Text_DiskThroughputDescription;
+            testDetail.Description = Resources.Strings.Text_DiskThroughputDescription;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareVolume;
-            testDetail.TestName = WrapView.Resources.Strings.Text_WindowsEventsDisk;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareVolume;
+            testDetail.TestName = Resources.Strings.Text_WindowsEventsDisk;
             testDetail.TechID = "TECH67922 and TECH128041";
-            testDetail.Description = WrapView.Resources.Strings.Text_WindowsEventsDiskDesc;
+            testDetail.Description = Resources.Strings.Text_WindowsEventsDiskDesc;
             TestDetailList.Add(testDetail);
 
             // hardware tape
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareTape;
-            testDetail.TestName = WrapView.Resources.Strings.Text_BackupExecSupportTape;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareTape;
+            testDetail.TestName = Resources.Strings.Text_BackupExecSupportTape;
             testDetail.TechID = "TECH175582";
-            testDetail.Description = WrapView.Resources.Strings.Text_BackupExecSupportTapeDesc;
+            testDetail.Description = Resources.Strings.Text_BackupExecSupportTapeDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareTape;
-            testDetail.TestName = WrapView.Resources.Strings.Text_TapeBlockTransferSize;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareTape;
+            testDetail.TestName = Resources.Strings.Text_TapeBlockTransferSize;
             testDetail.TechID = "TECH64105";
-            testDetail.Description = WrapView.Resources.Strings.Text_TapeBlockTransferSizeDesc;
+            testDetail.Description = Resources.Strings.Text_TapeBlockTransferSizeDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_HardwareTape;
-            testDetail.TestName = WrapView.Resources.Strings.Text_WindowsEventsTape;
+            testDetail.TestGroup = Resources.Strings.Text_HardwareTape;
+            testDetail.TestName = Resources.Strings.Text_WindowsEventsTape;
             testDetail.TechID = "TECH18786 and TECH128041";
-            testDetail.Description = WrapView.Resources.Strings.Text_WindowsEventsTapeDesc;
+            testDetail.Description = Resources.Strings.Text_WindowsEventsTapeDesc;
             TestDetailList.Add(testDetail);
 
             // From here on the rows belong to the Network group.
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Network;
-            testDetail.TestName = WrapView.Resources.Strings.Text_NumberOfNIC;
+            testDetail.TestGroup = Resources.Strings.Text_Network;
+            testDetail.TestName = Resources.Strings.Text_NumberOfNIC;
             testDetail.TechID = "DOC5481";
-            testDetail.Description = WrapView.Resources.Strings.Text_NumberOfNICDesc;
+            testDetail.Description = Resources.Strings.Text_NumberOfNICDesc;
             TestDetailList.Add(testDetail);
 
             testDetail = new PerformanceTestDetail();
-            testDetail.TestGroup = WrapView.Resources.Strings.Text_Network;
-            testDetail.TestName = WrapView.Resources.Strings.Text_Win2K3ScalableNetworkPack;
+            testDetail.TestGroup = Resources.Strings.Text_Network;
+            testDetail.TestName = Resources.Strings.Text_Win2K3ScalableNetworkPack;
             testDetail.TechID = "TECH52727";
-            testDetail.Description = WrapView.Resources.Strings.Text_Win2K3ScalableNetworkPackDesc;
+            testDetail.Description = Resources.Strings.Text_Win2K3ScalableNetworkPackDesc;
             TestDetailList.Add(testDetail);
         }
 
@@ -412,7 +412,7 @@ namespace View.Wizard.Performance
                             {
                                 case 0:
                                      item.State = MACHINE_STATE.PERF_ASSESSMENT_SUCCESS;
-                                     item.StateRemark = WrapView.Resources.Strings.Text_AssessmentSuccess;
+                                     item.StateRemark = Resources.Strings.Text_AssessmentSuccess;
                                      // Only successful servers get statistics, so the HTML report
                                      // lists only those. The rest reach the report through
                                      // PopulateFailedMachineList.
@@ -426,13 +426,13 @@ namespace View.Wizard.Performance
 
                                 case 1:
                                      item.State = MACHINE_STATE.PERF_ASSESSMENT_CANCELLED;
-                                     item.StateRemark = WrapView.Resources.Strings.Text_AssessmentCancelled;
+                                     item.StateRemark = Resources.Strings.Text_AssessmentCancelled;
                                      Log.LogMessage(LogLevel.ERROR, "{0} -Performance assessment cancelled for machine {1}", ToLog, machine.Name);
                                      break;
 
                                 case 2:
                                     item.State = MACHINE_STATE.PERF_ASSESSMENT_FAILED;
-                                    item.StateRemark = WrapView.Resources.Strings.Text_AssessmentFailed;
+                                    item.StateRemark = Resources.Strings.Text_AssessmentFailed;
                                     Log.LogMessage(LogLevel.ERROR, "{0} -Performance assessment failed for machine {1}", ToLog, machine.Name);
                                     break;
                             }
@@ -567,7 +567,7 @@ namespace View.Wizard.Performance
                         if (anyFailure)
                         {
                             machine.State = MACHINE_STATE.PERF_LAUNCH_FAILED;
-                            machine.StateRemark = WrapView.Resources.Strings.Text_LaunchFailed;
+                            machine.StateRemark = Resources.Strings.Text_LaunchFailed;
                         }
                     }
                 }
@@ -686,7 +686,7 @@ namespace View.Wizard.Performance
                                 if (machine.ConnectUsingWMI.CreateProcess(extraction_process, extraction_arguments, out extraction_processid) == false)
                                 {
                                     machine.State = MACHINE_STATE.PERF_LAUNCH_FAILED;
-                                    machine.StateRemark = WrapView.Resources.Strings.Text_LaunchFailed;
+                                    machine.StateRemark = Resources.Strings.Text_LaunchFailed;
 
                                     Log.LogMessage(LogLevel.ERROR, "{0} - Failed to  to get the process id of perf launcher for remote server {1} ", to_log, machine.Name);
                                     goto Exit_Extraction;
@@ -705,7 +705,7 @@ namespace View.Wizard.Performance
                             catch (Exception e)
                             {
                                 machine.State = MACHINE_STATE.PERF_LAUNCH_FAILED;
-                                machine.StateRemark = WrapView.Resources.Strings.Text_LaunchFailed;
+                                machine.StateRemark = Resources.Strings.Text_LaunchFailed;
                                 Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for computer:{1} while extracting perf launcher Error: {2}", to_log, machine.Name, e.Message);
                             }
                             // A failed extraction also jumps here, and the discovery step below
@@ -758,7 +758,7 @@ namespace View.Wizard.Performance
                             catch (Exception exp)
                             {
                                 machine.State = MACHINE_STATE.PERF_LAUNCH_FAILED;
-                                machine.StateRemark = WrapView.Resources.Strings.Text_LaunchFailed;
+                                machine.StateRemark = Resources.Strings.Text_LaunchFailed;
                                 Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for computer:{1} while machine discovery Error: {2}", to_log, machine.Name, exp.Message);
                             }
 
@@ -772,7 +772,7 @@ namespace View.Wizard.Performance
                     if (ignoreMachine)
                     {
                         machine.State = MACHINE_STATE.PERF_LAUNCH_FAILED;
-                        machine.StateRemark = WrapView.Resources.Strings.Text_LaunchFailed;
+                        machine.StateRemark = Resources.Strings.Text_LaunchFailed;
                     }
                 }
             }

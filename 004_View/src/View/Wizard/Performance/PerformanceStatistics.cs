@@ -253,10 +253,10 @@ namespace View.Wizard.Performance
                 // placeholder shown when there are no events.
                 if (this.Events.GetLength(0) > 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
 
@@ -271,10 +271,10 @@ namespace View.Wizard.Performance
                 // grid is visible at a time.
                 if (this.Events.GetLength(0) == 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
     }
@@ -345,10 +345,10 @@ namespace View.Wizard.Performance
                 // shows only when there are no events.
                 if (this.Events.GetLength(0) > 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
 
@@ -363,10 +363,10 @@ namespace View.Wizard.Performance
                 // events.
                 if (this.Events.GetLength(0) == 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
     }
@@ -397,10 +397,10 @@ namespace View.Wizard.Performance
                 // listed.
                 if (this.NetworkInfoList.GetLength(0) > 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
 
@@ -415,10 +415,10 @@ namespace View.Wizard.Performance
                 // when at least one adapter is listed.
                 if (this.NetworkInfoList.GetLength(0) == 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
     }
@@ -608,7 +608,7 @@ namespace View.Wizard.Performance
                 // The result starts as not recommended and is raised only when every nested
                 // condition holds.
                 AttributeValueStatus attributeValueStatus = new AttributeValueStatus();
-                attributeValueStatus.Value = View.Resources.Strings.Text_NotRecommended;
+                attributeValueStatus.Value = Resources.Strings.Text_NotRecommended;
                 attributeValueStatus.Status = false;
 
                 /*
@@ -625,7 +625,7 @@ namespace View.Wizard.Performance
                         // with 3 GB available still gives not recommended.
                         if ((this.CpuCore >= 2) && (this.AvailableRAMSizeInGB >= 4))
                         {
-                            attributeValueStatus.Value = View.Resources.Strings.Text_Recommended;
+                            attributeValueStatus.Value = Resources.Strings.Text_Recommended;
                             attributeValueStatus.Status = true;
                         }
                     }
@@ -643,7 +643,7 @@ namespace View.Wizard.Performance
             get
             {
                 AttributeValueStatus attributeValueStatus = new AttributeValueStatus();
-                attributeValueStatus.Value = View.Resources.Strings.Text_NotRecommended;
+                attributeValueStatus.Value = Resources.Strings.Text_NotRecommended;
                 attributeValueStatus.Status = false;
 
                 /*
@@ -659,7 +659,7 @@ namespace View.Wizard.Performance
                         // and at least 8 GB of available RAM.
                         if ((this.CpuCore >= 4) && (this.AvailableRAMSizeInGB >= 8))
                         {
-                            attributeValueStatus.Value = View.Resources.Strings.Text_Recommended;
+                            attributeValueStatus.Value = Resources.Strings.Text_Recommended;
                             attributeValueStatus.Status = true;
                         }
                     }
@@ -677,7 +677,7 @@ namespace View.Wizard.Performance
             get
             {
                 AttributeValueStatus attributeValueStatus = new AttributeValueStatus();
-                attributeValueStatus.Value = View.Resources.Strings.Text_NotRecommended;
+                attributeValueStatus.Value = Resources.Strings.Text_NotRecommended;
                 attributeValueStatus.Status = false;
 
                 /*
@@ -694,7 +694,7 @@ namespace View.Wizard.Performance
                         // architecture passes here.
                         if ((this.CpuCore >= 2) && (this.AvailableRAMSizeInGB >= 4))
                         {
-                            attributeValueStatus.Value = View.Resources.Strings.Text_Recommended;
+                            attributeValueStatus.Value = Resources.Strings.Text_Recommended;
                             attributeValueStatus.Status = true;
                         }
                     }
@@ -739,10 +739,10 @@ namespace View.Wizard.Performance
                 // follows the current OS, architecture, core count and RAM values.
                 if (this.BEwithDedup_compatibility_support.Status.HasValue && this.BEwithDedup_compatibility_support.Status.Value)
                 {
-                    return View.Resources.Strings.Text_Visible;
+                    return Resources.Strings.Text_Visible;
                 }
 
-                return View.Resources.Strings.Text_Collapsed;
+                return Resources.Strings.Text_Collapsed;
             }
         }
 
@@ -956,10 +956,10 @@ namespace View.Wizard.Performance
             {
                 if (this.TapeList.GetLength(0) > 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
 
@@ -972,10 +972,10 @@ namespace View.Wizard.Performance
             {
                 if (this.TapeList.GetLength(0) == 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
 
@@ -988,10 +988,10 @@ namespace View.Wizard.Performance
             {
                 if (this.VolumeList.GetLength(0) > 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
 
@@ -1004,10 +1004,10 @@ namespace View.Wizard.Performance
             {
                 if (this.VolumeList.GetLength(0) == 0)
                 {
-                    return View.Resources.Strings.Text_Collapsed;
+                    return Resources.Strings.Text_Collapsed;
                 }
 
-                return View.Resources.Strings.Text_Visible;
+                return Resources.Strings.Text_Visible;
             }
         }
     }

@@ -14,7 +14,7 @@ using Forms = System.Windows.Forms;
 using View.Wizard.Command;
 using View.Wizard.ViewModel;
 using View.Structures;
-using View.Resources;
+using Resources;
 using WrapDLL;
 
 namespace View.Wizard.Performance
