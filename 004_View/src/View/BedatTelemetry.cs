@@ -290,7 +290,7 @@ namespace View
 
                     // N is 0 only when the server run succeeded and no resource failed; any other
                     // case sends 1.
-                    if ((item.State == RUN_STATUS.SUCCESS) && (Ntot == 0))
+                    if ((item.State == MACHINE_STATE.VALID) && (Ntot == 0))
                     {
                         AddTelemetryData(N, "0");
                     }
@@ -429,7 +429,7 @@ namespace View
                     AddTelemetryData(D, Convert.ToString(Ntot));
                     
                     // E is 0 only for a successful run with no failed resources, otherwise 1.
-                    if ((item.State == RUN_STATUS.SUCCESS) && (Ntot == 0))
+                    if ((item.State == MACHINE_STATE.VALID) && (Ntot == 0))
                     {
                         AddTelemetryData(E, "0");
                     }
@@ -625,14 +625,14 @@ namespace View
             {
                 // The success line logs the enum's value rather than rc; the two are equal in this
                 // branch.
-                case (int)TELEMETRY_SUCCESS.SUCCESS:
+                case (int)TELEMETRY_FAILURES.NO_ERROR:
                     {
-                        Log.LogMessage(LogLevel.INFO, " {0}Successfully transmitted BedatTelemetryData  =  {1} ", szCaller, (int)TELEMETRY_SUCCESS.SUCCESS);
+                        Log.LogMessage(LogLevel.INFO, " {0}Successfully transmitted BedatTelemetryData  =  {1} ", szCaller, (int)TELEMETRY_FAILURES.NO_ERROR);
                         break;
                     }
-                case (int)TELEMETRY_SUCCESS.HOST_RESOLUTION_FAILURE:
-                case (int)TELEMETRY_SUCCESS.UPLOAD_FILE_MISSING:
-                case (int)TELEMETRY_SUCCESS.HTTP_UPLOAD_FAILURE:
+                case (int)TELEMETRY_FAILURES.EXCEPTION_IN_INTERNAL_URL:
+                case (int)TELEMETRY_FAILURES.WEB_EXCEPTION_IN_EXTERNAL_ADDRESS:
+                case (int)TELEMETRY_FAILURES.SYSTEM_EXCEPTION_IN_EXTERNAL_ADDRESS:
                     {
                         Log.LogMessage(LogLevel.ERROR, " {0}Error in transmitting BedatTelemetryData  =  {1}", szCaller, rc);
                         break;

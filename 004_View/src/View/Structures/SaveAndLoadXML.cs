@@ -47,6 +47,17 @@ namespace View.Structures
         INVALID_COLLECTION = 1
     }
 
+    /// <summary>
+    /// The collector's exit codes for a failed collection; each is negative.
+    /// </summary>
+    public enum PDCollectorExitStatus : int
+    {
+        MEMORY_ALLOCATION_FAILED = -1,
+        MEMORY_OUT_OF_BOUNDS = -2,
+        INTERNAL_ERROR = -3,
+        SNAP_FAILED = -4
+    }
+
     public enum MACHINE_STATE : int
     {
         VALID = 0,

@@ -13,13 +13,11 @@ using View.Wizard.Command;
 using View.Wizard.ViewModel;
 using WrapLogger;
 using System.ServiceProcess;
-using WMIWrapper;
 using System.Management;
 using System.DirectoryServices;
 using System.Windows.Input;
 using System.Security.Principal;
 using System.Net;
-using WrapFile;
 
 namespace View.Wizard.Capacity
 {

@@ -135,12 +135,12 @@ namespace View.Wizard.Capacity
                 foreach (ComputerDetails_Item comp in _capacityData.ComputerItemsCollection)
                 {
                     // Selected servers that have no resource list are skipped and not counted.
-                    if ((comp.State == ComputerState.Selected) && (comp.ResourceDetails == null))
+                    if ((comp.State == MACHINE_STATE.VALID) && (comp.ResourceDetails == null))
                     {
                         Log.LogMessage(LogLevel.Verbose, "{0} - For {1} no resources were selected for scan so skipping from report.", method, comp.Name);
                         continue; //no need to show this one in report.
                     }
-                    if((comp.State == ComputerState.Selected) && (comp.ResourceDetails != null) && (comp.ResourceDetails.Count > 0))
+                    if((comp.State == MACHINE_STATE.VALID) && (comp.ResourceDetails != null) && (comp.ResourceDetails.Count > 0))
                     {
                         selectedServers++;
                         foreach (ResourceDetails_Item resInfo in comp.ResourceDetails)

@@ -1,13 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using View.Wizard.Controls.Model;
-using View.Wizard.Utility;
 using Resources;
 using TreeViewWithCheckBoxes;
 
 using Microsoft.Win32;
 
-using View.Wizard.Controls.ViewModel;
 using View.Wizard.Pages;
 
 namespace View.Wizard.Capacity

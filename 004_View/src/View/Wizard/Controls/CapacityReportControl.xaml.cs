@@ -3,22 +3,7 @@ namespace View.Wizard.Controls
     using System.Windows;
     using System.Windows.Controls;
     using Visifire.Charts;
-    using View.Utility;
-    using Model.OperationalMode;
-    using Wrapper.CapacityAdvisor;
-    using Model.CpasBackup;
-    using View.Properties;
     using Microsoft.Win32;
-    using Model.CloudTargetManagement;
-    using Model.Miscellaneous;
-    using View.Telemetry;
-    using View.Utility.Settings;
-    using Model.CapacityAdvisor;
-    using Model.BackupSizeEstimation;
-    using Model.HclCompatibilityCheck;
-    using Model.Password;
-    using Model.AntiVirusExclusion;
-    using Model.LogManagement;
 
     /// <summary>
     /// Interaction logic for CapacityReportControl.xaml

@@ -5,22 +5,7 @@ namespace View.Wizard.Controls
     using System.Windows;
     using System.Windows.Controls;
 
-    using Model.BackupSizeEstimation;
-    using Model.CapacityAdvisor;
-    using Model.CloudTargetManagement;
-    using Model.CpasBackup;
-    using Model.HclCompatibilityCheck;
-    using Model.LogManagement;
-    using Model.OperationalMode;
-    using Model.Password;
-    using Model.Wmi;
-    using Wrapper.Common;
-    using Model.Miscellaneous;
-    using Model.AntiVirusExclusion;
-    using View.Utility;
     using Telemetry;
-    using View.Properties;
-    using View.Utility.Settings;
 
     #endregion usings
     /// <summary>

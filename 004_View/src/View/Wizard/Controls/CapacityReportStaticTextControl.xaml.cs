@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using View.Structures;
-using View.Capacity_Report;
 using Resources;
 namespace View.Wizard.Controls
 {

@@ -1,6 +1,3 @@
-using Controller;
-using Model;
-using Model.DataModels;
 using System.Windows.Controls;
 using Visifire.Charts;
 

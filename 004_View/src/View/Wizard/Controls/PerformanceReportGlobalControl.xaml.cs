@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using View.Structures;
 using Resources;
-using View.Telemetry;
 namespace View.Wizard.Controls
 {
     /// <summary>

@@ -1,5 +1,3 @@
-using Controller;
-using Model.DataModels;
 using System.Windows.Controls;
 
 namespace View.Wizard.Controls

@@ -3,10 +3,6 @@ namespace View.Wizard.Controls
     using System.Windows;
     using System.Windows.Controls;
     using Visifire.Charts;
-    using View.Utility;
-    using Model.OperationalMode;
-    using Wrapper.CapacityAdvisor;
-    using Model.CpasBackup;
 
     /// <summary>
     /// Interaction logic for ReportGlobalControl.xaml

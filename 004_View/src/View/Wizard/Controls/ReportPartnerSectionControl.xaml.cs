@@ -2,8 +2,6 @@ namespace View.Wizard.Controls
 {
     using System.Windows;
     using System.Windows.Controls;
-    using View.Utility;
-    using Model.Miscellaneous;
 
     /// <summary>
     /// Interaction logic for ReportPartnerSectionControl.xaml

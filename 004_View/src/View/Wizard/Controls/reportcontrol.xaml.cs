@@ -1,7 +1,6 @@
 namespace View.Wizard.Controls
 {
     using System.Windows.Controls;
-    using View.Wizard.Reports;
 
     /// <summary>
     /// Bedat Report control

@@ -1,8 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using View.Wizard.Utility;
-using View.Wizard.Controls.ViewModel;
-using View.Wizard.Controls.Model;
 
 
 namespace View.Wizard.Pages

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using View.Wizard.Utility;
 namespace View.Wizard.Pages
 {
     /// <summary>

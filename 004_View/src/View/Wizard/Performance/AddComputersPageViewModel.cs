@@ -1,4 +1,3 @@
-using The_Wiz;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

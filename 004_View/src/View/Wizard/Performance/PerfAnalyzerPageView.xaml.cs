@@ -5,23 +5,7 @@ namespace View.Wizard.Performance
     using System.Windows.Controls;
     using System.Windows.Threading;
     using Microsoft.Win32;
-    using Model.CloudTargetManagement;
-    using Model.CpasBackup;
-    using Model.Miscellaneous;
-    using Model.OperationalMode;
-    using Model.Performance;
-    using Model.Performance.Cpas.GenericDefines;
-    using Model.Register;
-    using Model.Wmi;
     using Telemetry;
-    using Controller;
-    using View.Properties;
-    using View.Utility;
-    using View.Utility.Settings;
-    using Wrapper.Common;
-    using Model.CpasBackup.Interface;
-    using Model.LogManagement;
-    using Model.Performance.Cpas;
     #endregion usings
 
     /// <summary>

@@ -8,7 +8,7 @@ namespace View.Wizard.Performance
     using System.Threading;
     using Resources;
     using System.ComponentModel;
-    using View.Progress;
+    using Progress;
     using WrapDLL;
 
     /// <summary>

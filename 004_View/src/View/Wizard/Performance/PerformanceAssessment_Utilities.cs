@@ -25,6 +25,16 @@ namespace View.Wizard.Performance
     }
 
     /// <summary>
+    /// The performance assessment's pages, in the order of the wizard's steps.
+    /// </summary>
+    public enum WIZARD_PAGES
+    {
+        Performance_AddComputers,
+        Performance_Analyzer,
+        Performance_Report
+    }
+
+    /// <summary>
     /// Values start at 1 and rise with suitability, so grades can be compared numerically.
     /// </summary>
     public enum Grade

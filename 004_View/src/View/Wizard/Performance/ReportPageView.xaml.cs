@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using View.Wizard.Controls;
-using View.Wizard.Utility;
 using Microsoft.Win32;
 using WrapLogger;
 

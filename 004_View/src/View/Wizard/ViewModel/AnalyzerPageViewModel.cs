@@ -2,13 +2,9 @@ using System;
 using System.Windows;
 using System.Windows.Input;
 using System.ComponentModel;
-using View.View;
 using Progress;
 using View.Structures;
 using Resources;using WrapLogger;
-using View.CapacityAndUsage;
-using View.Usage_Report;
-using View.Validation;
 using System.Threading;
 using TreeViewWithCheckBoxes;
 namespace View.Wizard.ViewModel
@@ -68,7 +64,7 @@ namespace View.Wizard.ViewModel
             dedupcollector = dc;
             bIsInited = false;
             IsAnalysisCompleted = false;
-            ContextID = AnalyzeCmpContextID;
+            ContextID = Constants.ContextIDs.DA_AnalyzerPage;
             bw = new BackgroundWorker();
             bw.DoWork += new DoWorkEventHandler(bw_DoWork);
             bw.ProgressChanged += new ProgressChangedEventHandler(bw_ProgressChanged);

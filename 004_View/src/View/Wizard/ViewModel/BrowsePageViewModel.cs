@@ -7,7 +7,6 @@ using View.Structures;
 using View.Wizard.Pages;
 using WrapLogger;
 using System.Windows;
-using Analyzer;
 using System.Collections.ObjectModel;
 using Parser;
 

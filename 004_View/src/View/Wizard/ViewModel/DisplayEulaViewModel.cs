@@ -8,7 +8,6 @@ using WrapLogger;
 using System.Diagnostics;
 using Resources;
 using System.Windows.Media;
-using View.Diagnostics;
 
 namespace View.Wizard.ViewModel
 {

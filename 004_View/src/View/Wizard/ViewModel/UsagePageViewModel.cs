@@ -4,7 +4,6 @@ namespace View.Wizard.ViewModel
     using System.Collections.Generic;
     using System.Windows.Data;
     using View.Structures;
-    using View.Wizard.Common;
 
     /// <summary>
     /// Represents a backup policy item with its description.  BackupPolicy Description was not possible to
@@ -81,7 +80,7 @@ namespace View.Wizard.ViewModel
     /// Class responsible to hold logic and data required to Gather and Analyze data required to predict Space
     /// required for performing backup on Servers.
     /// </summary>
-    class UsagePageViewModel : View.Common.WizardPageViewModelBase, System.ComponentModel.IDataErrorInfo
+    class UsagePageViewModel : WizardPageViewModelBase, System.ComponentModel.IDataErrorInfo
     {
         /// <summary>
         /// The shared analyzer. Its UsageInfo receives the combo selections as they change, and
@@ -366,7 +365,7 @@ namespace View.Wizard.ViewModel
             {
                 // One exception stops the loop, so computers later in the collection keep their
                 // connections open. The exception is logged and not rethrown.
-                WrapLogger.Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured while clean up : {1} ", methodname, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured while clean up : {1} ", methodname, ex.Message);
             }
         }
 

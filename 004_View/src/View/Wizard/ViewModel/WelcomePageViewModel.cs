@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Controls;
 
 using View.Structures;
-using View.Helpers.Commands;
 using System.Windows;
 using Telemetry;
 
