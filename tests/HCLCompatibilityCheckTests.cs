@@ -7,13 +7,7 @@ namespace Tests
 {
     public class HCLCompatibilityCheckTests
     {
-        private static readonly string Root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-
-        static HCLCompatibilityCheckTests()
-        {
-            Directory.CreateDirectory(Root);
-            Environment.SetEnvironmentVariable("SYSTEMROOT", Root);
-        }
+        private static readonly string Root = TestSystemRoot.Ensure();
 
         private static string LogText()
         {

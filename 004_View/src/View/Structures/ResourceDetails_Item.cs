@@ -16,8 +16,8 @@ namespace View.Structures
         public ResourceDetails_Item()
         {
             State = RESOURCE_STATE.VALID;
-            // Nothing sets these two, so the collector gets its defaults: 128 KB segments and
-            // every file name.
+            // Nothing sets these two, so every collector gets the same values: 128 KB segments
+            // and every file name.
             SegSize = 128;
             IncludeFileList = "*";
         }

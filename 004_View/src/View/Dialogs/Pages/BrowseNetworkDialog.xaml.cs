@@ -57,7 +57,7 @@ namespace View.Dialogs.Pages
             for (int i = 0; i < NetworkTreeViewList[0].Children.Count; i++)
             {
                 TreeViewWithCheckBoxes.NetworkTreeViewModel domainViewModel = NetworkTreeViewList[0].Children[i];
-                if (domainViewModel.Node.GetType() == typeof(TreeViewWithCheckBoxes.NetworkDomain))
+                if (domainViewModel.Node.GetType() == typeof(View.NetworkDomain))
                 {
                     if (domainViewModel.IsChecked.HasValue && domainViewModel.IsChecked.Value == true || domainViewModel.IsPartiallySelected)
                     {
