@@ -6,7 +6,7 @@ using View.Wizard.Command;
 
 namespace View.Dialogs.ViewModel
 {
-    class EnableLoggingDialogViewModel
+    class EnableLoggingDialogViewModel : INotifyPropertyChanged
     {
         #region Private Data Members
         RelayCommand _OKCommand;       
