@@ -279,8 +279,10 @@ namespace View
                 // old contents.
                 out_records.Clear();
 
-                // Truncating tmp means month steps of 4.3 yield 4, 8, 12, 17 weeks.
-                while ((ulong)tmp <= multiplyfactor)
+                // Truncating tmp means month steps of 4.3 yield 4, 8, 12, 17 weeks. A year of
+                // months counts 52 weeks but its steps only 51.6, so the count is capped at one
+                // point per retention unit.
+                while ((ulong)tmp <= multiplyfactor && out_records.Count < _UsageInfo.RetPeriod.Retention_Value)
                 {
                     View.Structures.DedupMegabytesRecord record = new View.Structures.DedupMegabytesRecord();
 

@@ -254,10 +254,9 @@ namespace View.Wizard.ViewModel
             
             this.PolicyCombo_Collview = new CollectionView(policyCollection);
             // The default selection is the second entry, weekly full with daily incremental. It is
-            // set before CurrentChanged is subscribed, so this default never reaches UsageInfo
-            // through the handler.
-            this.PolicyCombo_Collview.MoveCurrentTo(policyCollection[1]);
+            // set after CurrentChanged is subscribed, so the handler puts it into UsageInfo.
             this.PolicyCombo_Collview.CurrentChanged += new System.EventHandler(this.PolicyComboItems_CurrentChanged);
+            this.PolicyCombo_Collview.MoveCurrentTo(policyCollection[1]);
 
             // Populate Retension Period Type Combobox
             IList<Retention_item> retenCollection = new List<Retention_item>();
