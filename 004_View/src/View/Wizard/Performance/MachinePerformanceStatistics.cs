@@ -50,7 +50,6 @@ namespace View.Wizard.Performance
                 IsRebootRequired = Status(software.RebootRequired, false),
                 TCPOffloadEngine = Status(offload, false)
             };
-            SoftwareEvents = software.Events ?? new EventType[0];
         }
 
         public string Name { get; set; }
@@ -62,7 +61,6 @@ namespace View.Wizard.Performance
         public HardwarePerformanceStatistics HardwarePerfStats { get; set; }
         public NetworkPerformanceStatistics NetworkPerfStats { get; set; }
         public SoftwarePerformanceStatistics SoftwarePerfStats { get; set; }
-        public EventType[] SoftwareEvents { get; set; }
 
         /// <summary>"Yes" or "No" for the value; it passes when it equals the wanted value.</summary>
         private static AttributeValueStatus Status(bool value, bool wanted)
