@@ -4,49 +4,29 @@ using System.Windows.Input;
 namespace View.Wizard.Command
 {
     /// <summary>
-    /// A command that runs an action, enabled while its condition holds. CanExecuteChanged goes
-    /// through CommandManager.RequerySuggested, so CommandManager.InvalidateRequerySuggested asks
-    /// every command again.
+    /// A command that runs an action, enabled while its condition holds.
     /// </summary>
-    public class RelayCommand : ICommand
+    public class RelayCommand : RelayCommand<object>
     {
-        private readonly Action _execute;
-        private readonly Func<bool> _canExecute;
-
         public RelayCommand(Action execute)
             : this(execute, null)
         {
         }
 
         public RelayCommand(Action execute, Func<bool> canExecute)
+            : base(parameter => execute(), canExecute == null ? (Predicate<object>)null : parameter => canExecute())
         {
             if (execute == null)
             {
                 throw new ArgumentNullException("execute");
             }
-            _execute = execute;
-            _canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { CommandManager.RequerySuggested += value; }
-            remove { CommandManager.RequerySuggested -= value; }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return _canExecute == null || _canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            _execute();
         }
     }
 
     /// <summary>
     /// A command that runs an action on its parameter, enabled while its condition holds for it.
+    /// CanExecuteChanged goes through CommandManager.RequerySuggested, so
+    /// CommandManager.InvalidateRequerySuggested asks every command again.
     /// </summary>
     public class RelayCommand<T> : ICommand
     {
