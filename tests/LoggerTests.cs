@@ -29,9 +29,15 @@ namespace Tests
         {
             Assert.Equal(WrapLogger.LogLevel.LOG_ERROR, WrapLogger.LogLevel.SEVERE);
             Assert.Equal(WrapLogger.LogLevel.LOG_ERROR, WrapLogger.LogLevel.DPM_LOG_ERROR);
-            Assert.Equal(WrapLogger.LogLevel.LOG_ERROR, WrapLogger.LogLevel.ALWAYS);
             Assert.Equal(WrapLogger.LogLevel.WL_INFO, WrapLogger.LogLevel.MESSAGE);
             Assert.Equal(WrapLogger.LogLevel.WL_WARNING, WrapLogger.LogLevel.WARN);
+            Assert.NotEqual(WrapLogger.LogLevel.LOG_ERROR, WrapLogger.LogLevel.ALWAYS);
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            using (var logger = new WrapLogger.WrapLogger("Module", WrapLogger.LogLevel.ERROR, folder))
+            {
+                logger.WriteLog(WrapLogger.LogLevel.ALWAYS, "always kept");
+            }
+            Assert.Contains("always kept", File.ReadAllText(Path.Combine(folder, "Module.log")));
         }
     }
 }

@@ -20,8 +20,8 @@ namespace WrapLogger
 		INFO = WL_INFO, Info = WL_INFO, INFORMATION = WL_INFO, LOG_INFORMATION = WL_INFO, MESSAGE = WL_INFO,
 		WARN = WL_WARNING, Warning = WL_WARNING, WARNING = WL_WARNING, LOG_WARNING = WL_WARNING,
 		ERROR = WL_ERROR, Error = WL_ERROR, SEVERE = WL_ERROR, LOG_ERROR = WL_ERROR, DPM_LOG_ERROR = WL_ERROR,
-		// The most severe value, so it passes every level filter.
-		ALWAYS = WL_ERROR
+		// Below the error level, so it passes every level filter without counting as an error.
+		ALWAYS = 0
 	};
 
     public class WrapLogger : IDisposable
