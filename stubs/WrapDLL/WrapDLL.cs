@@ -3,9 +3,11 @@
 // other machines is not rebuilt here: this stand-in works through the file system on the paths it
 // is handed (local paths, or UNC paths such as \\machine\ADMIN$\...), runs a program only on the
 // local machine, and returns 0 where it did what was asked and a nonzero code where it did not.
+// WrapWinAPIs is a local Win32 call and does its work for real.
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace WrapDLL
 {
@@ -232,13 +234,57 @@ namespace WrapDLL
 
     public class WrapWinAPIs
     {
+        /// <summary>Lets the wizard's WMI calls open and end the collector processes.</summary>
+        private const string PRIVILEGE_NAME = "SeDebugPrivilege";
+        private const uint TOKEN_ADJUST_PRIVILEGES = 0x0020, TOKEN_QUERY = 0x0008, SE_PRIVILEGE_ENABLED = 0x0002;
+
+        [StructLayout(LayoutKind.Sequential, Pack = 4)]
+        private struct TOKEN_PRIVILEGES
+        {
+            public uint PrivilegeCount;
+            public long Luid;
+            public uint Attributes;
+        }
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool OpenProcessToken(IntPtr processHandle, uint desiredAccess, out IntPtr tokenHandle);
+
+        [DllImport("advapi32.dll", SetLastError = true, CharSet = CharSet.Unicode)]
+        private static extern bool LookupPrivilegeValue(string systemName, string name, out long luid);
+
+        [DllImport("advapi32.dll", SetLastError = true)]
+        private static extern bool AdjustTokenPrivileges(IntPtr tokenHandle, bool disableAllPrivileges,
+            ref TOKEN_PRIVILEGES newState, uint bufferLength, IntPtr previousState, IntPtr returnLength);
+
+        [DllImport("kernel32.dll")]
+        private static extern bool CloseHandle(IntPtr handle);
+
         /// <summary>
-        /// The native call adjusts the current thread's privileges; this stand-in cannot, so it
-        /// answers 1 (not done).
+        /// Enables PRIVILEGE_NAME in the current process's token: 0 when it was enabled, else the
+        /// Win32 error code (ERROR_NOT_ALL_ASSIGNED when the token does not hold the privilege).
         /// </summary>
         public uint WrapAlterCurrentThreadPrivilege()
         {
-            return 1u;
+            IntPtr token;
+            if (!OpenProcessToken(Process.GetCurrentProcess().Handle, TOKEN_ADJUST_PRIVILEGES | TOKEN_QUERY, out token))
+            {
+                return (uint)Marshal.GetLastWin32Error();
+            }
+            try
+            {
+                var privileges = new TOKEN_PRIVILEGES { PrivilegeCount = 1, Attributes = SE_PRIVILEGE_ENABLED };
+                if (LookupPrivilegeValue(null, PRIVILEGE_NAME, out privileges.Luid))
+                {
+                    // It sets the last error whether it fails or not: ERROR_SUCCESS, or
+                    // ERROR_NOT_ALL_ASSIGNED when the privilege was not enabled.
+                    AdjustTokenPrivileges(token, false, ref privileges, 0, IntPtr.Zero, IntPtr.Zero);
+                }
+                return (uint)Marshal.GetLastWin32Error();
+            }
+            finally
+            {
+                CloseHandle(token);
+            }
         }
     }
 }
