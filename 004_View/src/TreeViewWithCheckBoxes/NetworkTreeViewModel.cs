@@ -310,6 +310,11 @@ namespace TreeViewWithCheckBoxes
             // Sets Parent on the newly added servers, so that their checks propagate up to the
             // domain.
             Initialize();
+
+            // The domain's rows were bound to the list that held the placeholder; a new list,
+            // announced, makes them follow the servers.
+            this.Children = new List<NetworkTreeViewModel>(this.Children);
+            OnPropertyChanged("Children");
         }
 
         #endregion // PopulateChildren
