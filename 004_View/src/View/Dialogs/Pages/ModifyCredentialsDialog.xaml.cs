@@ -44,6 +44,7 @@ namespace View.Dialogs.Pages
             _modifycred_details.Username = textboxusername.Text;
             _modifycred_details.Password = passwordbox.Password;
             _modifycred_details.State = MACHINE_STATE.VALID;
+            _modifycred_details.StateRemark = string.Empty;
 
             DialogResult = true;
             Close();
