@@ -7,6 +7,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Runtime.InteropServices;
 
 namespace WrapDLL
@@ -20,6 +21,7 @@ namespace WrapDLL
         public static bool IsLocal(string machine)
         {
             return string.Equals(machine, Environment.MachineName, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(machine, Dns.GetHostName(), StringComparison.OrdinalIgnoreCase)
                 || string.Equals(machine, "localhost", StringComparison.OrdinalIgnoreCase)
                 || machine == "." || machine == "127.0.0.1";
         }
