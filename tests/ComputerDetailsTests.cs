@@ -23,5 +23,14 @@ namespace Tests
             Assert.Equal(computer.GetResultPath(true) + @"\result\SRV1\" + resource.ResultFolderName + @"\progress.xml", resource.ProgressFilePath);
             Assert.NotEqual(resource.ResultFolderName, new ResourceDetails_Item { Name = resource.Name }.ResultFolderName);
         }
+
+        [Fact]
+        public void ThisMachinesFilesAreReadFromItsLocalFolder()
+        {
+            string temp = TestSystemRoot.Ensure() + @"\TEMP\";
+            var computer = new ComputerDetails_Item("THISMACHINE", "user", "secret", true);
+            Assert.StartsWith(temp, computer.PerfProgressFilePath);
+            Assert.StartsWith(temp, computer.UniqueResultPath);
+        }
     }
 }

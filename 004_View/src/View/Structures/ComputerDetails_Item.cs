@@ -10,7 +10,7 @@ namespace View.Structures
     /// One computer that the user added, with its credentials, state, resources and the names and
     /// paths of the programs the tools run on it. Programs are pushed to the computer's
     /// %SYSTEMROOT%\TEMP folder; the UNC form of a path reaches the same folder through the
-    /// computer's ADMIN$ share.
+    /// computer's ADMIN$ share, except on this machine, where it is the local folder.
     /// </summary>
     public class ComputerDetails_Item
     {
@@ -75,7 +75,7 @@ namespace View.Structures
         /// <summary>The performance progress file, read from here while the discovery runs.</summary>
         public string PerfProgressFilePath { get { return GetPERFProgressPath(); } }
 
-        /// <summary>The UNC path of this computer's result folder.</summary>
+        /// <summary>The path through which this machine reaches the computer's result folder.</summary>
         public string UniqueResultPath { get { return GetResultPath(true); } }
 
         /// <summary>
@@ -90,10 +90,15 @@ namespace View.Structures
         }
 
         /// <summary>
-        /// %SYSTEMROOT%\TEMP on the computer, as a local path there or through its admin share.
+        /// %SYSTEMROOT%\TEMP on the computer, as a local path there or through its admin share;
+        /// this machine's own folder is always given as a local path.
         /// </summary>
         private string GetTempPath(bool unc)
         {
+            if (isLocalMachine)
+            {
+                return Environment.GetEnvironmentVariable("SYSTEMROOT") + @"\TEMP";
+            }
             if (unc)
             {
                 return @"\\" + Name + @"\ADMIN$\TEMP";
