@@ -103,11 +103,18 @@ namespace View.Structures
             {
                 return @"\\" + Name + @"\ADMIN$\TEMP";
             }
-            if (string.IsNullOrEmpty(_systemRoot))
+            if (!string.IsNullOrEmpty(_systemRoot))
             {
-                _systemRoot = ConnectUsingWMI.GetSystemRoot();
+                return _systemRoot + @"\TEMP";
             }
-            return _systemRoot + @"\TEMP";
+            // Before the WMI connection is made the query runs on this machine, so only an answer
+            // read from the computer itself is kept.
+            string systemRoot = ConnectUsingWMI.GetSystemRoot();
+            if (ConnectUsingWMI.IsConnectedUsingWMI())
+            {
+                _systemRoot = systemRoot;
+            }
+            return systemRoot + @"\TEMP";
         }
 
         #region Resource discovery
