@@ -461,10 +461,11 @@ namespace View
                             else
                             {
                                 item.ResProcessId = processID;
-                                // The short wait gives the collector time to fail early, so an
-                                // exit code can be read before polling starts.
-                                Thread.Sleep(4000);
+                                // The watch starts as soon as the process id is known, and the
+                                // short wait gives the collector time to fail early, so an exit
+                                // code can be read before polling starts.
                                 item.GetProcessExitCode(comp.ConnectUsingWMI.ManScope);
+                                Thread.Sleep(4000);
                             }
 
                             // Runs after every resource, whether or not the launch succeeded, so

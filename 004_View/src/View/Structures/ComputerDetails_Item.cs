@@ -79,14 +79,22 @@ namespace View.Structures
         public string UniqueResultPath { get { return GetResultPath(true); } }
 
         /// <summary>
-        /// Logs the exit code of the machine discovery when it ends.
+        /// Logs the exit code of the machine discovery when it ends. The watch only logs, so one
+        /// that cannot start is logged and the discovery goes on.
         /// </summary>
         public void GetProcessExitCode(ManagementScope scope)
         {
             string name = Name;
-            ResourceDetails_Item.WatchExitCode(scope, MachineDiscoveryProcessId, exitCode =>
-                Log.LogMessage(exitCode == 0 ? LogLevel.INFO : LogLevel.ERROR,
-                    "ComputerDetails_Item::GetProcessExitCode - Machine discovery on {0} exited with code {1}", name, exitCode));
+            try
+            {
+                ResourceDetails_Item.WatchExitCode(scope, MachineDiscoveryProcessId, exitCode =>
+                    Log.LogMessage(exitCode == 0 ? LogLevel.INFO : LogLevel.ERROR,
+                        "ComputerDetails_Item::GetProcessExitCode - Machine discovery on {0} exited with code {1}", name, exitCode));
+            }
+            catch (Exception ex)
+            {
+                Log.LogMessage(LogLevel.WARNING, "ComputerDetails_Item::GetProcessExitCode - Could not watch the machine discovery on {0}: {1}", name, ex.Message);
+            }
         }
 
         /// <summary>
