@@ -265,10 +265,10 @@ namespace View.Wizard.ViewModel
             retenCollection.Add(new Retention_item(RETENTION_OPTION.YEARS, "Years"));
 
             this.RetentionCombo_Collview = new CollectionView(retenCollection);
-            // The default unit is weeks. Because the handler is attached only afterwards,
-            // UsageInfo keeps whatever retention option it already had until the user changes the
-            // selection.
+            // The default unit is weeks. The combo already shows it, so no change is raised, and
+            // UsageInfo, which lives for the whole session, is given that unit here.
             this.RetentionCombo_Collview.MoveCurrentTo(retenCollection[0]);
+            dedupcollector.UsageInfo.RetPeriod.Option = retenCollection[0].Retention_Id;
             this.RetentionCombo_Collview.CurrentChanged += new System.EventHandler(this.RetentionComboItems_CurrentChanged);
 
 
