@@ -174,7 +174,7 @@ namespace View.Structures
             return GetTempPath(unc) + @"\" + _resultFolderName;
         }
 
-        /// <summary>The computer's log folder, %SYSTEMROOT%\TEMP\BEPT_LOGS, through its admin share.</summary>
+        /// <summary>The computer's log folder, %SYSTEMROOT%\TEMP\BEPT_LOGS, through its admin share (a local path on this machine).</summary>
         public string GetDebugLogUNCPath()
         {
             return GetTempPath(true) + @"\BEPT_LOGS";

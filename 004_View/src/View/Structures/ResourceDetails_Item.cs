@@ -33,7 +33,7 @@ namespace View.Structures
         public string StateRemark { get; set; }
         public bool IsValid { get { return State == RESOURCE_STATE.VALID; } }
 
-        /// <summary>The UNC path of the computer's result folder (ComputerDetails_Item.UniqueResultPath).</summary>
+        /// <summary>The path through which this machine reaches the computer's result folder (ComputerDetails_Item.UniqueResultPath).</summary>
         public string ResultUniquePath { get; set; }
 
         /// <summary>The resource's result folder: its name made safe as a folder name, made unique.</summary>
