@@ -32,9 +32,8 @@ namespace Progress
                 {
                     // Remaining time is scaled from elapsed time in the same unit, here
                     // milliseconds. At 25 percent after 60000 ms the result is (75 * 60000) / 25 =
-                    // 180000 ms. The product is computed in int and wraps once (100 - percentage)
-                    // * timeelapsed passes int.MaxValue.
-                    int time_mseconds = ((100 - percentage) * timeelapsed) / percentage;
+                    // 180000 ms. The product is computed in long, so long runs do not wrap.
+                    long time_mseconds = ((100L - percentage) * timeelapsed) / percentage;
                     seconds = TimeSpan.FromMilliseconds(time_mseconds);
                 }
             }
@@ -232,7 +231,7 @@ namespace Progress
             {
                 if (percentage != 0)
                 {
-                    int time_mseconds = ((100 - percentage) * timeelapsed) / percentage;
+                    long time_mseconds = ((100L - percentage) * timeelapsed) / percentage;
                     seconds = TimeSpan.FromMilliseconds(time_mseconds);
                 }
             }
@@ -342,10 +341,10 @@ namespace Progress
 
                         string szTotalProgress = line.Substring(line.IndexOf(',') + 1);
 
-                        // The first field is stored as the total and the second as the current
-                        // progress. TryParse leaves zero in place of text it cannot parse.
-                        double.TryParse(szProgress, out TotalProgress);
-                        double.TryParse(szTotalProgress, out Progress);
+                        // The first field is the current progress and the second the total.
+                        // TryParse leaves zero in place of text it cannot parse.
+                        double.TryParse(szProgress, out Progress);
+                        double.TryParse(szTotalProgress, out TotalProgress);
 
                         View.Log.LogMessage(WrapLogger.LogLevel.LOG_INFORMATION, "{0} -Read progress file : {1}", szFName, line);
                     }
