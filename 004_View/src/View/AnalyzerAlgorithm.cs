@@ -412,7 +412,8 @@ namespace View
                             // --include="C:\Program Files,C:\Users".
                             arguments = @"--include=""" + includeArgs.ToString() + @"""";
 
-                            if (item.ExcludeList != null)
+                            // An empty ExcludeList gives no --exclude argument at all.
+                            if (item.ExcludeList != null && item.ExcludeList.Count > 0)
                             {
                                 arguments += @" --exclude=""";
                                 foreach (string xcludeResources in item.ExcludeList)
@@ -420,8 +421,6 @@ namespace View
                                     arguments += xcludeResources;
                                     arguments += ",";//item path is separated by "," to provide a path list to pdcollector for e.g. C:\Program Files,C:\Users
                                 }
-                                // An empty ExcludeList trims the opening quote instead of a comma,
-                                // which leaves a malformed --exclude argument.
                                 arguments = arguments.Remove(arguments.Length - 1, 1); // Remove the last ","
                                 arguments += @"""";
 

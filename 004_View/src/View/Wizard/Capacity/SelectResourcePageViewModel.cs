@@ -292,12 +292,12 @@ namespace View.Wizard.Capacity
                                             IsAnyItemSelected = true;
                                         }
                                     }
+                                }
 
 
-                                    // For each OSID-5 resource, any selected path of another
-                                    // resource that contains its name is recorded in its
-                                    // ExcludeList. The list is cleared before each add, so after
-                                    // the loop it holds only the last matching path.
+                                    // For each OSID-5 resource of a fully or partly checked
+                                    // machine, every selected path of another resource that
+                                    // contains its name is added to its ExcludeList.
                                     foreach (Structures.ResourceDetails_Item sqlresources in MachineItem.ResourceDetails)
                                     {
                                         if (sqlresources.OSID == 5)
@@ -315,10 +315,6 @@ namespace View.Wizard.Capacity
                                                             {
                                                                 sqlresources.ExcludeList = new List<string>();
                                                             }
-                                                            else
-                                                            {
-                                                                sqlresources.ExcludeList.Clear();
-                                                            }
                                                             sqlresources.ExcludeList.Add(pathNames);
                                                         }
                                                     }
@@ -326,7 +322,6 @@ namespace View.Wizard.Capacity
                                             }
                                         }
                                     }
-                                }
                             
 
                 }
@@ -351,7 +346,7 @@ namespace View.Wizard.Capacity
 
         /// <summary>
         /// Disconnects and releases every open remote connection, then nulls the handle so no
-        /// machine is cleaned up twice. One exception stops cleanup of the remaining machines.
+        /// machine is cleaned up twice. A machine that fails to close is logged and the rest go on.
         /// </summary>
         internal override void CancelAndCleanup()
         {
@@ -366,8 +361,16 @@ namespace View.Wizard.Capacity
                     if (item.RemoteConnect != null)
                     {
                         // if we obtained the handle we need to close it
-                        item.RemoteConnect.WrapDisconnect();
-                        item.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            item.RemoteConnect.WrapDisconnect();
+                            item.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", cFunc, item.Name, cleanupException.Message);
+                        }
                         item.RemoteConnect = null;
                     }
 

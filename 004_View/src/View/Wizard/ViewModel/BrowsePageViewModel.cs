@@ -226,12 +226,14 @@ namespace View.Wizard.ViewModel
                                 result = true;
                             }
                         }
+                    }
 
                         //for Share packages
                         foreach (ResourceDetails_Item item2 in machineItem.ResourceDetails)
                         {
-                            // For each OSID 5 resource, paths from non-OSID 5 resources that
-                            // contain its name are gathered into its ExcludeList.
+                            // For each OSID 5 resource of a fully or partly checked machine, paths
+                            // from non-OSID 5 resources that contain its name are gathered into
+                            // its ExcludeList.
                             if (item2.OSID == 5)
                             {
                                 foreach (ResourceDetails_Item shareableitem in machineItem.ResourceDetails)
@@ -246,12 +248,6 @@ namespace View.Wizard.ViewModel
                                                 {
                                                     item2.ExcludeList = new List<string>();
                                                 }
-                                                else
-                                                {
-                                                    // The list is cleared on every match, so only the
-                                                    // last matching path stays in it.
-                                                    item2.ExcludeList.Clear();
-                                                }
                                                 item2.ExcludeList.Add(selectionitempath);
                                             }
                                         }
@@ -259,7 +255,6 @@ namespace View.Wizard.ViewModel
                                 }
                             }
                         }
-                    }
                 }
 
             }
@@ -291,8 +286,16 @@ namespace View.Wizard.ViewModel
                     // for DisconnectRemoteMachine
                     if (item.RemoteConnect != null)
                     {
-                        item.RemoteConnect.WrapDisconnect();
-                        item.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            item.RemoteConnect.WrapDisconnect();
+                            item.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(LogLevel.Error, "{0} - Exception occured for {1} : {2} ", strLogKeyword, item.Name, cleanupException.Message);
+                        }
                         item.RemoteConnect = null;
                     }
                 }
