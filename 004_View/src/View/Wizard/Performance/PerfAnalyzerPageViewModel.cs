@@ -333,6 +333,12 @@ namespace View.Wizard.Performance
             // this is where you find out about the results of the async operation
             // and do anything that requires interaction with the main thread, e.g.
             // updating the UI.
+            // Stops the elapsed and remaining ticker first, so it does not overwrite the final
+            // label set below.
+            if (progmsg.IsBusy)
+            {
+                progmsg.CancelAsync();
+            }
             ProgressBarLabel = "Performance assessment completed. Click Next to view the report.";
             // The bar jumps to 100 on normal completion or on error, but stays where it was after
             // a clean cancel.
@@ -342,11 +348,6 @@ namespace View.Wizard.Performance
             }
 
             this.IsAnalysisCompleted = true;
-            // Stops the elapsed and remaining ticker once the run has ended.
-            if (progmsg.IsBusy)
-            {
-                progmsg.CancelAsync();
-            }
             // Makes WPF re-query CanExecute so the Next command becomes enabled.
             CommandManager.InvalidateRequerySuggested();
         }
@@ -487,8 +488,16 @@ namespace View.Wizard.Performance
                     //disconnect all computer
                     if (item.RemoteConnect != null)
                     {
-                        item.RemoteConnect.WrapDisconnect();
-                        item.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            item.RemoteConnect.WrapDisconnect();
+                            item.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", METHOD, item.Name, cleanupException.Message);
+                        }
                         item.RemoteConnect = null;
                     }
 

@@ -312,6 +312,8 @@ namespace View.Wizard.ViewModel
             catch (Exception ex)
             {
                 Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} : exception - {1}", strContextInfo, ex.Message);
+                // Rethrown so that bw_RunWorkerCompleted sees the error in e.Error.
+                throw;
             }
         }
         /// <summary>
@@ -357,21 +359,23 @@ namespace View.Wizard.ViewModel
         /// </summary>
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (progmsg.IsBusy)
+            {
+                // Stops the label worker once the analysis worker has ended, before the final
+                // label is set.
+                progmsg.CancelAsync();
+            }
             // Change the value of the ProgressBar to 100 to indicate that if it is not cancelled.
             ProgressBarLabel = Strings.ProgressBarLabel;
-            // Progress is set to 100 unless the run was cancelled without an error.
-            if (!e.Cancelled || e.Error != null)
+            // Progress is set to 100 only when the run finished without cancellation or error.
+            if (!e.Cancelled && e.Error == null)
             {
                 ProgressBarCurrentProgress = 100;
             }
 
-            // This also runs after cancellation or an error, so Next becomes valid in every case.
-            IsAnalysisCompleted = true;
-            if (progmsg.IsBusy)
-            {
-                // Stops the label worker once the analysis worker has ended.
-                progmsg.CancelAsync();
-            }
+            // This also runs after cancellation, so Next becomes valid then; after an error
+            // PrepareToUsagePage has not run, so Next stays disabled.
+            IsAnalysisCompleted = (e.Error == null);
             // Makes WPF query command CanExecute again so the Next button state refreshes.
             CommandManager.InvalidateRequerySuggested();
 
@@ -410,15 +414,22 @@ namespace View.Wizard.ViewModel
                     {
                         // Disconnect, then clean up, then clear the reference so a repeated call
                         // skips this computer.
-                        Comp_item.RemoteConnect.WrapDisconnect();
-                        Comp_item.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            Comp_item.RemoteConnect.WrapDisconnect();
+                            Comp_item.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} - Exception occured for {1} : {2} ", strContextInfo, Comp_item.Name, cleanupException.Message);
+                        }
                         Comp_item.RemoteConnect = null;
                     }
                 }
             }
             catch (Exception ex)
             {
-                // An exception here leaves any remaining computers still connected.
                 Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} - Exception occured {1} ", strContextInfo, ex.Message);
             }
             Log.LogMessage(LogLevel.VERBOSE, "{0} - Returned from  : CancelAndCleanup() ", strContextInfo);
