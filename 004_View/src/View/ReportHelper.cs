@@ -73,9 +73,8 @@ namespace View
                     {
                         Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - UnKnown filter Selected", szFName);
                     }
-                    // The saved message shows even on the unknown-filter branch. SaveXPS logs its
-                    // own failures without rethrowing, so the message also shows when nothing was
-                    // written.
+                    // The saved message shows even on the unknown-filter branch. SaveXPS rethrows
+                    // its failures, so the message does not show when nothing was written.
                     MessageBox.Show(dlgMessage + Resources.Strings.ReportSavePrompt, frmTitle, MessageBoxButton.OK, MessageBoxImage.Information);
                 }
             }
@@ -140,7 +139,7 @@ namespace View
             catch (Exception ex)
             {
                 Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Exception met {1}", szFName, ex.Message);
-                return;
+                throw;
             }
             finally
             {
@@ -420,11 +419,9 @@ namespace View
                 ctrlSize;
 
             uint pageCount = 1;
-            // Gives a ceiling of height / 9 inches for non-integer ratios. For example, 2000 / 864
-            // = 2.31, and 2.31 + 0.5 rounds to 3. An exact multiple gets one page more than the
-            // loop produces: 2.0 + 0.5 rounds to even, giving 2, but 1.0 + 0.5 gives 2 for one
-            // page.
-            uint totalPageNum = (uint)(Math.Round(ctrlFinalSize.Height / contentSize.Height + 0.5));
+            // The ceiling of height / 9 inches, the number of pages the loop produces. For
+            // example, 2000 / 864 = 2.31 gives 3, and an exact multiple such as 1.0 gives 1.
+            uint totalPageNum = (uint)(Math.Ceiling(ctrlFinalSize.Height / contentSize.Height));
 
             //Vertical Pagination
             for (double y = 0; y < ctrlFinalSize.Height; y += contentSize.Height)
