@@ -44,13 +44,14 @@ namespace View
                 Log.LogMessage(LogLevel.Info, "{0} - Launching Resource discovery for {1} machines",
                                     strLogKeyword, ComputerItems.Count);
                 bool IsFailed;
-                // A failure on one machine only marks that machine and moves on. An exception,
-                // though, ends the loop for all machines left.
+                // A failure on one machine, an exception included, only marks that machine and
+                // moves on.
                 foreach (ComputerDetails_Item ci in ComputerItems)
                 {
                     //launch resource discovery
                     IsFailed = false;
-                    
+                    try
+                    {
                     Log.LogMessage(LogLevel.Info, "{0} - Trying to launch ResourceDiscovery for machine - {1} and expecting log file name as {2}",
                                                     strLogKeyword, ci.Name, ci.GetResourceDiscoveryOutputXMLFileName());
                     Parameters =  "--parameter=\"--outputpath=" + ci.GetRDXMLOutputPath()
@@ -193,8 +194,17 @@ namespace View
                         }
                     }
 
-                    // Only machines that failed at connect, WMI, or push-and-execute get this
-                    // state.
+                    }
+                    catch (System.Exception exp)
+                    {
+                        Log.LogMessage(LogLevel.Error, "{0} - Exception occured for machine {1} : {2}",
+                                            strLogKeyword, ci.Name, exp.Message);
+                        success = false;
+                        IsFailed = true;
+                    }
+
+                    // Only machines that failed at connect, WMI, push-and-execute or with an
+                    // exception get this state.
                     if (IsFailed)
                     {
                         ci.State = MACHINE_STATE.RESOURCE_DISCOVERY_FAILED;
@@ -215,8 +225,8 @@ namespace View
                 // The wait cursor is always reset, even after an exception.
                 Application.Current.MainWindow.Cursor = null;
             }
-            // This is false only when a push-and-execute or result copy failed. Connect and WMI
-            // failures leave it true.
+            // This is false only when a push-and-execute or result copy failed or a machine
+            // threw. Connect and WMI failures leave it true.
             return success;
         }
     }
