@@ -411,10 +411,9 @@ namespace View
             // Find which byte format to save bytes in
             if (bytevalue >= 1024UL * 1024 * 1024 * 1024 * 1024)
             {
-                // Five divisions by 1024 give units of 1024^5 bytes, and those are labelled EB
-                // here.
+                // Five divisions by 1024 give units of 1024^5 bytes, that is PB.
                 formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024 / 1024;
-                byteformat = Structures.BYTES_FORMAT.EB;
+                byteformat = Structures.BYTES_FORMAT.PB;
                 return;
             }
             if (bytevalue >= 1024UL * 1024 * 1024 * 1024)
@@ -735,24 +734,21 @@ namespace View
             {
                 if (megabytevalue >= 1024UL * 1024 * 1024 * 1024)
                 {
-                    // The division happens in ulong before formatting, so "0.##" never shows
-                    // decimals.
-                    formatedstring = string.Format("{0:0.##} EB", megabytevalue / 1024 / 1024 / 1024 / 1024);
+                    // The division happens in double, so "0.##" keeps up to two decimals.
+                    formatedstring = string.Format("{0:0.##} EB", megabytevalue / 1024d / 1024 / 1024 / 1024);
                 }
-                // This if is not chained to the EB branch above. Any value that also reaches this
-                // threshold overwrites the text set there.
-                if (megabytevalue >= 1024 * 1024 * 1024)
+                else if (megabytevalue >= 1024 * 1024 * 1024)
                 {
-                    formatedstring = string.Format("{0:0.##} PB", megabytevalue / 1024 / 1024 / 1024);
+                    formatedstring = string.Format("{0:0.##} PB", megabytevalue / 1024d / 1024 / 1024);
                 }
                 else if (megabytevalue >= 1024 * 1024)
                 {
-                    formatedstring = string.Format("{0:0.##} TB", megabytevalue / 1024 / 1024);
+                    formatedstring = string.Format("{0:0.##} TB", megabytevalue / 1024d / 1024);
                 }
                 else if (megabytevalue >= (1024))
                 {
                     //Convert to GB
-                    formatedstring = string.Format("{0:0.##} GB", megabytevalue / 1024);
+                    formatedstring = string.Format("{0:0.##} GB", megabytevalue / 1024d);
                 }
                 else if (megabytevalue < 1024)
                 {
