@@ -80,10 +80,9 @@ namespace View
         public static String BEPT_PERF_LOGS_DIR_PATH = WINDOWSTEMP + "BEPT_LOGS\\PERFORMANCE\\";
 
         /// <summary>
-        /// Resolved against the current directory at first use of the class, so changing the
-        /// working directory before that point changes which config file is read.
+        /// Resolved against the executable's folder, whatever the working directory.
         /// </summary>
-        public static String ConfigPath = System.IO.Directory.GetCurrentDirectory() + @"\BEPT.Config";
+        public static String ConfigPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BEPT.Config");
 
 		public static bool REPORT_TELEMETRY = true;
 
@@ -134,9 +133,8 @@ namespace View
         public static String GetLocalPerfLauncherPath()
         {
             String fileName = PERF_ASSESS_LAUNCHER_EXE;
-            // Relative to the process working directory, not the executable folder, so the
-            // launcher is found only when the two match.
-            return Directory.GetCurrentDirectory() + "\\" + fileName;
+            // Relative to the executable folder, not the process working directory.
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
         }
 
         /// <summary>
@@ -152,7 +150,7 @@ namespace View
                 fileName = PDAT_LAUNCHER_EXE_X64;
             }
 
-            return Directory.GetCurrentDirectory() + "\\" + fileName;
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
         }
 
         /// <summary>

@@ -27,10 +27,8 @@ namespace View.Wizard.ViewModel
             {                
                 // default value of the agree to the EULA          
                 _acceptEula = false;
-                // The EULA path is taken from the process's current working directory, not the
-                // executable's folder, so starting the toolkit from another directory changes
-                // which file is shown and printed.
-                _eulaUrl = string.Format(@"{0}\eula.html",Directory.GetCurrentDirectory());
+                // The EULA lies beside the executable, whatever the working directory.
+                _eulaUrl = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "eula.html");
                 HideCancelButton = false;
                 HideNextButton = false;
                 HideBackButton = true;
@@ -183,9 +181,8 @@ namespace View.Wizard.ViewModel
                             Verb = "print",
                             LoadUserProfile = true,
                         };
+                        // The print handler is not waited for, so the wizard stays responsive.
                         printProcess.Start();
-                        // This blocks the UI thread until the print handler process exits.
-                        printProcess.WaitForExit();
                     }
                 }
             }

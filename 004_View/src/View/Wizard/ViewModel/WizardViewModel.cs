@@ -145,7 +145,7 @@ namespace View.Wizard.ViewModel
         /// The path is resolved once, when the class is first used, from the process's current
         /// directory. That need not be the executable's folder.
         /// </summary>
-        private static string HELP_FILE_PATH = string.Format(@"{0}\help.html", System.IO.Directory.GetCurrentDirectory());
+        private static string HELP_FILE_PATH = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "help.html");
 
         public ICommand HelpCommand
         {
