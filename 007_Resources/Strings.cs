@@ -83,7 +83,7 @@ namespace Resources
         public const string TEXT_ComputerNameEmpty = "Enter the name or IP address of a server.";
         public const string TEXT_AlreadyAddedForScan = "These servers are already in the list: ";
         public const string TEXT_CanNotValidate = " These servers could not be validated: ";
-        public const string TEXT_UnableToResolveIP = "These IP addresses could not be resolved: ";
+        public const string TEXT_UnableToResolveIP = " These IP addresses could not be resolved: ";
         public const string TEXT_AddedForScan = "server(s) added to the list.";
         public const string TEXT_ModifyCredentials = "<Enter user name>";
         public const string TEXT_EnterUserName = "Enter a user name.";

@@ -88,6 +88,10 @@ namespace View.Dialogs.Pages
             {
                 View.Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - Failed to ping the hostname for {1}:{2}", cFunc, machineName, ex.Message);
             }
+            finally
+            {
+                ping.Dispose();
+            }
             return returnFlag;
         }
 
@@ -227,6 +231,12 @@ namespace View.Dialogs.Pages
                             totalNodesAdded++;
                             _ComputerDetails_ItemList.Add(cd_item);
                         }
+                        else if (cd_item.RemoteConnect != null)
+                        {
+                            // The item is dropped, so its connection is released here.
+                            cd_item.RemoteConnect.WrapDisconnect();
+                            cd_item.RemoteConnect.WrapCleanup();
+                        }
                     }
                     else
                     {
@@ -268,8 +278,7 @@ namespace View.Dialogs.Pages
                         information = Strings.TEXT_AlreadyAddedForScan + alreadyAddedForScan;
                     }
 
-                    // These messages are concatenated, but the unreachable message below replaces
-                    // everything before it.
+                    // These messages are concatenated, the unreachable message included.
                     if (string.IsNullOrEmpty(Invalid) == false)
                     {
                         returnflag = false;
@@ -280,7 +289,7 @@ namespace View.Dialogs.Pages
                     if (string.IsNullOrEmpty(UnableToResolveIP) == false)
                     {
                         returnflag = false;
-                        information = Strings.TEXT_UnableToResolveIP + UnableToResolveIP;
+                        information = information + Strings.TEXT_UnableToResolveIP + UnableToResolveIP;
                     }
 
                     // The added count is appended, and the call counts as a success even if other

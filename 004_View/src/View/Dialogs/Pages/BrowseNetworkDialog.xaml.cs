@@ -53,8 +53,8 @@ namespace View.Dialogs.Pages
         private void okbutton_Click(object sender, RoutedEventArgs e)
         {
             // Only the first root node's children are walked; servers are read only beneath
-            // checked or partly checked domain nodes.
-            for (int i = 0; i < NetworkTreeViewList[0].Children.Count; i++)
+            // checked or partly checked domain nodes. A tree that failed to load picks none.
+            for (int i = 0; NetworkTreeViewList != null && NetworkTreeViewList.Count > 0 && i < NetworkTreeViewList[0].Children.Count; i++)
             {
                 TreeViewWithCheckBoxes.NetworkTreeViewModel domainViewModel = NetworkTreeViewList[0].Children[i];
                 if (domainViewModel.Node.GetType() == typeof(View.NetworkDomain))

@@ -106,6 +106,9 @@ namespace View.Dialogs.Pages
                 else
                 {
                     cd.State = MACHINE_STATE.VALID;
+                    // The connection only validated the credentials, so it is released too.
+                    cd.RemoteConnect.WrapDisconnect();
+                    cd.RemoteConnect.WrapCleanup();
                 }
             }
             return IsValid;
