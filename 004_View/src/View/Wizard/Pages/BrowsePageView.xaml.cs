@@ -79,9 +79,9 @@ namespace View.Wizard.Pages
                 }
 
 
-                // PDMERGE_DIR changes only when the folder exists and differs from the default
-                // path. Choosing the default again keeps whatever PDMERGE_DIR already holds.
-                if ((!tempMergeDirectory.Equals(Constants.PDMERGE_DIR_PATH) && Directory.Exists(tempMergeDirectory)))
+                // PDMERGE_DIR changes whenever the folder exists, so choosing the default again
+                // also moves it back under the default path.
+                if (Directory.Exists(tempMergeDirectory))
                 {
                     // Appends DateTime.Now.Ticks so that each pick gives a new subfolder name, for
                     // example "C:\Prints\ST_634512345678901234".
