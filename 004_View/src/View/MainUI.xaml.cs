@@ -48,7 +48,15 @@ namespace View
                 {
                     Log.LogMessage(LogLevel.DEBUG, "{0} - Creating a new mutex...{1}", methodname, ex.Message);
                     // Passing true gives this instance initial ownership of the new named mutex.
-                    mutex = new Mutex(true, "BEDeduplicationAssessmentTool.Mutex");
+                    // An instance that started at the same moment finds it already made, and
+                    // exits.
+                    bool createdNew;
+                    mutex = new Mutex(true, "BEDeduplicationAssessmentTool.Mutex", out createdNew);
+                    if (!createdNew)
+                    {
+                        MessageBox.Show(Constants.ERR_APP_SINGLE_INSTANCE, Constants.BEPT_APPNAME, MessageBoxButton.OK, MessageBoxImage.Hand);
+                        Environment.Exit(0);
+                    }
                 }
 
                 InitializeComponent();
