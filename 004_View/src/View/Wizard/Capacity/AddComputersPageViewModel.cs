@@ -39,10 +39,10 @@ namespace View.Wizard.Capacity
         internal override void InitPage()
         {
             HideLeftPanel = false;
-            // Every time the page is entered, the computers already listed are dropped. The
-            // include-local checkbox state is not reset here, so it can stay ticked with no local
-            // entry.
+            // Every time the page is entered, the computers already listed are dropped, and the
+            // include-local checkbox is cleared with them.
             ComputerItems.Clear();
+            IncludeCheckboxState = false;
         }
 
         internal override bool IsBackButtonEnabled()
@@ -226,8 +226,16 @@ namespace View.Wizard.Capacity
                     // second cancel skips computers already handled.
                     if (computer.RemoteConnect != null)
                     {
-                        computer.RemoteConnect.WrapDisconnect();
-                        computer.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            computer.RemoteConnect.WrapDisconnect();
+                            computer.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occured for {1} : {2} ", strContext, computer.Name, cleanupException.Message);
+                        }
                         computer.RemoteConnect = null;
                     }
                 }

@@ -258,8 +258,9 @@ namespace View.Wizard.Performance
         {
             this.HideLeftPanel = false;
             // Entering the page empties the shared list, so machines from an earlier pass are
-            // dropped.
+            // dropped, and clears the include-local checkbox with it.
             ComputerItems.Clear();
+            IncludeCheckboxState = false;
         }
         public override string PageHeader
         {
@@ -329,7 +330,7 @@ namespace View.Wizard.Performance
         #endregion
         /// <summary>
         /// Each open remote session is disconnected, then cleaned up, then dropped so it is not
-        /// closed twice. One exception stops the loop and leaves later sessions open.
+        /// closed twice. A session that fails to close is logged and the loop goes on.
         /// </summary>
         internal override void CancelAndCleanup()
         {
@@ -344,8 +345,16 @@ namespace View.Wizard.Performance
                 {
                     if (item.RemoteConnect != null)
                     {
-                        item.RemoteConnect.WrapDisconnect();
-                        item.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            item.RemoteConnect.WrapDisconnect();
+                            item.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", strWrap, item.Name, cleanupException.Message);
+                        }
                         item.RemoteConnect = null;
                     }
                 }

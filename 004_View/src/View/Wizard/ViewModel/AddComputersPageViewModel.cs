@@ -64,13 +64,13 @@ namespace View.Wizard.ViewModel
             return 1;
         }
         /// <summary>
-        /// Every visit empties the shared computer list, but the include-local checkbox is not
-        /// reset, so it can show checked while the local machine is no longer listed.
+        /// Every visit empties the shared computer list and clears the include-local checkbox.
         /// </summary>
         internal override void InitPage()
         {
             HideLeftPanel = false;
             ComputerItems.Clear();
+            IncludeCheckboxState = false;
 
         }
         internal override bool IsBackButtonEnabled()
@@ -260,8 +260,16 @@ namespace View.Wizard.ViewModel
                 {
                     if (comp.RemoteConnect != null)
                     {
-                        comp.RemoteConnect.WrapDisconnect();
-                        comp.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            comp.RemoteConnect.WrapDisconnect();
+                            comp.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(LogLevel.Error, "{0} - Exception occured for {1} : {2} ", method, comp.Name, cleanupException.Message);
+                        }
                         comp.RemoteConnect = null;
                     }
                 }
