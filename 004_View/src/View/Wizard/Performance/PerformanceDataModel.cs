@@ -584,7 +584,8 @@ namespace View.Wizard.Performance
             // every 2 s) and then for a fixed 8 s after discovery starts, so N servers take at
             // least about 8·N seconds.
             string to_log = ToString() + "::LaunchPerfAssessor";
-            bool anyFailure = true;
+            // Becomes true when any server fails to launch.
+            bool anyFailure = false;
             long ret_status = 0;
 
             try
@@ -653,13 +654,13 @@ namespace View.Wizard.Performance
                             }
 
                             // If the push fails, extraction and discovery are skipped for this
-                            // server, but ignoreMachine stays false, so the state is not set to
-                            // failed at Finalize.
+                            // server, and its state is set to failed at Finalize.
                             ret_status = performanceLauncher.WrapPushExecutableFile();
                             // check status here
                             if (0 != ret_status)
                             {
                                 Log.LogMessage(LogLevel.ERROR, "{0} - Failed to push machine discovery for computer: {1}, skipping extraction", to_log, machine.Name);
+                                ignoreMachine = true;
                                 goto Finalize;
                             }
                             Log.LogMessage(LogLevel.TRACE, "{0} -machine discovery pushed for computer: {1}", to_log, machine.Name);
@@ -738,6 +739,7 @@ namespace View.Wizard.Performance
                                 if (machine.ConnectUsingWMI.CreateProcess(machine_discovery_process, Parameters, out machine_discovery_processid) == false)
                                 {
                                     Log.LogMessage(LogLevel.ERROR, "{0} - Failed to get the process id of machine info discovery for remote server {1} }", to_log, machine.Name);
+                                    ignoreMachine = true;
                                     goto Finalize;
                                 }
                                 else
@@ -774,6 +776,7 @@ namespace View.Wizard.Performance
                         machine.State = MACHINE_STATE.PERF_LAUNCH_FAILED;
                         machine.StateRemark = Resources.Strings.Text_LaunchFailed;
                     }
+                    anyFailure |= (machine.State == MACHINE_STATE.PERF_LAUNCH_FAILED);
                 }
             }
             catch (Exception e)
@@ -781,6 +784,7 @@ namespace View.Wizard.Performance
                 // An exception here ends the loop, so the remaining servers are not launched and
                 // keep their earlier state.
                 Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured : {1}", to_log, e.Message);
+                anyFailure = true;
             }
             finally
             {
