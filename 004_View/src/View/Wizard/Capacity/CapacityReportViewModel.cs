@@ -324,8 +324,16 @@ namespace View.Wizard.Capacity
                 {
                     if (comp.RemoteConnect != null)
                     {
-                        comp.RemoteConnect.WrapDisconnect();
-                        comp.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            comp.RemoteConnect.WrapDisconnect();
+                            comp.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(LogLevel.Error, "{0} - Exception occured for {1} : {2} ", strCancelAndCleanup, comp.Name, cleanupException.Message);
+                        }
                         comp.RemoteConnect = null;
                     }
                 }

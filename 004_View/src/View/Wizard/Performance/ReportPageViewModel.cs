@@ -134,8 +134,16 @@ namespace View.Wizard.Performance
                     {
                         // Disconnect comes before cleanup. Nulling the reference afterwards makes
                         // a second cleanup pass skip this machine.
-                        item.RemoteConnect.WrapDisconnect();
-                        item.RemoteConnect.WrapCleanup();
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            item.RemoteConnect.WrapDisconnect();
+                            item.RemoteConnect.WrapCleanup();
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", functionName, item.Name, cleanupException.Message);
+                        }
                         item.RemoteConnect = null;
                     }
                 }
@@ -150,10 +158,9 @@ namespace View.Wizard.Performance
                     System.IO.Directory.CreateDirectory(Constants.BEPT_PERF_LOGS_DIR_PATH);
                 }
                 DirectoryInfo perfXmlDir = new DirectoryInfo(Constants.PERF_XML_DIR_PATH);
-                // GetFiles throws if the perf XML folder does not exist. The catch below then
-                // skips the recursive delete of the working folder, because everything here shares
-                // one try block.
-                foreach (FileInfo file in perfXmlDir.GetFiles())
+                // A missing perf XML folder has no files to archive, and the working folder is
+                // still deleted below.
+                foreach (FileInfo file in perfXmlDir.Exists ? perfXmlDir.GetFiles() : new FileInfo[0])
                 {
                     // Only non-empty result files are archived. Empty files are left out and
                     // disappear with the working folder.
@@ -170,8 +177,7 @@ namespace View.Wizard.Performance
             }
             catch (Exception catchException)
             {
-                // Any exception ends the whole cleanup. Machines after the failing one keep their
-                // logs and connections, and only the exception message is logged.
+                // Any other exception ends the cleanup, and only the exception message is logged.
                 Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured while clean up : {1} ", functionName, catchException.Message);
             }
         }

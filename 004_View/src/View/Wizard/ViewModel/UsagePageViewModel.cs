@@ -354,16 +354,23 @@ namespace View.Wizard.ViewModel
                     // again skips items that are already cleaned up.
                     if (item.RemoteConnect != null)
                     {
-                        item.RemoteConnect.WrapDisconnect();  // Logout and Disconnect 
-                        item.RemoteConnect.WrapCleanup();     // Cleanup OMI Env
+                        // One connection that fails to close is logged, and the loop goes on with the rest.
+                        try
+                        {
+                            item.RemoteConnect.WrapDisconnect();  // Logout and Disconnect 
+                            item.RemoteConnect.WrapCleanup();     // Cleanup OMI Env
+                        }
+                        catch (Exception cleanupException)
+                        {
+                            Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", methodname, item.Name, cleanupException.Message);
+                        }
                         item.RemoteConnect = null;
                     }
                 }
             }
             catch (Exception ex)
             {
-                // One exception stops the loop, so computers later in the collection keep their
-                // connections open. The exception is logged and not rethrown.
+                // The exception is logged and not rethrown.
                 Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured while clean up : {1} ", methodname, ex.Message);
             }
         }
