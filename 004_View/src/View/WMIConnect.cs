@@ -392,10 +392,9 @@ namespace View
             // ToString() of this object gives the type name, so the log prefix is the class name.
             String methodName = ToString() + "::" + "CreateProcess" + " ";
             uProcessId = 0;
+            System.Globalization.CultureInfo originalCultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
-                
-                System.Globalization.CultureInfo originalCultureInfo = System.Threading.Thread.CurrentThread.CurrentCulture;
                 // Will hit a environment-dependent issue if not converted to English - US
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US"); 
                 Log.LogMessage(LogLevel.INFO, @" {0} culture infor : before {1}, after = {2}", methodName, originalCultureInfo.EnglishName, System.Threading.Thread.CurrentThread.CurrentCulture.EnglishName);
@@ -434,9 +433,8 @@ namespace View
                     }
                     Log.LogMessage(LogLevel.INFO,"{0} : Trying to launch process = {1}",methodName,strProcessNamewithAbsolutePath);
                     Log.LogMessage(LogLevel.INFO,"{0} : Process arguments are = {1}",methodName,strarguments);
-                    // The path is not quoted, so a path that contains spaces is split by the
-                    // remote command-line parser.
-                    InputArgument["CommandLine"] = strProcessNamewithAbsolutePath + " " + strarguments;
+                    // The path is quoted, so a path that contains spaces stays one program name.
+                    InputArgument["CommandLine"] = "\"" + strProcessNamewithAbsolutePath + "\" " + strarguments;
                     InputArgument["ProcessStartupInformation"] = startupConfigurationclass;
                     ManagementBaseObject retObject = ProcessClass.InvokeMethod("Create", InputArgument, null);
                     if (retObject == null)
@@ -469,6 +467,11 @@ namespace View
             catch (Exception ex)
             {
                 Log.LogMessage(LogLevel.SEVERE, @"{0} - A exception occured Error: {1}", methodName, ex.Message);
+            }
+            finally
+            {
+                // The caller's culture is restored on every path.
+                System.Threading.Thread.CurrentThread.CurrentCulture = originalCultureInfo;
             }
             return status;
         }
