@@ -89,7 +89,6 @@ namespace Telemetry
 						}
 					}
 					response.Close();
-					requestStream = null;
 				}
 				finally
 				{
