@@ -72,7 +72,7 @@ namespace WrapDLL
         private readonly string m_arguments;
 
         /// <summary>
-        /// program: a file name in the working folder, or a full path; arguments are given to it
+        /// program: a file name in the executable's folder, or a full path; arguments are given to it
         /// when it runs.
         /// </summary>
         public WrapRemotePushAndExecute(string machine, string program, string arguments, string logInfo)
@@ -92,7 +92,7 @@ namespace WrapDLL
         {
             try
             {
-                string source = Path.GetFullPath(m_program);
+                string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, m_program));
                 if (!string.Equals(source, Path.GetFullPath(PushedPath), StringComparison.OrdinalIgnoreCase))
                 {
                     File.Copy(source, PushedPath, true);

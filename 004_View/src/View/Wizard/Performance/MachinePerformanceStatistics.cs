@@ -23,7 +23,7 @@ namespace View.Wizard.Performance
             IsVirtual = machine.VM ? YES : NO;
             BEDebugKeySet = Status(machine.BEDebugKeySet, false);
 
-            bool hclLoaded = HCL.LoadXMLConfigFile(Constants.HARDWARE_COMPATIBILITY_FILE);
+            bool hclLoaded = HCL.LoadXMLConfigFile(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Constants.HARDWARE_COMPATIBILITY_FILE));
             EnvironmentPerfStats = GetEnvironmentStatistics(machine);
             HardwarePerfStats = new HardwarePerformanceStatistics
             {
