@@ -151,11 +151,11 @@ namespace View
                     Log.LogMessage(LogLevel.INFO, " {0} Module {1}", szCaller, Module);
                     AddTelemetryData(MODULE, Module);
 
-                    // Version dots become underscores, then "_0" becomes "_" to drop leading
-                    // zeros, e.g. "1.05.02" gives "BEDAT_1_05_02" and then "BEDAT_1_5_2".
+                    // Version dots become underscores, then leading zeros are dropped from each
+                    // part, e.g. "1.05.0" gives "BEDAT_1_05_0" and then "BEDAT_1_5_0".
                     Mgenerated = "BEDAT_" + Version;
                     Mgenerated = Mgenerated.Replace(".", "_");
-                    Mgenerated = Mgenerated.Replace("_0", "_");
+                    Mgenerated = System.Text.RegularExpressions.Regex.Replace(Mgenerated, "_0+(?=[0-9])", "_");
                     AddTelemetryData(ERROR, Mgenerated);
 
                     Log.LogMessage(LogLevel.INFO, " {0} Os_Name {1}", szCaller, item.Os_Caption);
@@ -357,7 +357,7 @@ namespace View
                     // Same version transform as the dedup report, under the BECMT prefix.
                     Mgenerated = "BECMT_" + Version;
                     Mgenerated = Mgenerated.Replace(".", "_");
-                    Mgenerated = Mgenerated.Replace("_0", "_");
+                    Mgenerated = System.Text.RegularExpressions.Regex.Replace(Mgenerated, "_0+(?=[0-9])", "_");
                     AddTelemetryData(ERROR, Mgenerated);
 
                     Log.LogMessage(LogLevel.INFO, " {0} Os_Name {1}", szCaller, item.Os_Name);
@@ -506,7 +506,7 @@ namespace View
                     // Same version transform as the other reports, under the BEPAT prefix.
                     Mgenerated = "BEPAT_" + Version;
                     Mgenerated = Mgenerated.Replace(".", "_");
-                    Mgenerated = Mgenerated.Replace("_0", "_");
+                    Mgenerated = System.Text.RegularExpressions.Regex.Replace(Mgenerated, "_0+(?=[0-9])", "_");
                     AddTelemetryData(ERROR, Mgenerated);
 
                     Log.LogMessage(LogLevel.INFO, " {0} Os_Name {1}", szCaller, machine.OS);
