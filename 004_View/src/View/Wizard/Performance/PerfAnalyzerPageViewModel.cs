@@ -478,6 +478,11 @@ namespace View.Wizard.Performance
                             }
                         }
                     }
+                    catch (Exception copyException)
+                    {
+                        // The machine's connection and the other machines are still cleaned up.
+                        Log.LogMessage(LogLevel.ERROR, "{0} - Failed to copy logs for computer {1} : {2} ", METHOD, item.Name, copyException.Message);
+                    }
                     finally
                     {
                         if (WrapOut != null)

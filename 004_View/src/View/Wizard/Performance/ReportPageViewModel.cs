@@ -96,6 +96,10 @@ namespace View.Wizard.Performance
                 // For each remote PC, pulling the debug logs
                 foreach (ComputerDetails_Item item in _performanceData.ComputerItemsCollection)
                 {
+                    // A machine whose logs fail to copy is logged, and its connection and the
+                    // other machines are still cleaned up.
+                    try
+                    {
                     using (remoteConnect = new WrapRemotePushAndExecute(item.Name, item.GetPerfLauncherExeName(), String.Empty, (string)System.Windows.Application.Current.Properties["LogInformation"]))
                     {
                         if (null == remoteConnect)
@@ -127,6 +131,11 @@ namespace View.Wizard.Performance
                                 remoteConnect.WrapDeleteResultDirectory(item.GetDebugLogUNCPath(), true);
                             }
                         }
+                    }
+                    }
+                    catch (Exception copyException)
+                    {
+                        Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Failed to copy logs for computer {1} : {2} ", functionName, item.Name, copyException.Message);
                     }
 
                     // Close Connections to UNC Paths
