@@ -17,15 +17,12 @@ namespace UI
         /// </summary>
         private void App_Startup(object sender, StartupEventArgs e)
         {
-            // Log folder is built from SYSTEMROOT, not the user temp path, so it matches the
-            // system-wide TEMP folder the exit code removes.
-            string TEMP_DIR_PATH = System.Environment.GetEnvironmentVariable("SYSTEMROOT") + @"\TEMP\BEPT_LOGS\";
-
             // Ignore delete option for extracting PDMerge as it is not removed while deleting.
             Properties["LogInformation"] = "--extract-dir-nodelete";
 
+            // The log folder is the one under SYSTEMROOT\TEMP that the exit code removes.
             var logger = new WrapLogger.WrapLogger("UI", LogLevel.INFORMATION,
-                        TEMP_DIR_PATH, true);
+                        View.Constants.BEPT_LOGS_DIR_PATH, true);
             Properties["WrapLogger"] = logger;
             // Starts false; when it becomes true, the exit code keeps the extraction and log
             // folders.
