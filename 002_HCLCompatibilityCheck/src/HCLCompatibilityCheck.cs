@@ -8,7 +8,7 @@ namespace HCLCompatibilityCheck
 {
     public class HCLCompatibilityCheck
     {
-        private static XElement xmlReader = null;
+        private static XElement hclRoot = null;
         
         public static bool LoadXMLConfigFile(string strXMLFile)
         {
@@ -22,7 +22,7 @@ namespace HCLCompatibilityCheck
                 {
                     // The loaded tree is shared by every other method; if loading fails it keeps
                     // whatever tree was loaded before, or stays null.
-                    xmlReader = XElement.Load(strXMLFile);
+                    hclRoot = XElement.Load(strXMLFile);
                     retValue = true;
                 }
                 catch (Exception ex)
@@ -41,9 +41,9 @@ namespace HCLCompatibilityCheck
             {
                 try
                 {
-                    // If no file has loaded, xmlReader is null and this throws; the caught
+                    // If no file has loaded, hclRoot is null and this throws; the caught
                     // exception leaves the result null.
-                    XElement information = xmlReader.Element("Information");
+                    XElement information = hclRoot.Element("Information");
                     if (information != null)
                     {
                         // An Information element without BEVersion throws here and also yields
@@ -69,7 +69,7 @@ namespace HCLCompatibilityCheck
                 try
                 {
                     LogObj.WriteLog(LogLevel.TRACE, " {0} - {1} ", functionName, "Started");
-                    XElement information = xmlReader.Element("Information");
+                    XElement information = hclRoot.Element("Information");
                     if (information != null)
                     {
                         // A missing HCLDate element throws and yields null; the date is returned
@@ -93,12 +93,12 @@ namespace HCLCompatibilityCheck
             {
                 try
                 {
-                    IEnumerable<XElement> manufactLst = xmlReader.Descendants("DiskManufacturer");
+                    IEnumerable<XElement> manufactLst = hclRoot.Descendants("DiskManufacturer");
                     // Match is substring and case-insensitive in one direction: the device make
                     // must contain the listed Name, so "Seagate ST3000" matches a Name of
                     // "seagate". A Name attribute of "" matches every make.
-                    IEnumerable<XElement> manufacturer = manufactLst.Where(Manufacturer => (DiskMake.ToLower().Contains(Manufacturer.Attribute("Name").Value.ToLower())));
-                    if ((manufacturer != null) && (manufacturer.Count()>0))
+                    IEnumerable<XElement> matches = manufactLst.Where(manufacturer => (DiskMake.ToLower().Contains(manufacturer.Attribute("Name").Value.ToLower())));
+                    if ((matches != null) && (matches.Count()>0))
                     {
                         retValue = true;
                     }
@@ -119,12 +119,12 @@ namespace HCLCompatibilityCheck
             {
                 try
                 {
-                    IEnumerable<XElement> manufactLst = xmlReader.Descendants("TapeManufacturer");
+                    IEnumerable<XElement> manufactLst = hclRoot.Descendants("TapeManufacturer");
                     // Same rule as disk matching: the tape make must contain the listed Name,
                     // ignoring case, so an empty Name matches every make and a missing Name makes
                     // the check return false.
-                    IEnumerable<XElement> manufacturer = manufactLst.Where(Manufacturer => (TapeMake.ToLower().Contains(Manufacturer.Attribute("Name").Value.ToLower())));
-                    if ((manufacturer != null) && (manufacturer.Count()>0))
+                    IEnumerable<XElement> matches = manufactLst.Where(manufacturer => (TapeMake.ToLower().Contains(manufacturer.Attribute("Name").Value.ToLower())));
+                    if ((matches != null) && (matches.Count()>0))
                         {
                         retValue = true;
                     }
