@@ -19,16 +19,12 @@ namespace Telemetry
 			retval = RETURN_SUCCESS;
 			try
 			{
-				string internalUrl, externalUrl;
-				internalUrl = INTERNAL_TELEMETRY_URL;
-				externalUrl = EXTERNAL_TELEMETRY_URL;
-
-				retval = TransmitMessage(internalUrl, strTelemetryData);
+				retval = TransmitMessage(INTERNAL_TELEMETRY_URL, strTelemetryData);
 				// The external server is tried only when the internal attempt returns a nonzero
 				// code, and its result replaces the internal one.
 				if (retval != RETURN_SUCCESS)
 				{
-					retval = TransmitMessage(externalUrl, strTelemetryData);
+					retval = TransmitMessage(EXTERNAL_TELEMETRY_URL, strTelemetryData);
 				}
 			}
 			catch (Exception)
@@ -39,21 +35,19 @@ namespace Telemetry
 			}
 		}//SendTelemetry
 
-		private static int TransmitMessage(string webAddress, string buf)
+		private static int TransmitMessage(string webAddress, string telemetryData)
 		{
-			int localValue = 0;
+			int result = RETURN_SUCCESS;
 			try
 			{
 				//setup the object that is going to send an HTTP Post message containing our data.
-				WebRequest telemetryMessageSender;
-				telemetryMessageSender = WebRequest.Create(webAddress);
+				WebRequest telemetryMessageSender = WebRequest.Create(webAddress);
 
 				//allocate a stream to hold the data that we want to send.
-				System.IO.Stream requestStream = null;
+				Stream requestStream = null;
 
 				//convert the data into a array of Bytes using UTF-8 format.
-				byte[] telemetryMessageRawBuffer;
-				telemetryMessageRawBuffer = Encoding.UTF8.GetBytes(buf);
+				byte[] telemetryMessageRawBuffer = Encoding.UTF8.GetBytes(telemetryData);
 
 				//setup the HTTP Post object
 				telemetryMessageSender.Method = "POST";
@@ -68,7 +62,7 @@ namespace Telemetry
 					requestStream.Write(telemetryMessageRawBuffer, 0, telemetryMessageRawBuffer.Length);
 
 					WebResponse response = telemetryMessageSender.GetResponse();
-					System.IO.Stream dataStream = null;
+					Stream dataStream = null;
 					try
 					{
 						dataStream = response.GetResponseStream();
@@ -77,7 +71,7 @@ namespace Telemetry
 							// The reader now owns the response stream and closes it, so clearing
 							// this stops the finally block from disposing it a second time.
 							dataStream = null;
-							string responseFromServer = reader.ReadToEnd();
+							reader.ReadToEnd();
 						}
 					}
 					finally
@@ -99,17 +93,17 @@ namespace Telemetry
 					}
 				}
 			}
-			catch (System.Net.WebException e)
+			catch (WebException)
 			{
 				// GetResponse also throws WebException for an error status from the server, so
 				// that case counts as a network error.
-				localValue = RETURN_WEB_EXCEPTION;
+				result = RETURN_WEB_EXCEPTION;
 			}
-			catch (SystemException e)
+			catch (SystemException)
 			{
-				localValue = RETURN_SYSTEM_EXCEPTION;
+				result = RETURN_SYSTEM_EXCEPTION;
 			}
-			return localValue;
+			return result;
 		}//TransmitMessage
 
 	}//Class
