@@ -104,7 +104,7 @@ namespace View
             //File System
             if (ResourceName.Equals("FileSystem", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (Osid == 5)
+                if (Osid == (int)Structures.RESOURCE_OSID.FILESYSTEM)
                 {
                     ret = true;
                 }
@@ -112,8 +112,8 @@ namespace View
                 //SQL
             else if (ResourceName.Equals("SQL Server", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (Osid == 16 ||
-                    Osid == 8)
+                if (Osid == (int)Structures.RESOURCE_OSID.SQLSERVER ||
+                    Osid == (int)Structures.RESOURCE_OSID.SQLSERVER2)
                 {
                     ret = true;
                 }
@@ -121,8 +121,8 @@ namespace View
                 //Exchange
             else if (ResourceName.Equals("Exchange", StringComparison.CurrentCultureIgnoreCase))
             {
-                if (Osid == 35 ||
-                    Osid == 48)
+                if (Osid == (int)Structures.RESOURCE_OSID.EXCHANGE ||
+                    Osid == (int)Structures.RESOURCE_OSID.EXCHANGE2010)
                 {
                     ret = true;
                 }
@@ -201,28 +201,28 @@ namespace View
                 // Find which byte format to save bytes in
                 if (bytevalue >= 1024d * 1024 * 1024 * 1024 * 1024)
                 {
-                    formattedBytes = (double)bytevalue / 1024 / 1024 / 1024 / 1024 / 1024;
+                    formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024 / 1024;
                     bytformat = Structures.BYTES_FORMAT.PB;
                 }
                 else if (bytevalue >= 1024d * 1024 * 1024 * 1024)
                 {
-                    formattedBytes = (double)bytevalue / 1024 / 1024 / 1024 / 1024;
+                    formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024;
                     bytformat = Structures.BYTES_FORMAT.TB;
                 }
                 else if (bytevalue >= 1024 * 1024 * 1024)
                 {
-                    formattedBytes = (double)bytevalue / 1024 / 1024 / 1024;
+                    formattedBytes = bytevalue / 1024 / 1024 / 1024;
                     bytformat = Structures.BYTES_FORMAT.GB;
                 }
                 else if (bytevalue >= 1024 * 1024)
                 {
-                    formattedBytes = (double)bytevalue / 1024 / 1024;
+                    formattedBytes = bytevalue / 1024 / 1024;
                     bytformat = Structures.BYTES_FORMAT.MB;
                 }
                 else if (bytevalue >= 1024)
                 {
                     //Convert to KB
-                    formattedBytes = (double)bytevalue / 1024;
+                    formattedBytes = bytevalue / 1024;
                     // For example, 1536 bytes gives 1.5 KB.
                     bytformat = Structures.BYTES_FORMAT.KB;
                 }
@@ -259,23 +259,23 @@ namespace View
                 // Find which byte format to save bytes in
                 if (megabytevalue >= 1024d * 1024 * 1024 * 1024)
                 {
-                    formattedMegabytes = (double)megabytevalue / 1024 / 1024 / 1024 / 1024;
+                    formattedMegabytes = megabytevalue / 1024 / 1024 / 1024 / 1024;
                     bytformat = Structures.BYTES_FORMAT.EB;
                 }
                 else if (megabytevalue >= 1024 * 1024 * 1024)
                 {
-                    formattedMegabytes = (double)megabytevalue / 1024 / 1024 / 1024;
+                    formattedMegabytes = megabytevalue / 1024 / 1024 / 1024;
                     bytformat = Structures.BYTES_FORMAT.PB;
                 }
                 else if (megabytevalue >= 1024 * 1024)
                 {
-                    formattedMegabytes = (double)megabytevalue / 1024 / 1024;
+                    formattedMegabytes = megabytevalue / 1024 / 1024;
                     bytformat = Structures.BYTES_FORMAT.TB;
                 }
                 else if (megabytevalue >= ( 1024))
                 {
                     //Convert to GB
-                    formattedMegabytes = (double)megabytevalue / 1024;
+                    formattedMegabytes = megabytevalue / 1024;
                     // For example, 2048 MB gives 2 GB, and 1536 MB gives 1.5 GB.
                     bytformat = Structures.BYTES_FORMAT.GB;
                 }
@@ -313,28 +313,28 @@ namespace View
                 {
                     case Structures.BYTES_FORMAT.YB:
                         // Very small results round to 0 after the two-decimal step.
-                        formattedBytes = (double)bytevalue / 1024 / 1024 / 1024 / 1024 / 1024 / 1024 / 1024 / 1024;
+                        formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024 / 1024 / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.ZB:
-                        formattedBytes = (double)bytevalue / 1024 / 1024 / 1024 / 1024 / 1024 / 1024 / 1024;
+                        formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024 / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.EB:
-                        formattedBytes = (double)bytevalue / 1024 / 1024 / 1024 / 1024 / 1024 / 1024;
+                        formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.PB:
-                        formattedBytes = (double)bytevalue / 1024 / 1024 / 1024 / 1024 / 1024;
+                        formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.TB:
-                        formattedBytes = (double)bytevalue / 1024 / 1024 / 1024 / 1024;
+                        formattedBytes = bytevalue / 1024 / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.GB:
-                        formattedBytes = (double)bytevalue / 1024 / 1024 / 1024;
+                        formattedBytes = bytevalue / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.MB:
-                        formattedBytes = (double)bytevalue / 1024 / 1024;
+                        formattedBytes = bytevalue / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.KB:
-                        formattedBytes = (double)bytevalue / 1024;
+                        formattedBytes = bytevalue / 1024;
                         break;
                     case Structures.BYTES_FORMAT.B:
                         formattedBytes = bytevalue;
@@ -368,16 +368,16 @@ namespace View
                 switch (bytformat)
                 {
                     case Structures.BYTES_FORMAT.EB:
-                        formattedMegabytes = (double)megabytevalue / 1024 / 1024 / 1024 / 1024;
+                        formattedMegabytes = megabytevalue / 1024 / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.PB:
-                        formattedMegabytes = (double)megabytevalue / 1024 / 1024 / 1024;
+                        formattedMegabytes = megabytevalue / 1024 / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.TB:
-                        formattedMegabytes = (double)megabytevalue / 1024 / 1024;
+                        formattedMegabytes = megabytevalue / 1024 / 1024;
                         break;
                     case Structures.BYTES_FORMAT.GB:
-                        formattedMegabytes = (double)megabytevalue / 1024;
+                        formattedMegabytes = megabytevalue / 1024;
                         break;
                     case Structures.BYTES_FORMAT.MB:
                         formattedMegabytes = megabytevalue;
@@ -601,22 +601,22 @@ namespace View
                     // The multiplier is 1024^4, since one EB is 1024^4 MB. For example, "1EB"
                     // gives 1099511627776.
                     case 'E': // EB type
-                        double giga = Convert.ToDouble(strVal);
-                        ResultantBytes = (ulong)((giga) * 1024 * 1024 * 1024 * 1024);
+                        double exabytes = Convert.ToDouble(strVal);
+                        ResultantBytes = (ulong)(exabytes * 1024 * 1024 * 1024 * 1024);
                         break;
                     case 'P':
-                        double mega = Convert.ToDouble(strVal);
-                        ResultantBytes = (ulong)((mega) * 1024 * 1024 * 1024);
+                        double petabytes = Convert.ToDouble(strVal);
+                        ResultantBytes = (ulong)(petabytes * 1024 * 1024 * 1024);
                         break;
                     case 'T': // TB type
-                        double kilo = Convert.ToDouble(strVal);
+                        double terabytes = Convert.ToDouble(strVal);
                         // For example, "1.5TB" gives 1.5 * 1048576 = 1572864 MB.
-                        ResultantBytes = (ulong)((kilo) * 1024 * 1024);
+                        ResultantBytes = (ulong)(terabytes * 1024 * 1024);
                         break;
                     case 'G': // gb type
-                        double bytes = Convert.ToDouble(strVal);
+                        double gigabytes = Convert.ToDouble(strVal);
                         // For example, "10GB" gives 10240 MB.
-                        ResultantBytes = (ulong)(bytes * 1024);
+                        ResultantBytes = (ulong)(gigabytes * 1024);
                         break;
 
                     case 'M':
@@ -625,15 +625,15 @@ namespace View
                         ResultantBytes = (ulong)megabytes;
                         break;
                     case 'K': // kb type
-                        double truncval8 = Convert.ToDouble(strVal);
+                        double kilobytes = Convert.ToDouble(strVal);
                         // The result is truncated, so "512KB" gives 0 and "2048KB" gives 2.
-                        ResultantBytes = (ulong)(truncval8 / 1024);
+                        ResultantBytes = (ulong)(kilobytes / 1024);
                         break;
                     default:
                         // Format could not be matched., might be a BYTES type
                         strVal = formatedStr.Substring(0, formatedStr.Length - 1);
-                        double truncval = Convert.ToDouble(strVal);
-                        ResultantBytes = (ulong)(truncval / (1024 * 1024));
+                        double bytes = Convert.ToDouble(strVal);
+                        ResultantBytes = (ulong)(bytes / (1024 * 1024));
                         break;
                 }
             }
@@ -675,40 +675,40 @@ namespace View
                 switch (secondlast)
                 {
                     case 'E': // EB type
-                        double giga = Convert.ToDouble(strVal);
+                        double exabytes = Convert.ToDouble(strVal);
                         // The cast from double truncates any fraction. A product beyond the ulong
                         // range makes the cast result unspecified in the default unchecked
                         // context.
-                        ResultantBytes = (ulong)((giga) * 1024 * 1024 * 1024 * 1024 * 1024 * 1024);
+                        ResultantBytes = (ulong)(exabytes * 1024 * 1024 * 1024 * 1024 * 1024 * 1024);
                         break;
                     case 'P':
-                        double mega = Convert.ToDouble(strVal);
-                        ResultantBytes = (ulong)((mega) * 1024 * 1024 * 1024 * 1024 * 1024);
+                        double petabytes = Convert.ToDouble(strVal);
+                        ResultantBytes = (ulong)(petabytes * 1024 * 1024 * 1024 * 1024 * 1024);
                         break;
                     case 'T': // TB type
-                        double kilo = Convert.ToDouble(strVal);
-                        ResultantBytes = (ulong)((kilo) * 1024 * 1024 * 1024 * 1024);
+                        double terabytes = Convert.ToDouble(strVal);
+                        ResultantBytes = (ulong)(terabytes * 1024 * 1024 * 1024 * 1024);
                         break;
                     case 'G': // gb type
-                        double bytes = Convert.ToDouble(strVal);
+                        double gigabytes = Convert.ToDouble(strVal);
                         // For example, "1.5GB" gives 1610612736 bytes.
-                        ResultantBytes = (ulong)(bytes * 1024 * 1024 * 1024);
+                        ResultantBytes = (ulong)(gigabytes * 1024 * 1024 * 1024);
                         break;
                     case 'K': // kb type
-                        double megabytes = Convert.ToDouble(strVal);
+                        double kilobytes = Convert.ToDouble(strVal);
                         // For example, "10KB" gives 10240 bytes.
-                        ResultantBytes = (ulong)(megabytes * 1024);
+                        ResultantBytes = (ulong)(kilobytes * 1024);
                         break;
 
                     case 'M':
-                        double truncval = Convert.ToDouble(strVal);
-                        ResultantBytes = (ulong)(truncval * 1024 * 1024);
+                        double megabytes = Convert.ToDouble(strVal);
+                        ResultantBytes = (ulong)(megabytes * 1024 * 1024);
                         break;
                     default:
                         // Format could not be matched., might be a BYTES type
                         strVal = formatedStr.Substring(0, formatedStr.Length - 1);
-                        double truncval8 = Convert.ToDouble(strVal);
-                        ResultantBytes = (ulong)(truncval8);
+                        double bytes = Convert.ToDouble(strVal);
+                        ResultantBytes = (ulong)(bytes);
                         break;
                 }
             }

@@ -51,8 +51,8 @@ namespace View
                         // The weekly percent is spread over seven days and applied to the current
                         // size, so growth compounds. Example: 10 percent on 7000 MB gives 100 MB
                         // the first day and 101 MB the next.
-                        ulong dataChange = checked ((ulong)((_UsageInfo.PercentChangeInData / 100.0 / 7.0) * fullData));
-                        Log.LogMessage(LogLevel.TRACE, "{0} - Change in day {1} is {2}", FUNCTION_NAME, dy, (ulong)dataChange);
+                        ulong dataChange = checked ((ulong)((_UsageInfo.PercentChangeInData / 100.0 / Constants.DAYS_IN_A_WEEK) * fullData));
+                        Log.LogMessage(LogLevel.TRACE, "{0} - Change in day {1} is {2}", FUNCTION_NAME, dy, dataChange);
                         // Daily change is treated as growth, so the data size only increases.
                         fullData = checked(fullData + dataChange);
                         Log.LogMessage(LogLevel.TRACE, "{0} - Cum Actual data size after day {1} is {2}", FUNCTION_NAME, dy, fullData);
@@ -207,10 +207,10 @@ namespace View
                     break;
                 case View.Structures.RETENTION_OPTION.MONTHS:
                     int ret = _UsageInfo.RetPeriod.Retention_Value;
-                    multiplyfactor = (ulong) (((ret / 12) * 52) + ((ret % 12 / 3) *13) + ((ret % 12 % 3) * 4.3));
+                    multiplyfactor = (ulong) (((ret / Constants.MONTHS_IN_YEAR) * Constants.WEEKS_IN_YEAR) + ((ret % Constants.MONTHS_IN_YEAR / Constants.MONTHS_IN_QUARTER) * Constants.WEEKS_IN_QUARTER) + ((ret % Constants.MONTHS_IN_YEAR % Constants.MONTHS_IN_QUARTER) * Constants.WEEKS_IN_MONTH));
                     break;
                 case View.Structures.RETENTION_OPTION.YEARS:
-                    multiplyfactor = (ulong) (_UsageInfo.RetPeriod.Retention_Value * 52);
+                    multiplyfactor = (ulong) (_UsageInfo.RetPeriod.Retention_Value * Constants.WEEKS_IN_YEAR);
                     break;
                 default:
                     Log.LogMessage(LogLevel.TRACE, "{0} - Default case for Retention Period", FUNCTION_NAME);
@@ -234,10 +234,10 @@ namespace View
                     incrementValue = 1;
                     break;
                 case View.Structures.RETENTION_OPTION.MONTHS:
-                    incrementValue = 4.3;
+                    incrementValue = Constants.WEEKS_IN_MONTH;
                     break;
                 case View.Structures.RETENTION_OPTION.YEARS:
-                    incrementValue = 52;
+                    incrementValue = Constants.WEEKS_IN_YEAR;
                     break;
                 default:
                     incrementValue = 1;
@@ -273,20 +273,20 @@ namespace View
 
                 double incrementValue = GetIncrementValue();
 
-                double tmp = incrementValue;
+                double weeks = incrementValue;
            
                 // Cleared only after the inputs pass their checks, so an early return keeps the
                 // old contents.
                 out_records.Clear();
 
-                // Truncating tmp means month steps of 4.3 yield 4, 8, 12, 17 weeks. A year of
+                // Truncating weeks means month steps of 4.3 yield 4, 8, 12, 17 weeks. A year of
                 // months counts 52 weeks but its steps only 51.6, so the count is capped at one
                 // point per retention unit.
-                while ((ulong)tmp <= multiplyfactor && out_records.Count < _UsageInfo.RetPeriod.Retention_Value)
+                while ((ulong)weeks <= multiplyfactor && out_records.Count < _UsageInfo.RetPeriod.Retention_Value)
                 {
                     View.Structures.DedupMegabytesRecord record = new View.Structures.DedupMegabytesRecord();
 
-                    View.Structures.DedupMegabytesRecord returnrecord = GetTotalBackupDataforRetentionPeriod(ip_dedup_record, checked((ulong)tmp));
+                    View.Structures.DedupMegabytesRecord returnrecord = GetTotalBackupDataforRetentionPeriod(ip_dedup_record, checked((ulong)weeks));
 
                     record.ProcessedMegabytes = returnrecord.ProcessedMegabytes;
 
@@ -306,7 +306,7 @@ namespace View
 
                     out_records.Add(record);
 
-                    tmp += incrementValue;
+                    weeks += incrementValue;
                 }
             }
             catch (System.OverflowException exception)
