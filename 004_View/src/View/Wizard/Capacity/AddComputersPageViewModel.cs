@@ -195,7 +195,7 @@ namespace View.Wizard.Capacity
             // This goes through the setter. With false it only removes a local entry, and the list
             // from the shared model may already hold one.
             IncludeCheckboxState = false;
-            ContextID = "#v79979004";
+            ContextID = Constants.ContextIDs.CR_AddServersPage;
 
             // The default view is shared by every binding to this collection, so its current item
             // follows the list's selection.

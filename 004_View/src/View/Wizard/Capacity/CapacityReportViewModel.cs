@@ -70,7 +70,7 @@ namespace View.Wizard.Capacity
             HideCancelButton = true;
             HideBackButton = false;
             _capacityData = capacityData;
-            ContextID = "#v72350938";
+            ContextID = Constants.ContextIDs.CR_ReportPage;
         }
         #endregion
         #region Overriden Properties and Methods

@@ -78,7 +78,7 @@ namespace View.Wizard.Capacity
             HideBackButton = false;
             HideCancelButton = false;
 
-            ContextID = "#v79979004";
+            ContextID = Constants.ContextIDs.CR_AddResourcesPage;
 
         }
 

@@ -314,7 +314,7 @@ namespace View.Wizard.Performance
             // Set before the list view exists; false removes no entry because the list holds no
             // match yet.
             IncludeCheckboxState = false;
-            this.ContextID = "#v79979914";
+            this.ContextID = Constants.ContextIDs.PA_AddServersPage;
             // The default view is shared with any control bound to this collection, so its current
             // item follows the grid selection.
             _computerlistView = CollectionViewSource.GetDefaultView(this.ComputerItems);

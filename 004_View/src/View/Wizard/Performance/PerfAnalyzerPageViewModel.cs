@@ -115,7 +115,7 @@ namespace View.Wizard.Performance
             // Raises PropertyChanged before any view is bound.
             IsAnalysisCompleted = false;
 
-            ContextID = "#v79979914";
+            ContextID = Constants.ContextIDs.PA_AnalyzerPage;
 
             bw = new BackgroundWorker();
             // ProgressChanged and RunWorkerCompleted are raised on the thread that called

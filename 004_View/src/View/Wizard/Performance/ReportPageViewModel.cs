@@ -45,7 +45,7 @@ namespace View.Wizard.Performance
             HideHomeButton = true;
             HideSettingsButton = true;
             _performanceData = performanceData;
-            ContextID = "#v79979951";
+            ContextID = Constants.ContextIDs.PA_ReportPage;
         }
 
         #endregion

@@ -42,7 +42,7 @@ namespace View.Wizard.ViewModel
             HidePageNumber = false;
             _dedupcollector = d;
             IncludeCheckboxState = false;
-            ContextID = "#v62088802";
+            ContextID = Constants.ContextIDs.DA_AddServersPage;
             // The default view tracks the selected row. That selection feeds CurrentValueofList,
             // which enables Modify and Remove.
             _computerlistView = CollectionViewSource.GetDefaultView(ComputerItems);

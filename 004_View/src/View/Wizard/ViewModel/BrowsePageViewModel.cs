@@ -29,7 +29,7 @@ namespace View.Wizard.ViewModel
             IsNextButtonSpecialName = true;
             _dedupCollector = d;
             HideCancelButton = false;
-            ContextID = "#v62088802";
+            ContextID = Constants.ContextIDs.DA_AddResourcesPage;
         }
 
         internal override int NextPageIndex()

@@ -38,7 +38,7 @@ namespace View.Wizard.ViewModel
                 HidePageNumber = true;
                 HideToolPanel = true;
                 // Context identifier passed to the wizard base; its meaning is not defined here.
-                ContextID = "#v79979290";
+                ContextID = Constants.ContextIDs.BEPT_EulaPage;
             }
             catch (Exception exception)
             {

@@ -50,7 +50,7 @@ namespace View.Wizard.ViewModel
             _dedupcollector = dedupcollector;
             // Identifier for this page's context; kept as a literal so it stays in step with
             // whatever resolves it.
-            ContextID = "#v66546063";
+            ContextID = Constants.ContextIDs.DA_ReportPage;
         }
         #endregion
 

@@ -245,7 +245,7 @@ namespace View.Wizard.ViewModel
             HideSettingsButton = true;
             HideCancelButton = false;
             dedupcollector = d;
-            ContextID = "#v62088836";
+            ContextID = Constants.ContextIDs.DA_StorageInformationPage;
 
             // Populate Policy Type Combobox
             IList<backuppolicy_item> policyCollection = new List<backuppolicy_item>();

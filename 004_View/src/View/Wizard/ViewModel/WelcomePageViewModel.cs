@@ -122,7 +122,7 @@ namespace View.Wizard.ViewModel
             CRTextPanelVisible = System.Windows.Visibility.Hidden;
             DATextPanelVisible = System.Windows.Visibility.Hidden;
             PATextPanelVisible = System.Windows.Visibility.Hidden;
-            ContextID = "#v79987560";
+            ContextID = Constants.ContextIDs.BEPT_WelcomePage;
         }
 
         public override string DisplayName
