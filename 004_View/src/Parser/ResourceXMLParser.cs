@@ -87,22 +87,22 @@ namespace Parser
                 ResourceList = new List<XMLResourceNode>();
                 foreach (XElement resource in resources)
                 {
-                    XMLResourceNode __node = new XMLResourceNode();
+                    XMLResourceNode node = new XMLResourceNode();
                     int OSID;
                     // A resource whose OSID does not parse is logged and dropped.
                     if (int.TryParse(resource.Element("OSID").Value, out OSID))
                     {
-                        __node.OSID = OSID;
-                        __node.Name = resource.Element("NAME").Value;
-                        __node.Size = 0;
+                        node.OSID = OSID;
+                        node.Name = resource.Element("NAME").Value;
+                        node.Size = 0;
                         // For OSID 16 and 8 the name is rebuilt from the part after the first
                         // backslash. For example, "HOST\INST" becomes "Microsoft SQL Server INST".
                         // A name with no backslash is kept whole after the prefix, because IndexOf
                         // returns -1 and nothing is removed.
-                        if (__node.OSID == 16 || __node.OSID == 8)
+                        if (node.OSID == (int)View.Structures.RESOURCE_OSID.SQLSERVER || node.OSID == (int)View.Structures.RESOURCE_OSID.SQLSERVER2)
                         {
                             // cut off the first part of the SQL Server Name
-                            __node.Name = "Microsoft SQL Server " + __node.Name.Remove(0, __node.Name.IndexOf('\\') + 1);
+                            node.Name = "Microsoft SQL Server " + node.Name.Remove(0, node.Name.IndexOf('\\') + 1);
                         }
 
                         
@@ -110,7 +110,7 @@ namespace Parser
                         IEnumerable<XElement> filesgroups = resource.Elements("FILE");
                         if (filesgroups != null)
                         {
-                            __node.PathList = new List<string>();
+                            node.PathList = new List<string>();
                             foreach (XElement file in filesgroups)
                             {
                                 ulong size = 0;
@@ -119,17 +119,17 @@ namespace Parser
                                 // itself is still kept.
                                 if (ulong.TryParse(file.Element("SIZE").Value, out size))
                                 {
-                                    __node.Size += size;
+                                    node.Size += size;
                                     // Leading and trailing backslashes are stripped, so these
                                     // paths are compared later without them.
-                                    __node.PathList.Add(file.Element("NAME").Value.Trim('\\'));
+                                    node.PathList.Add(file.Element("NAME").Value.Trim('\\'));
                                 }
                                 else
                                 {
                                     View.Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - invalid resource {1} size {2} ", cFunc,file.Element("NAME").Value, file.Element("SIZE").Value);
                                 }
                             }
-                            ResourceList.Add(__node);
+                            ResourceList.Add(node);
                         }
                        
                     }

@@ -48,7 +48,7 @@ namespace TreeViewWithCheckBoxes
             {
                 // OSID 5 is the id that the FILESYSTEM filter in LoadChildren selects. Only those
                 // nodes get the used-space suffix, and every other node shows its bare name.
-                if (_node.OSID == 5)
+                if (_node.OSID == (int)View.Structures.RESOURCE_OSID.FILESYSTEM)
                 {
                     // file system nodes show their used space in GB, or in a smaller unit when it rounds to zero GB
                     string diskSpaceUnits = View.Structures.BYTES_FORMAT.GB.ToString();
@@ -311,23 +311,23 @@ namespace TreeViewWithCheckBoxes
                                     break;
 
                                 case View.Structures.RESOURCE_TYPE_FILTER.FILESYSTEM:
-                                    if (resource.OSID == 5)
+                                    if (resource.OSID == (int)View.Structures.RESOURCE_OSID.FILESYSTEM)
                                     {
                                         shouldShowResource = true;
                                     }
                                     break;
 
                                 case View.Structures.RESOURCE_TYPE_FILTER.EXCHANGE:
-                                    if (resource.OSID == 35 ||
-                                        resource.OSID == 48)
+                                    if (resource.OSID == (int)View.Structures.RESOURCE_OSID.EXCHANGE ||
+                                        resource.OSID == (int)View.Structures.RESOURCE_OSID.EXCHANGE2010)
                                     {
                                         shouldShowResource = true;
                                     }
                                     break;
 
                                 case View.Structures.RESOURCE_TYPE_FILTER.SQL:
-                                    if (resource.OSID == 16 ||
-                                        resource.OSID == 8)
+                                    if (resource.OSID == (int)View.Structures.RESOURCE_OSID.SQLSERVER ||
+                                        resource.OSID == (int)View.Structures.RESOURCE_OSID.SQLSERVER2)
                                     {
                                         shouldShowResource = true;
                                     }

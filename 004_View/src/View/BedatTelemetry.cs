@@ -211,21 +211,21 @@ namespace View
                             // file-system resources sends F=1 twice. Unknown types add nothing.
                             switch (rdetails.OSID)
                             {
-                                case 5:
+                                case (int)RESOURCE_OSID.FILESYSTEM:
                                     {
                                         Log.LogMessage(LogLevel.DEBUG, " {0} F = Resource Type is FileSystem ", szCaller);
                                         AddTelemetryData(F, Convert.ToString(1));
                                         break;
                                     }
-                                case 8:
-                                case 16:
+                                case (int)RESOURCE_OSID.SQLSERVER2:
+                                case (int)RESOURCE_OSID.SQLSERVER:
                                     {
                                         Log.LogMessage(LogLevel.DEBUG, " {0} D = Resource Type is SQL ", szCaller);
                                         AddTelemetryData(D, Convert.ToString(1));
                                         break;
                                     }
-                                case 35:
-                                case 48:
+                                case (int)RESOURCE_OSID.EXCHANGE:
+                                case (int)RESOURCE_OSID.EXCHANGE2010:
                                     {
                                         Log.LogMessage(LogLevel.DEBUG, " {0} E = Resource Type is EXCH ", szCaller);
                                         AddTelemetryData(E, Convert.ToString(1));
@@ -406,7 +406,7 @@ namespace View
                             // matching resource.
                             switch(rdetails.OSID)
                             {
-                                case 5:
+                                case (int)RESOURCE_OSID.FILESYSTEM:
                                     {
                                         Log.LogMessage(LogLevel.DEBUG, " {0} C = Resource Type is FileSystem ", szCaller);
                                         AddTelemetryData(C, Convert.ToString(1));

@@ -147,7 +147,7 @@ namespace View.Wizard.Capacity
                         {
                             // Only valid resources with OSID 5 become rows; the code treats these
                             // as file systems.
-                            if (resInfo.IsValid && (resInfo.OSID == 5)) // if Resource is FileSystem
+                            if (resInfo.IsValid && (resInfo.OSID == (int)RESOURCE_OSID.FILESYSTEM)) // if Resource is FileSystem
                             {
                                 DataRow dr = _capacityData.ComputerCapacityDetailsTable.NewRow();
                                 dr[0] = comp.Name;

@@ -207,11 +207,11 @@ namespace View.Wizard.Capacity
 
                             foreach (TreeViewModel ResourceNode in MachineNode.Children)
                             {
-                                Parser.XMLResourceNode __node = ResourceNode.Node;
+                                Parser.XMLResourceNode node = ResourceNode.Node;
                                 Structures.ResourceDetails_Item ResourceItem = new Structures.ResourceDetails_Item();
-                                ResourceItem.Name = __node.Name;
-                                ResourceItem.OSID = __node.OSID;
-                                ResourceItem.Size = __node.Size; 
+                                ResourceItem.Name = node.Name;
+                                ResourceItem.OSID = node.OSID;
+                                ResourceItem.Size = node.Size; 
                                 ResourceItem.HostName = MachineItem.Name;
                                 ResourceItem.ResultUniquePath = MachineItem.UniqueResultPath;
                                 if (ResourceItem.SelectionList == null)
@@ -223,7 +223,7 @@ namespace View.Wizard.Capacity
                                     ResourceItem.SelectionList.Clear();
                                 }
 
-                                foreach (string _path in __node.PathList)
+                                foreach (string _path in node.PathList)
                                 {
                                     ResourceItem.SelectionList.Add(_path);
                                 }
@@ -258,11 +258,11 @@ namespace View.Wizard.Capacity
                                         // collect only the checked resources
                                         if (ResourceNode.IsChecked == true)
                                         {
-                                            Parser.XMLResourceNode __node = ResourceNode.Node;
+                                            Parser.XMLResourceNode node = ResourceNode.Node;
                                             Structures.ResourceDetails_Item ResourceItem = new Structures.ResourceDetails_Item();
-                                            ResourceItem.Name = __node.Name;
-                                            ResourceItem.OSID = __node.OSID;
-                                            ResourceItem.Size = __node.Size;
+                                            ResourceItem.Name = node.Name;
+                                            ResourceItem.OSID = node.OSID;
+                                            ResourceItem.Size = node.Size;
                                             ResourceItem.HostName = MachineItem.Name;
                                             ResourceItem.ResultUniquePath = MachineItem.UniqueResultPath;
                                             if (ResourceItem.SelectionList == null)
@@ -273,7 +273,7 @@ namespace View.Wizard.Capacity
                                             {
                                                 ResourceItem.SelectionList.Clear();
                                             }
-                                            foreach (string _path in __node.PathList)
+                                            foreach (string _path in node.PathList)
                                             {
                                                 ResourceItem.SelectionList.Add(_path);
                                             }
@@ -300,7 +300,7 @@ namespace View.Wizard.Capacity
                                     // contains its name is added to its ExcludeList.
                                     foreach (Structures.ResourceDetails_Item sqlresources in MachineItem.ResourceDetails)
                                     {
-                                        if (sqlresources.OSID == 5)
+                                        if (sqlresources.OSID == (int)RESOURCE_OSID.FILESYSTEM)
                                         {
                                             foreach (Structures.ResourceDetails_Item resources in MachineItem.ResourceDetails)
                                             {

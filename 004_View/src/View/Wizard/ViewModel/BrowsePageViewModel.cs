@@ -234,7 +234,7 @@ namespace View.Wizard.ViewModel
                             // For each OSID 5 resource of a fully or partly checked machine, paths
                             // from non-OSID 5 resources that contain its name are gathered into
                             // its ExcludeList.
-                            if (item2.OSID == 5)
+                            if (item2.OSID == (int)RESOURCE_OSID.FILESYSTEM)
                             {
                                 foreach (ResourceDetails_Item shareableitem in machineItem.ResourceDetails)
                                 {
