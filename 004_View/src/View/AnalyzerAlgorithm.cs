@@ -548,7 +548,7 @@ namespace View
                            
                             // The wrapper is created only to delete remote folders; the --clean
                             // arguments passed in are not run by it.
-                            using (WrapRemotePushAndExecute pushAndExecObj = new WrapRemotePushAndExecute(comp.Name, "pdcollector.bat", arguments, LogInfo))
+                            using (WrapRemotePushAndExecute pushAndExecObj = new WrapRemotePushAndExecute(comp.Name, Constants.PDAT_COLLECTOR_BAT, arguments, LogInfo))
                             {
                                 if (pushAndExecObj == null)
                                 {
@@ -1363,8 +1363,8 @@ namespace View
 
                 AllInformation.GlobalChartData.Clear();
                 
-                AllInformation.GlobalChartData.Add(new GlobalChartData_Item("Backup Data Size with Deduplication", calcGlobalDedupRecord.DedupMegabytes, new SolidColorBrush(Constants.GREENCOLOR)));
-                AllInformation.GlobalChartData.Add(new GlobalChartData_Item("Backup Data Size", calcGlobalDedupRecord.ProcessedMegabytes, new SolidColorBrush(Constants.YELLOWCOLOR)));
+                AllInformation.GlobalChartData.Add(new GlobalChartData_Item(Constants.CHART_DEDUPE_DATASIZE, calcGlobalDedupRecord.DedupMegabytes, new SolidColorBrush(Constants.GREENCOLOR)));
+                AllInformation.GlobalChartData.Add(new GlobalChartData_Item(Constants.CHART_DATASIZE, calcGlobalDedupRecord.ProcessedMegabytes, new SolidColorBrush(Constants.YELLOWCOLOR)));
 
                 List<DedupMegabytesRecord> periodMegabytes = new List<DedupMegabytesRecord>();
                 toCalculate.CalculatePeriodHeuristics(primeRec, periodMegabytes);
@@ -1403,8 +1403,8 @@ namespace View
                     calcDedupReord.format();
                     gResItem.ResourceHeuDedupInfo = new DedupMegabytesRecord(calcDedupReord);
 
-                    gResItem.ResourceChartData.Add(new GlobalChartData_Item("Backup Data Size with Deduplication", calcDedupReord.DedupMegabytes, new SolidColorBrush(Constants.GREENCOLOR)));
-                    gResItem.ResourceChartData.Add(new GlobalChartData_Item("Backup Data Size", calcDedupReord.ProcessedMegabytes, new SolidColorBrush(Constants.YELLOWCOLOR)));
+                    gResItem.ResourceChartData.Add(new GlobalChartData_Item(Constants.CHART_DEDUPE_DATASIZE, calcDedupReord.DedupMegabytes, new SolidColorBrush(Constants.GREENCOLOR)));
+                    gResItem.ResourceChartData.Add(new GlobalChartData_Item(Constants.CHART_DATASIZE, calcDedupReord.ProcessedMegabytes, new SolidColorBrush(Constants.YELLOWCOLOR)));
                 }
 
 #region Local Resource Info

@@ -142,8 +142,8 @@ namespace View
                     BedatTelemetryData = new StringBuilder("");
                     Ntot = 0;
 
-                    Log.LogMessage(LogLevel.INFO, " {0} Product {1}", szCaller, "BEPT");
-                    AddTelemetryData(PRODUCT, "BEPT");
+                    Log.LogMessage(LogLevel.INFO, " {0} Product {1}", szCaller, Constants.SUB_PRODUCT_NAME);
+                    AddTelemetryData(PRODUCT, Constants.SUB_PRODUCT_NAME);
 
                     Log.LogMessage(LogLevel.INFO, " {0} Version {1}", szCaller, Version);
                     AddTelemetryData(VERSION, Version);
@@ -345,8 +345,8 @@ namespace View
                     BedatTelemetryData = new StringBuilder("");
                     Ntot = 0;
 
-                    Log.LogMessage(LogLevel.INFO, " {0} Product {1}", szCaller, "BEPT");
-                    AddTelemetryData(PRODUCT, "BEPT");
+                    Log.LogMessage(LogLevel.INFO, " {0} Product {1}", szCaller, Constants.SUB_PRODUCT_NAME);
+                    AddTelemetryData(PRODUCT, Constants.SUB_PRODUCT_NAME);
 
                     Log.LogMessage(LogLevel.INFO, " {0} Version {1}", szCaller, Version);
                     AddTelemetryData(VERSION, Version);
@@ -494,8 +494,8 @@ namespace View
                 {
                     BedatTelemetryData = new StringBuilder("");
 
-                    Log.LogMessage(LogLevel.INFO, " {0} Product {1}", szCaller, "BEPT");
-                    AddTelemetryData(PRODUCT, "BEPT");
+                    Log.LogMessage(LogLevel.INFO, " {0} Product {1}", szCaller, Constants.SUB_PRODUCT_NAME);
+                    AddTelemetryData(PRODUCT, Constants.SUB_PRODUCT_NAME);
 
                     Log.LogMessage(LogLevel.INFO, " {0} Version {1}", szCaller, Version);
                     AddTelemetryData(VERSION, Version);

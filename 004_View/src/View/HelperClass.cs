@@ -142,10 +142,10 @@ namespace View
             switch (policy)
             {
                 case Structures.BACKUP_POLICY.DAILY_FULL_NO_INCREMENTAL:
-                    strPolicy = "Daily Full Backups";
+                    strPolicy = Constants.BACKUP_POLICY_DAILY;
                     break;
                 case Structures.BACKUP_POLICY.WEEKLY_FULL_DAILY_INCREMENTAL:
-                    strPolicy = "Weekly Full with Daily Incremental Backups";
+                    strPolicy = Constants.BACKUP_POLICY_WEEKLY;
                     break;
                 default:
                     // Any policy beyond the two known ones is shown as "Unknown".

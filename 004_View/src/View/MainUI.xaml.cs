@@ -14,12 +14,12 @@ namespace View
     /// </summary>
     public partial class MainUI : Window
     {
+        private readonly WizardViewModel _WizardViewModel;
+
         /// <summary>
         /// Held for the process lifetime and never released, so the named mutex stays in place
         /// until the process exits.
         /// </summary>
-        private readonly WizardViewModel _WizardViewModel;
-
         Mutex mutex;
 
         /// <summary>
@@ -35,10 +35,9 @@ namespace View
                 // block means this is the first instance.
                 try
                 {
-                    mutex = Mutex.OpenExisting("BEDeduplicationAssessmentTool.Mutex");
-                    MessageBox.Show("The instance of \"Alvovio Backup " +
-                "Exec™ Partner Toolkit\" is already running.", "Alvovio Backup Exec™ Partner Toolkit", MessageBoxButton.OK, MessageBoxImage.Hand);
-                    Log.LogMessage(LogLevel.ERROR, "The instance of \"Alvovio Backup " + "Exec™ Partner Toolkit\" is already running.");
+                    mutex = Mutex.OpenExisting(Constants.BEPT_MUTEX_NAME);
+                    MessageBox.Show(Constants.ERR_APP_SINGLE_INSTANCE, Constants.BEPT_APPNAME, MessageBoxButton.OK, MessageBoxImage.Hand);
+                    Log.LogMessage(LogLevel.ERROR, Constants.ERR_APP_SINGLE_INSTANCE);
                     Log.LogMessage(LogLevel.INFO, "Exiting Application");
                     // Exit ends the process at once, so the window and view model are never
                     // created for a second instance.
@@ -51,7 +50,7 @@ namespace View
                     // An instance that started at the same moment finds it already made, and
                     // exits.
                     bool createdNew;
-                    mutex = new Mutex(true, "BEDeduplicationAssessmentTool.Mutex", out createdNew);
+                    mutex = new Mutex(true, Constants.BEPT_MUTEX_NAME, out createdNew);
                     if (!createdNew)
                     {
                         MessageBox.Show(Constants.ERR_APP_SINGLE_INSTANCE, Constants.BEPT_APPNAME, MessageBoxButton.OK, MessageBoxImage.Hand);

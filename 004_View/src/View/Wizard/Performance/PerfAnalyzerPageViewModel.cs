@@ -391,7 +391,7 @@ namespace View.Wizard.Performance
                     // and result removal.
                     if ((item.State == View.Structures.MACHINE_STATE.PERF_IN_PROGRESS) || (item.State == View.Structures.MACHINE_STATE.PERF_LAUNCH_SUCCESS))
                     {
-                        remoteDir = new WrapRemotePushAndExecute(item.Name, "cancel_perf.txt", copyParams, (string)Application.Current.Properties["LogInformation"]);
+                        remoteDir = new WrapRemotePushAndExecute(item.Name, Constants.CANCEL_PERF_FILE, copyParams, (string)Application.Current.Properties["LogInformation"]);
 
                         try
                         {

@@ -249,8 +249,8 @@ namespace View.Wizard.ViewModel
 
             // Populate Policy Type Combobox
             IList<backuppolicy_item> policyCollection = new List<backuppolicy_item>();
-            policyCollection.Add(new backuppolicy_item(BACKUP_POLICY.DAILY_FULL_NO_INCREMENTAL, "Daily Full Backups"));
-            policyCollection.Add(new backuppolicy_item(BACKUP_POLICY.WEEKLY_FULL_DAILY_INCREMENTAL, "Weekly Full with Daily Incremental Backups"));
+            policyCollection.Add(new backuppolicy_item(BACKUP_POLICY.DAILY_FULL_NO_INCREMENTAL, Constants.BACKUP_POLICY_DAILY));
+            policyCollection.Add(new backuppolicy_item(BACKUP_POLICY.WEEKLY_FULL_DAILY_INCREMENTAL, Constants.BACKUP_POLICY_WEEKLY));
             
             this.PolicyCombo_Collview = new CollectionView(policyCollection);
             // The default selection is the second entry, weekly full with daily incremental. It is

@@ -936,19 +936,19 @@ namespace View.Wizard.ViewModel
                         {
                             case Toolkit_Tool.DA:
                                Log.LogMessage(LogLevel.DEBUG1, "{0} - Calling  : Telemetry Prepare Burst for deduplication assessment. ", methodName);
-                               BedatTelemetry telemetryDA = new BedatTelemetry("BKUPEXEC", Constants.APP_VERSION, Constants.BUILD_VERSION, this.dedupcollector);
+                               BedatTelemetry telemetryDA = new BedatTelemetry(Constants.PRODUCT, Constants.APP_VERSION, Constants.BUILD_VERSION, this.dedupcollector);
                                telemetryDA.PrepareBurst();
                                break;
 
                             case Toolkit_Tool.CR:
                                Log.LogMessage(LogLevel.DEBUG1, "{0} - Calling  : Telemetry Prepare Burst for Capacity Reporting. ", methodName);
-                               BedatTelemetry telemetryCR = new BedatTelemetry("BKUPEXEC", Constants.APP_VERSION, Constants.BUILD_VERSION, this._capacityData);
+                               BedatTelemetry telemetryCR = new BedatTelemetry(Constants.PRODUCT, Constants.APP_VERSION, Constants.BUILD_VERSION, this._capacityData);
                                telemetryCR.PrepareBurstForCapacityReporting();
                                break;
 
                             case Toolkit_Tool.PA:
                                Log.LogMessage(LogLevel.DEBUG1, "{0} - Calling  : Telemetry Prepare Burst for Performance Reporting. ", methodName);
-                               BedatTelemetry telemetryPA = new BedatTelemetry("BKUPEXEC", Constants.APP_VERSION, Constants.BUILD_VERSION, this._performanceData);
+                               BedatTelemetry telemetryPA = new BedatTelemetry(Constants.PRODUCT, Constants.APP_VERSION, Constants.BUILD_VERSION, this._performanceData);
                                telemetryPA.PrepareBurstForPerformanceReporting();
                                break;
 
