@@ -803,16 +803,14 @@ namespace View
                     using (StreamReader r = new StreamReader(resource.LogFilePath, Encoding.UTF8))
                     {
                         string strLine = string.Empty;
-                        string temp = string.Empty;
 
                         // Both checks stop at end of file; a stream that is already exhausted ends
                         // the loop.
                         while ((r.Peek() >= 0) && ((strLine = r.ReadLine()) != null))
                         {
-                            temp = strLine;
                             // Percent signs are replaced with spaces before the line is written to
                             // the log.
-                            strLine = temp.Replace("%", " ");
+                            strLine = strLine.Replace("%", " ");
                             if (strLine.Length > 0)
                             {
                                 // Lines containing "Error" (case-sensitive) are raised to ERROR
@@ -914,7 +912,7 @@ namespace View
                 string pd_exe_args = @"--extractonly-noexecute --output-dir=""" + PdMergeExtractDir + @"""";
                 Log.LogMessage(LogLevel.RESULT, "{0} - arguments = {1} ", MethodName, pd_exe_args);
                 using (WrapRemotePushAndExecute pushAndExecObj = new WrapRemotePushAndExecute(Environment.MachineName, PdMergeSrcExePath, pd_exe_args,
-                                                                    (string)Application.Current.Properties["LogInformation"]))
+                                                                    sLogInformation))
                 {
                     if (pushAndExecObj == null)
                     {
@@ -922,7 +920,7 @@ namespace View
                     }
 
                     // extract the pdmerge locally
-                    iReturnVal = pushAndExecObj.WrapPushAndExecute((string)Application.Current.Properties["LogInformation"], true);
+                    iReturnVal = pushAndExecObj.WrapPushAndExecute(sLogInformation, true);
                     if (0 != iReturnVal)
                     {
                         Log.LogMessage(LogLevel.ERROR, "{0} - Failed to do execute pdmerge", MethodName);
@@ -937,11 +935,11 @@ namespace View
                 {
                     ProcessStartInfo PDMergeProcessInfo = new ProcessStartInfo();
 
-                    PDMergeProcessInfo.FileName = Constants.PDMERGE_DIR + @"//bin\php.exe";
+                    PDMergeProcessInfo.FileName = Constants.PDMERGE_DIR + "//" + Constants.PDMERGE_FILENAME;
                     PDMergeProcessInfo.UseShellExecute = false;
                     PDMergeProcessInfo.RedirectStandardOutput = true;
                     PDMergeProcessInfo.CreateNoWindow = true;
-                    PDMergeProcessInfo.Arguments = @"bin\pdmerge-hosts.php " + arg_resource_paths;
+                    PDMergeProcessInfo.Arguments = Constants.PDMERGE_ARG_PREFIX + " " + arg_resource_paths;
                     Log.LogMessage(LogLevel.DEBUG, "{0} : process start info details - filename = {1}, arguments = {2}", MethodName, PDMergeProcessInfo.FileName, PDMergeProcessInfo.Arguments);
                     PDMergeProcessInfo.WorkingDirectory = Constants.PDMERGE_DIR;
                     PDMergeProcess.StartInfo = PDMergeProcessInfo;
@@ -1310,14 +1308,12 @@ namespace View
         /// <param name="periodMegabytes"></param>
         private void SetUniformFormat(List<DedupMegabytesRecord> periodMegabytes)
         {
-            List<DedupMegabytesRecord> m_periodMegabytes = periodMegabytes;
             // All entries take the unit chosen for the last entry's dedup size, so the whole
             // series shares one unit on a chart; an empty list throws here.
-            DedupMegabytesRecord lastEntry = m_periodMegabytes.Last();
+            DedupMegabytesRecord lastEntry = periodMegabytes.Last();
             ulong junkLongOut = 0;
-            BYTES_FORMAT bytesfrmt;
-            HelperClass.ConvertMegabytes(lastEntry.DedupMegabytes, out junkLongOut, out bytesfrmt);
-            BYTES_FORMAT forceBytesFormat = bytesfrmt;
+            BYTES_FORMAT forceBytesFormat;
+            HelperClass.ConvertMegabytes(lastEntry.DedupMegabytes, out junkLongOut, out forceBytesFormat);
             foreach (DedupMegabytesRecord entry in periodMegabytes)
             {
                 ulong longOut = 0;
@@ -1473,7 +1469,7 @@ namespace View
         [PermissionSet(SecurityAction.LinkDemand, Name = @"FullTrust")]
         public void MergeDedupeResults()
         {
-            bool waningflag = false;
+            bool warningflag = false;
 
             string MethodName = ToString() + "::MergeDedupeResults";
 
@@ -1494,7 +1490,7 @@ namespace View
                     bool pdMergeSuccess = LaunchPDMerge(resPaths, out dedupInfo);
                     if (!pdMergeSuccess)
                     {
-                        waningflag = true;
+                        warningflag = true;
                         Log.LogMessage(LogLevel.ERROR, "{0} - Error in statistics computation for global summary", MethodName);
                     }
                     // Even after a failed merge the empty record from LaunchPDMerge is stored, and
@@ -1526,7 +1522,7 @@ namespace View
                         bool pdMergeSuccess = LaunchPDMerge(resPaths, out dedupInfo);
                         if (!pdMergeSuccess)
                         {
-                            waningflag = true;
+                            warningflag = true;
                             Log.LogMessage(LogLevel.ERROR, "{0} - Error in statistics computation for global resource summary", MethodName);
                         }
                         globalResource.ResourceDedupInfo = new DedupMegabytesRecord(dedupInfo);
@@ -1569,7 +1565,7 @@ namespace View
                                 bool pdMergeSuccess = LaunchPDMerge(resPaths, out dedupInfo);
                                 if (!pdMergeSuccess)
                                 {
-                                    waningflag = true;
+                                    warningflag = true;
                                     Log.LogMessage(LogLevel.ERROR, "{0} - Error in statistics computation for local resource summary", MethodName);
                                 }
                                 resultdetailedItem.ResourceDedupInfo = new DedupMegabytesRecord(dedupInfo);
@@ -1593,7 +1589,7 @@ namespace View
                         resultdetailedlist.Clear();
                     }
                 }
-                if (waningflag)
+                if (warningflag)
                 {
                     MessageBox.Show(Resources.Strings.PDMerge_Error_Message, Resources.Strings.WizardBEPTDialog_Title, MessageBoxButton.OK, MessageBoxImage.Error);
                 }
