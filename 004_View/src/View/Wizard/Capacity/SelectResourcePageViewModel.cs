@@ -115,8 +115,7 @@ namespace View.Wizard.Capacity
         {
             get
             {
-                string returnStr = Resources.Strings.ButtonDisplayName_ViewReport;
-                return returnStr;
+                return Resources.Strings.ButtonDisplayName_ViewReport;
             }
         }
 

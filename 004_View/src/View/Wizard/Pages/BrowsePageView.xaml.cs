@@ -39,8 +39,7 @@ namespace View.Wizard.Pages
                 dialog.ShowNewFolderButton = false;
                 dialog.RootFolder = Environment.SpecialFolder.MyComputer;
                 dialog.Description = "Select the location where you want to save fingerprints:";
-                string temp = Constants.PDMERGE_DIR_PATH;
-                System.IO.DirectoryInfo info = new DirectoryInfo(temp);
+                System.IO.DirectoryInfo info = new DirectoryInfo(Constants.PDMERGE_DIR_PATH);
                 // The dialog opens on the default fingerprint folder, whatever the text box holds
                 // now.
                 dialog.SelectedPath = info.FullName; 

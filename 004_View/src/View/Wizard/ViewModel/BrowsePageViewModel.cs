@@ -80,8 +80,7 @@ namespace View.Wizard.ViewModel
         {
             get
             {
-                string next_name = Resources.Strings.ButtonDisplayName_Resource;
-                return next_name;
+                return Resources.Strings.ButtonDisplayName_Resource;
             }
         }
 
