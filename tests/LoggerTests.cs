@@ -14,24 +14,20 @@ namespace Tests
             {
                 logger.WriteLog(WrapLogger.LogLevel.ERROR, "{0} kept", "error");
                 logger.WriteLog(WrapLogger.LogLevel.DEBUG, "{0} dropped", "debug");
-                logger.SetLoggingLevel(WrapLogger.LogLevel.Debug);
-                Assert.Equal((int)WrapLogger.LogLevel.RESULT, logger.GetLoggingLevel());
-                logger.WriteLog(WrapLogger.LogLevel.TRACE, "trace kept");
+                logger.SetLoggingLevel(WrapLogger.LogLevel.DEBUG);
+                Assert.Equal((int)WrapLogger.LogLevel.DEBUG, logger.GetLoggingLevel());
+                logger.WriteLog(WrapLogger.LogLevel.DEBUG, "debug now kept");
             }
             string text = File.ReadAllText(Path.Combine(folder, "Module.log"));
             Assert.Contains("error kept", text);
-            Assert.Contains("trace kept", text);
+            Assert.Contains("debug now kept", text);
             Assert.DoesNotContain("debug dropped", text);
         }
 
         [Fact]
-        public void ALogLevelNamePassesTheFilterOfTheLevelItMeans()
+        public void AlwaysPassesTheErrorFilterWithoutCountingAsAnError()
         {
-            Assert.Equal(WrapLogger.LogLevel.LOG_ERROR, WrapLogger.LogLevel.SEVERE);
-            Assert.Equal(WrapLogger.LogLevel.LOG_ERROR, WrapLogger.LogLevel.DPM_LOG_ERROR);
-            Assert.Equal(WrapLogger.LogLevel.WL_INFO, WrapLogger.LogLevel.MESSAGE);
-            Assert.Equal(WrapLogger.LogLevel.WL_WARNING, WrapLogger.LogLevel.WARN);
-            Assert.NotEqual(WrapLogger.LogLevel.LOG_ERROR, WrapLogger.LogLevel.ALWAYS);
+            Assert.NotEqual(WrapLogger.LogLevel.ERROR, WrapLogger.LogLevel.ALWAYS);
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             using (var logger = new WrapLogger.WrapLogger("Module", WrapLogger.LogLevel.ERROR, folder))
             {

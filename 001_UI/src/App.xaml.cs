@@ -21,7 +21,7 @@ namespace UI
             Properties["LogInformation"] = "--extract-dir-nodelete";
 
             // The log folder is the one under SYSTEMROOT\TEMP that the exit code removes.
-            var logger = new WrapLogger.WrapLogger("UI", LogLevel.INFORMATION,
+            var logger = new WrapLogger.WrapLogger("UI", LogLevel.INFO,
                         View.Constants.BEPT_LOGS_DIR_PATH, true);
             Properties["WrapLogger"] = logger;
             // Starts false; when it becomes true, the exit code keeps the extraction and log
@@ -42,7 +42,7 @@ namespace UI
 
                 if (false == (bool)Application.Current.Properties["HasErrorLog"])
                 {
-                    View.Log.LogMessage(LogLevel.MESSAGE, "{0} - HasErrorLog property is set to False", fileName);
+                    View.Log.LogMessage(LogLevel.INFO, "{0} - HasErrorLog property is set to False", fileName);
 
                     // Delete the PDMerge folder if it exists on exit.
                     if (Directory.Exists(View.Constants.PDMERGE_DIR))
@@ -55,7 +55,7 @@ namespace UI
                         }
                         catch (Exception ex)
                         {
-                            View.Log.LogMessage(LogLevel.INFORMATION,
+                            View.Log.LogMessage(LogLevel.INFO,
                                 "{0} - Exception occured while deleting PDMERGE_DIR: {1}", fileName, ex.Message);
                         }
                     }

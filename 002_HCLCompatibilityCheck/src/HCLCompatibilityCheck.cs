@@ -16,7 +16,7 @@ namespace HCLCompatibilityCheck
             string functionName = "HCLCompatibilityCheck::LoadXMLConfigFile";
             // Each call opens its own logger under %SYSTEMROOT%\TEMP\BEPT_LOGS\ and disposes it
             // before returning.
-            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.TRACE, System.Environment.GetEnvironmentVariable("SYSTEMROOT")+"\\TEMP\\BEPT_LOGS\\"))
+            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.DEBUG, System.Environment.GetEnvironmentVariable("SYSTEMROOT")+"\\TEMP\\BEPT_LOGS\\"))
             {
                 try
                 {
@@ -37,7 +37,7 @@ namespace HCLCompatibilityCheck
         {
             string BeVersion = null;
             string functionName = "HCLCompatibilityCheck::GetBEVersion";
-            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.TRACE, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
+            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.DEBUG, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
             {
                 try
                 {
@@ -64,11 +64,11 @@ namespace HCLCompatibilityCheck
         {
             string HCLDate = null;
             string functionName = "HCLCompatibilityCheck::GetHCLDate";
-            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.TRACE, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
+            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.DEBUG, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
             {
                 try
                 {
-                    LogObj.WriteLog(LogLevel.TRACE, " {0} - {1} ", functionName, "Started");
+                    LogObj.WriteLog(LogLevel.DEBUG, " {0} - {1} ", functionName, "Started");
                     XElement information = hclRoot.Element("Information");
                     if (information != null)
                     {
@@ -89,7 +89,7 @@ namespace HCLCompatibilityCheck
         {
             bool retValue = false;
             string functionName = "HCLCompatibilityCheck::IsDiskSupported";
-            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.TRACE, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
+            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.DEBUG, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
             {
                 try
                 {
@@ -115,7 +115,7 @@ namespace HCLCompatibilityCheck
         {
             bool retValue = false;
             string functionName = "HCLCompatibilityCheck::IsTapeSupported";
-            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.TRACE, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
+            using (WrapLogger.WrapLogger LogObj = new WrapLogger.WrapLogger("HCLCompatibilityCheck", WrapLogger.LogLevel.DEBUG, System.Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\TEMP\\BEPT_LOGS\\"))
             {
                 try
                 {

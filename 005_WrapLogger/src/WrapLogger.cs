@@ -14,12 +14,8 @@ namespace WrapLogger
 		WL_WARNING = 2,
 		WL_ERROR = 1,
 
-		// The other names the callers use, each joined to the level it means.
-		DEBUG = WL_DEBUG, Debug = WL_DEBUG, DEBUG1 = WL_DEBUG, TRACE = WL_DEBUG, VERB = WL_DEBUG,
-		Verbose = WL_DEBUG, VERBOSE = WL_DEBUG, RESULT = WL_DEBUG,
-		INFO = WL_INFO, Info = WL_INFO, INFORMATION = WL_INFO, LOG_INFORMATION = WL_INFO, MESSAGE = WL_INFO,
-		WARN = WL_WARNING, Warning = WL_WARNING, WARNING = WL_WARNING, LOG_WARNING = WL_WARNING,
-		ERROR = WL_ERROR, Error = WL_ERROR, SEVERE = WL_ERROR, LOG_ERROR = WL_ERROR, DPM_LOG_ERROR = WL_ERROR,
+		// The names the callers use, each joined to the level it means.
+		DEBUG = WL_DEBUG, INFO = WL_INFO, WARNING = WL_WARNING, ERROR = WL_ERROR,
 		// Below the error level, so it passes every level filter without counting as an error.
 		ALWAYS = 0
 	};
@@ -69,7 +65,7 @@ namespace WrapLogger
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public  bool IsValid()
         {
-            return (m_pLogger != null? true : false);
+            return m_pLogger != null;
         }
 
         public string FormatAString(string format, params object[] args)

@@ -41,7 +41,7 @@ namespace Progress
             {
                 // Failures are logged and the zero TimeSpan is returned, so callers always get a
                 // value.
-                Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Exception occurred  {1} ", szFName, e.Message);
+                Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occurred  {1} ", szFName, e.Message);
             }
             return seconds;
         }
@@ -182,7 +182,7 @@ namespace Progress
 
             if (string.IsNullOrEmpty(filePath))
             {
-                View.Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Progess file path passed in Null/Empty..", szFName);
+                View.Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Progess file path passed in Null/Empty..", szFName);
                 return null;
             }
 
@@ -206,7 +206,7 @@ namespace Progress
             {
                 // Read failures are logged as warnings, not errors, so they do not set the
                 // HasErrorLog flag.
-                View.Log.LogMessage(WrapLogger.LogLevel.LOG_WARNING, "{0} - Unable to read progress file : {1}", szFName, e.Message);
+                View.Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - Unable to read progress file : {1}", szFName, e.Message);
                 return null;
             }
 
@@ -237,7 +237,7 @@ namespace Progress
             }
             catch (Exception e)
             {
-                Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Exception occurred  {1} ", szFName, e.Message);
+                Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occurred  {1} ", szFName, e.Message);
             }
             return seconds;
         }
@@ -322,7 +322,7 @@ namespace Progress
 
             if (string.IsNullOrEmpty(filePath))
             {
-                View.Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Progess file path passed in Null/Empty.", szFName);
+                View.Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Progess file path passed in Null/Empty.", szFName);
             }
             else
             {
@@ -346,7 +346,7 @@ namespace Progress
                         double.TryParse(szProgress, out Progress);
                         double.TryParse(szTotalProgress, out TotalProgress);
 
-                        View.Log.LogMessage(WrapLogger.LogLevel.LOG_INFORMATION, "{0} -Read progress file : {1}", szFName, line);
+                        View.Log.LogMessage(WrapLogger.LogLevel.INFO, "{0} -Read progress file : {1}", szFName, line);
                     }
 
                     record = new PerfProgressFileRecord(filePath, 0, 0);
@@ -356,7 +356,7 @@ namespace Progress
                 }
                 catch (Exception e)
                 {
-                    View.Log.LogMessage(WrapLogger.LogLevel.LOG_WARNING, "{0} - Unable to read progress file : {1}", szFName, e.Message);
+                    View.Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - Unable to read progress file : {1}", szFName, e.Message);
                 }
 
             }

@@ -436,8 +436,8 @@ namespace View
 
                             arguments += @" --file-name-include=" + item.IncludeFileList;
                             // Debug and verbose collector output is requested only when the logger
-                            // runs at the RESULT level.
-                            if ((int)LogLevel.RESULT == logObj.GetLoggingLevel())
+                            // runs at the DEBUG level.
+                            if ((int)LogLevel.DEBUG == logObj.GetLoggingLevel())
                             {
                                 arguments += @" --debug=yes --verbose=yes --zprintf=yes";
                             }
@@ -845,7 +845,7 @@ namespace View
         public void GetStatistics(ResourceDetails_Item resource)
         {
             string MethodName = ToString() + "::GetStatistics";
-            Log.LogMessage(LogLevel.RESULT, "{0} - PdCollection completed for {1} / {2}", MethodName, resource.HostName, resource.Name);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - PdCollection completed for {1} / {2}", MethodName, resource.HostName, resource.Name);
             try
             {
                 // The statistics file has a header row with column names and exactly one data row;
@@ -910,7 +910,7 @@ namespace View
                 string PdMergeExtractDir = Constants.PDMERGE_DIR;
 
                 string pd_exe_args = @"--extractonly-noexecute --output-dir=""" + PdMergeExtractDir + @"""";
-                Log.LogMessage(LogLevel.RESULT, "{0} - arguments = {1} ", MethodName, pd_exe_args);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - arguments = {1} ", MethodName, pd_exe_args);
                 using (WrapRemotePushAndExecute pushAndExecObj = new WrapRemotePushAndExecute(Environment.MachineName, PdMergeSrcExePath, pd_exe_args,
                                                                     sLogInformation))
                 {

@@ -158,7 +158,7 @@ namespace View
                     // The address is kept as a long so the offset arithmetic works in both 32-bit
                     // and 64-bit processes.
                     long ptr = buffer.ToInt64();
-                    Log.LogMessage(WrapLogger.LogLevel.Debug, "{0} - NetServerEnum called with success and entries read = {1}", tag, entriesRead);
+                    Log.LogMessage(WrapLogger.LogLevel.DEBUG, "{0} - NetServerEnum called with success and entries read = {1}", tag, entriesRead);
 	            for (int i = 0; i < entriesRead; i++)
                     {
                         IntPtr pNode = new IntPtr(ptr);
@@ -176,9 +176,9 @@ namespace View
 
                     if (status == ERROR_MORE_DATA)
                     {
-                        Log.LogMessage(WrapLogger.LogLevel.Warning, "{0} - More entries available!!! ", tag);
+                        Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - More entries available!!! ", tag);
                     }
-                    Log.LogMessage(WrapLogger.LogLevel.Debug, "{0} - Total entries = {1}, Enumerated entries = {2}, Entires read = {3}", tag, totalEntries, entriesRead, computers.Length);
+                    Log.LogMessage(WrapLogger.LogLevel.DEBUG, "{0} - Total entries = {1}, Enumerated entries = {2}, Entires read = {3}", tag, totalEntries, entriesRead, computers.Length);
                 }
                 else
                 {
@@ -193,7 +193,7 @@ namespace View
                             lastError = "Unknown error code " + status;
                             break;
                     }
-                    Log.LogMessage(WrapLogger.LogLevel.Error, "{0} - NetServerEnum Failed with error : {1}", tag, lastError);
+                    Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - NetServerEnum Failed with error : {1}", tag, lastError);
                     return;
                 }
             }

@@ -640,7 +640,7 @@ namespace View
             catch (Exception ex)
             {
                 ResultantBytes = 0;
-                Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - Exception occured - {1}", strLogMsg, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - Exception occured - {1}", strLogMsg, ex.Message);
             }
             return ResultantBytes;
         }
@@ -715,7 +715,7 @@ namespace View
             catch (Exception ex)
             {
                 ResultantBytes = 0;
-                Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - Exception occured - {1}", strLogMsg, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - Exception occured - {1}", strLogMsg, ex.Message);
             }
             return ResultantBytes;
         }
@@ -761,7 +761,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - Exception occured - {1}", strLogHeader, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - Exception occured - {1}", strLogHeader, ex.Message);
             }
             return formatedstring;
         }
@@ -810,7 +810,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - Exception occured - {1}", strLogHeader, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - Exception occured - {1}", strLogHeader, ex.Message);
             }
             return result;
         }
@@ -854,7 +854,7 @@ namespace View
             catch (Exception ex)
             {
                 // Resolution failures are logged and treated as not local.
-                Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - exception occured {1}", strLogHeader, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - exception occured {1}", strLogHeader, ex.Message);
             }
             return false;
         }
@@ -892,7 +892,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - exception occured {1}", strLogMsg, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - exception occured {1}", strLogMsg, ex.Message);
             }
         }
         #endregion

@@ -37,14 +37,14 @@ namespace View
                 ulong fullData = ip_dedup_record.ProcessedMegabytes;
                 ulong cumulativeDiskFullData = 0;
                 ulong cumulativeDiskDedupData = 0;
-                Log.LogMessage(LogLevel.TRACE, "{0} - Initially full data size is {1}", FUNCTION_NAME, cumulativeDiskFullData.ToString());
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Initially full data size is {1}", FUNCTION_NAME, cumulativeDiskFullData.ToString());
                 // Zero weeks skips the loop and returns a record of zeros.
                 for (ulong weeks = retentionPeriodinWeeks, wk = 0; wk < weeks; ++wk)
                 {
                     // The weekly full backup stores the whole current data size, which includes
                     // growth from earlier weeks.
                     cumulativeDiskFullData = checked (cumulativeDiskFullData + fullData);
-                    Log.LogMessage(LogLevel.TRACE, "{0} - Full backup done at start of week {1} ", FUNCTION_NAME, wk);
+                    Log.LogMessage(LogLevel.DEBUG, "{0} - Full backup done at start of week {1} ", FUNCTION_NAME, wk);
 
                     for (int dy = 0; dy < 6; ++dy)
                     {
@@ -52,10 +52,10 @@ namespace View
                         // size, so growth compounds. Example: 10 percent on 7000 MB gives 100 MB
                         // the first day and 101 MB the next.
                         ulong dataChange = checked ((ulong)((_UsageInfo.PercentChangeInData / 100.0 / Constants.DAYS_IN_A_WEEK) * fullData));
-                        Log.LogMessage(LogLevel.TRACE, "{0} - Change in day {1} is {2}", FUNCTION_NAME, dy, dataChange);
+                        Log.LogMessage(LogLevel.DEBUG, "{0} - Change in day {1} is {2}", FUNCTION_NAME, dy, dataChange);
                         // Daily change is treated as growth, so the data size only increases.
                         fullData = checked(fullData + dataChange);
-                        Log.LogMessage(LogLevel.TRACE, "{0} - Cum Actual data size after day {1} is {2}", FUNCTION_NAME, dy, fullData);
+                        Log.LogMessage(LogLevel.DEBUG, "{0} - Cum Actual data size after day {1} is {2}", FUNCTION_NAME, dy, fullData);
                         // Only changed data is counted as new deduplicated data; the unchanged
                         // part is assumed already stored.
                         cumulativeDiskDedupData = checked (cumulativeDiskDedupData + dataChange);
@@ -69,8 +69,8 @@ namespace View
                             // A daily incremental adds only that day's change.
                             cumulativeDiskFullData = checked (cumulativeDiskFullData + dataChange);
                         }
-                        Log.LogMessage(LogLevel.TRACE, "{0} - Total backed up data after Week {1}: day {2} is {3}", FUNCTION_NAME, wk, dy, cumulativeDiskFullData);
-                        Log.LogMessage(LogLevel.TRACE, "{0} - Total dedup data after day Week {1}: day {2} is {3}", FUNCTION_NAME, wk, dy, cumulativeDiskDedupData);
+                        Log.LogMessage(LogLevel.DEBUG, "{0} - Total backed up data after Week {1}: day {2} is {3}", FUNCTION_NAME, wk, dy, cumulativeDiskFullData);
+                        Log.LogMessage(LogLevel.DEBUG, "{0} - Total dedup data after day Week {1}: day {2} is {3}", FUNCTION_NAME, wk, dy, cumulativeDiskDedupData);
                     }
                 }
 
@@ -100,7 +100,7 @@ namespace View
 
             if (ip_dedup_record == null)
             {
-                Log.LogMessage(LogLevel.TRACE, "{0} - Invalid parameters", FUNCTION_NAME);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Invalid parameters", FUNCTION_NAME);
                 return new View.Structures.DedupMegabytesRecord();
             }
 
@@ -113,9 +113,9 @@ namespace View
             View.Structures.DedupMegabytesRecord record = new View.Structures.DedupMegabytesRecord();
             try
             {
-                Log.LogMessage(LogLevel.TRACE, "{0} - Actual data size: {1} MB",
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Actual data size: {1} MB",
                                                FUNCTION_NAME, ip_dedup_record.ProcessedMegabytesString);
-                Log.LogMessage(LogLevel.TRACE, "{0} - Average percentage change/growth is data is : {1}",
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Average percentage change/growth is data is : {1}",
                                                FUNCTION_NAME, _UsageInfo.PercentChangeInData.ToString());
                 
                 record.ActualMegabytes = ip_dedup_record.ProcessedMegabytes;
@@ -125,9 +125,9 @@ namespace View
 
                 record.ProcessedMegabytes = returnrecord.ProcessedMegabytes;
                 
-                Log.LogMessage(LogLevel.TRACE, "{0} - Total backup data would be : {1} MB", FUNCTION_NAME, record.ProcessedMegabytes);
-                Log.LogMessage(LogLevel.TRACE, "{0} - Actual dedup data is : {1} MB", FUNCTION_NAME, ip_dedup_record.DedupMegabytes);
-                Log.LogMessage(LogLevel.TRACE, "{0} - Assessed Dedup Percent by pdrai is : {1}", FUNCTION_NAME, ip_dedup_record.Deduppercent);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Total backup data would be : {1} MB", FUNCTION_NAME, record.ProcessedMegabytes);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Actual dedup data is : {1} MB", FUNCTION_NAME, ip_dedup_record.DedupMegabytes);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Assessed Dedup Percent by pdrai is : {1}", FUNCTION_NAME, ip_dedup_record.Deduppercent);
                 // Share of new changed data expected to survive deduplication; with a dedup
                 // percent of 100 or more it stays at 0.01.
                 double fraction = 0.01;
@@ -137,15 +137,15 @@ namespace View
                 }
                 else
                 {
-                    Log.LogMessage(LogLevel.WARN, "{0} - Dedup Percent is greater than 100, defaulted to 99 percent : {1}", 
+                    Log.LogMessage(LogLevel.WARNING, "{0} - Dedup Percent is greater than 100, defaulted to 99 percent : {1}", 
                                                    FUNCTION_NAME, ip_dedup_record.Deduppercent);
                 }
 
-                Log.LogMessage(LogLevel.TRACE, "{0} - Fraction change in dedup data: {1}", FUNCTION_NAME, fraction);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Fraction change in dedup data: {1}", FUNCTION_NAME, fraction);
                 // Example: 500 MB existing dedup data, 1000 MB projected change and 80 percent
                 // dedup give 500 + 1000 * 0.2 = 700 MB.
                 record.DedupMegabytes = checked (ip_dedup_record.DedupMegabytes + (ulong)(returnrecord.DedupMegabytes * fraction));
-                Log.LogMessage(LogLevel.TRACE, "{0} - Total dedup backup would be: {1} MB", FUNCTION_NAME, record.DedupMegabytes);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Total dedup backup would be: {1} MB", FUNCTION_NAME, record.DedupMegabytes);
                 if (0 != record.DedupMegabytes)
                 {
                     // Ratio of all backed-up data to stored deduplicated data, e.g. 7000 / 700 =
@@ -170,11 +170,11 @@ namespace View
                 else
                 {
                     record.Deduppercent = 1;
-                    Log.LogMessage(LogLevel.WARN, "{0} - Either Processed bytes equal to zero , hence to avoid divide-by-zero defaulting dedup percent to  : {1}", 
+                    Log.LogMessage(LogLevel.WARNING, "{0} - Either Processed bytes equal to zero , hence to avoid divide-by-zero defaulting dedup percent to  : {1}", 
                                                   FUNCTION_NAME, record.Deduppercent);
                 }
-                Log.LogMessage(LogLevel.TRACE, "{0} - Dedup Ratio is: {1}", FUNCTION_NAME, record.Dedupratio);
-                Log.LogMessage(LogLevel.TRACE, "{0} - Dedup Percentage is: {1}", FUNCTION_NAME, record.Deduppercent);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Dedup Ratio is: {1}", FUNCTION_NAME, record.Dedupratio);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Dedup Percentage is: {1}", FUNCTION_NAME, record.Deduppercent);
        
             }
             catch (System.OverflowException exception)
@@ -213,7 +213,7 @@ namespace View
                     multiplyfactor = (ulong) (_UsageInfo.RetPeriod.Retention_Value * Constants.WEEKS_IN_YEAR);
                     break;
                 default:
-                    Log.LogMessage(LogLevel.TRACE, "{0} - Default case for Retention Period", FUNCTION_NAME);
+                    Log.LogMessage(LogLevel.DEBUG, "{0} - Default case for Retention Period", FUNCTION_NAME);
                     multiplyfactor = 0;
                     break;
             }
@@ -300,7 +300,7 @@ namespace View
                     }
                     else
                     {
-                        Log.LogMessage(LogLevel.WARN, "{0} - Dedup Percent is greater than 100, defaulted to 99 percent : {1}",
+                        Log.LogMessage(LogLevel.WARNING, "{0} - Dedup Percent is greater than 100, defaulted to 99 percent : {1}",
                                                       FUNCTION_NAME, ip_dedup_record.Deduppercent);
                     }
 

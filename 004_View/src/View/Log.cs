@@ -15,7 +15,7 @@ namespace View
             logger.WriteLog(Loglevel, strFormat, args);
 
             // Any error-level message raises the application-wide HasErrorLog flag.
-            if (Loglevel == WrapLogger.LogLevel.LOG_ERROR)
+            if (Loglevel == WrapLogger.LogLevel.ERROR)
                 Application.Current.Properties["HasErrorLog"] = true;
         }
 

@@ -64,7 +64,7 @@ namespace View
                 // A non en-US culture is only logged; startup carries on regardless.
                 if (Thread.CurrentThread.CurrentCulture.IetfLanguageTag != "en-US")
                 {
-                    Log.LogMessage(LogLevel.WARN, " {0} culture information found as {1}", methodname, currentInfo.EnglishName);
+                    Log.LogMessage(LogLevel.WARNING, " {0} culture information found as {1}", methodname, currentInfo.EnglishName);
                 }
 
                 _WizardViewModel = new WizardViewModel();

@@ -22,7 +22,7 @@ namespace View
 
             if (DataContext == null)
             {
-                Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Invalid input parameters passed", szFName);
+                Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Invalid input parameters passed", szFName);
                 return;
             }
 
@@ -71,7 +71,7 @@ namespace View
                     }
                     else
                     {
-                        Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - UnKnown filter Selected", szFName);
+                        Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - UnKnown filter Selected", szFName);
                     }
                     // The saved message shows even on the unknown-filter branch. SaveXPS rethrows
                     // its failures, so the message does not show when nothing was written.
@@ -80,7 +80,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Exception occured : {1}", szFName, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occured : {1}", szFName, ex.Message);
             }
             finally
             {
@@ -100,7 +100,7 @@ namespace View
                 if (DataContext == null ||
                     null == path)
                 {
-                    Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Invalid input parameters passed", szFName);
+                    Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Invalid input parameters passed", szFName);
                     return;
                 }
 
@@ -138,7 +138,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Exception met {1}", szFName, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception met {1}", szFName, ex.Message);
                 throw;
             }
             finally
@@ -156,7 +156,7 @@ namespace View
 
                 if (DataContext == null)
                 {
-                    Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Invalid inputs are passed", szFName);
+                    Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Invalid inputs are passed", szFName);
                     return;
                 }
 
@@ -210,7 +210,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(WrapLogger.LogLevel.LOG_ERROR, "{0} - Exception met {1}", szFName, ex.Message);
+                Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception met {1}", szFName, ex.Message);
                 return;
             }
             finally

@@ -41,7 +41,7 @@ namespace View
             try
             {
                 Application.Current.MainWindow.Cursor = Cursors.Wait;
-                Log.LogMessage(LogLevel.Info, "{0} - Launching Resource discovery for {1} machines",
+                Log.LogMessage(LogLevel.INFO, "{0} - Launching Resource discovery for {1} machines",
                                     strLogKeyword, ComputerItems.Count);
                 bool IsFailed;
                 // A failure on one machine, an exception included, only marks that machine and
@@ -52,7 +52,7 @@ namespace View
                     IsFailed = false;
                     try
                     {
-                    Log.LogMessage(LogLevel.Info, "{0} - Trying to launch ResourceDiscovery for machine - {1} and expecting log file name as {2}",
+                    Log.LogMessage(LogLevel.INFO, "{0} - Trying to launch ResourceDiscovery for machine - {1} and expecting log file name as {2}",
                                                     strLogKeyword, ci.Name, ci.GetResourceDiscoveryOutputXMLFileName());
                     Parameters =  "--parameter=\"--outputpath=" + ci.GetRDXMLOutputPath()
                                             + " --xmlprefix=" + ci.GetResourceDiscoveryOutputXMLFileName()
@@ -70,12 +70,12 @@ namespace View
                         // pointing at it.
                         if (ci.RemoteConnect.WrapConnect() != 0)
                         {
-                            Log.LogMessage(LogLevel.Error, "{0} - Failed to connect to machine {1} ",
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Failed to connect to machine {1} ",
                                             strLogKeyword, ci.Name);
                             ci.RemoteConnect.WrapDisconnect();
                             ci.RemoteConnect.WrapCleanup();
                             IsFailed = true;
-                            Log.LogMessage(LogLevel.Error, "{0} - Skipping resource discovery launch for machine {1} ",
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Skipping resource discovery launch for machine {1} ",
                                             strLogKeyword, ci.Name);
                         }
                     }
@@ -88,7 +88,7 @@ namespace View
 
                         if (!ci.ConnectUsingWMI.IsConnectedUsingWMI())
                         {
-                            Log.LogMessage(LogLevel.Error, "{0} - Failed to connect to machine {1} using wmi ," +
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Failed to connect to machine {1} using wmi ," +
                             "  Skipping resource discovery launch. ",
                                         strLogKeyword, ci.Name);
                             IsFailed = true;
@@ -124,7 +124,7 @@ namespace View
                             {
                                 if (wrapRPE == null)
                                 {
-                                    Log.LogMessage(LogLevel.Error, "{0} - Failed to create instance of remote push and execute for machine " +
+                                    Log.LogMessage(LogLevel.ERROR, "{0} - Failed to create instance of remote push and execute for machine " +
                                     " {1}  ,  Skipping resource discovery launch. ",
                                         strLogKeyword, ci.Name);
                                     IsFailed = true;
@@ -139,7 +139,7 @@ namespace View
                                     if (0 != result)
                                     {
                                         success = false;
-                                        Log.LogMessage(LogLevel.Error, "{0} - Failed to remote push and execute for machine {1}",
+                                        Log.LogMessage(LogLevel.ERROR, "{0} - Failed to remote push and execute for machine {1}",
                                             strLogKeyword, ci.Name);
                                         IsFailed = true;
                                     }
@@ -154,7 +154,7 @@ namespace View
                                         if (result != 0)
                                         {
                                             success = false;
-                                            Log.LogMessage(LogLevel.Error, "{0} - Failed to copy ResourceDiscovery output file from machine {1}",
+                                            Log.LogMessage(LogLevel.ERROR, "{0} - Failed to copy ResourceDiscovery output file from machine {1}",
                                                 strLogKeyword, ci.Name);
                                         }
                                         else
@@ -168,7 +168,7 @@ namespace View
                                             if (result != 0)
                                             {
                                                 //Should not be an error condition
-                                                Log.LogMessage(LogLevel.Warning, "{0} - Failed to copy ResourceDiscovery log file from machine {1}",
+                                                Log.LogMessage(LogLevel.WARNING, "{0} - Failed to copy ResourceDiscovery log file from machine {1}",
                                                     strLogKeyword, ci.Name);
                                             }
 
@@ -197,7 +197,7 @@ namespace View
                     }
                     catch (System.Exception exp)
                     {
-                        Log.LogMessage(LogLevel.Error, "{0} - Exception occured for machine {1} : {2}",
+                        Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for machine {1} : {2}",
                                             strLogKeyword, ci.Name, exp.Message);
                         success = false;
                         IsFailed = true;
@@ -216,7 +216,7 @@ namespace View
 
             catch (System.Exception exp)
             {
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured : {1}",
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured : {1}",
                                     strLogKeyword, exp.Message);
             }
 

@@ -48,7 +48,7 @@ namespace View
                 }
                 if (_connOptions == null)
                 {
-                    Log.LogMessage(LogLevel.SEVERE, "{0} - Failed to create instance of ConnectOptions", MethodName);
+                    Log.LogMessage(LogLevel.ERROR, "{0} - Failed to create instance of ConnectOptions", MethodName);
                     return false;
                 }
                 // Credentials are left unset for the local machine because WMI does not accept
@@ -74,7 +74,7 @@ namespace View
                 // ahead.
                 if (Status != 0)
                 {
-                    Log.LogMessage(LogLevel.SEVERE, "{0} - Failed to alter privileges of process ", MethodName);
+                    Log.LogMessage(LogLevel.ERROR, "{0} - Failed to alter privileges of process ", MethodName);
                 }
                 else
                 {
@@ -89,7 +89,7 @@ namespace View
                 ManScope = new ManagementScope(@"\\" + ServerName + @"\ROOT\CIMV2", _connOptions);
                 if (ManScope == null)
                 {
-                    Log.LogMessage(LogLevel.SEVERE, "{0} - Failed to create instance of Management Scope", MethodName);
+                    Log.LogMessage(LogLevel.ERROR, "{0} - Failed to create instance of Management Scope", MethodName);
                     return false;
                 }
                 // Connect throws on access or network failure; that exception is caught below and
@@ -102,12 +102,12 @@ namespace View
                 }
                 else
                 {
-                    Log.LogMessage(LogLevel.SEVERE, "{0} - Failed to connect to {1}", MethodName, ServerName);
+                    Log.LogMessage(LogLevel.ERROR, "{0} - Failed to connect to {1}", MethodName, ServerName);
                 }
             }
             catch (Exception e)
             {
-                Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occured : {1}", MethodName, e.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured : {1}", MethodName, e.Message);
                 bConnectionSuccess = false;
             }
             return bConnectionSuccess;
@@ -183,7 +183,7 @@ namespace View
                         }
                         catch (Exception wmiEx)
                         {
-                            Log.LogMessage(LogLevel.SEVERE, @"{0} - Exception occured to get the process name of remote server {1} : {2}",
+                            Log.LogMessage(LogLevel.ERROR, @"{0} - Exception occured to get the process name of remote server {1} : {2}",
                                             MethodName, ServerName, wmiEx.Message);
                         }
                     }
@@ -191,7 +191,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occured : {1}", MethodName, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured : {1}", MethodName, ex.Message);
             }
             return bIsProcessRunning;
         }
@@ -227,7 +227,7 @@ namespace View
                     }
                     catch (Exception wmiEx)
                     {
-                        Log.LogMessage(LogLevel.SEVERE, @"{0} - Exception occured to get the process name of remote server {1} : {2}",
+                        Log.LogMessage(LogLevel.ERROR, @"{0} - Exception occured to get the process name of remote server {1} : {2}",
                                         MethodName, ServerName, wmiEx.Message);
                     }
                 }
@@ -351,7 +351,7 @@ namespace View
                     }
                     catch (Exception wmiEx)
                     {
-                        Log.LogMessage(LogLevel.SEVERE, @"{0} - Exception occured while killing process name of remote server {1} : {2}",
+                        Log.LogMessage(LogLevel.ERROR, @"{0} - Exception occured while killing process name of remote server {1} : {2}",
                                         MethodName, ServerName, wmiEx.Message);
                     }
                 }
@@ -402,21 +402,21 @@ namespace View
                 ObjectGetOptions objectGetOptions = new ObjectGetOptions();
                 if (objectGetOptions == null)
                 {
-                    Log.LogMessage(LogLevel.SEVERE, @"{0} - ObjectGetOptions instance is null", methodName);
+                    Log.LogMessage(LogLevel.ERROR, @"{0} - ObjectGetOptions instance is null", methodName);
                     return status;
                 }
 
                 ManagementPath managementPath = new ManagementPath("Win32_Process");
                 if (managementPath == null)
                 {
-                    Log.LogMessage(LogLevel.SEVERE, @"{0} - managementPath instance is null", methodName);
+                    Log.LogMessage(LogLevel.ERROR, @"{0} - managementPath instance is null", methodName);
                     return status;
                 }
 
                 ManagementPath managementStartup = new ManagementPath("Win32_ProcessStartup");
                 if (managementStartup == null)
                 {
-                    Log.LogMessage(LogLevel.SEVERE, @"{0} - managementStartup instance is null", methodName);
+                    Log.LogMessage(LogLevel.ERROR, @"{0} - managementStartup instance is null", methodName);
                     return status;
                 }
 
@@ -428,7 +428,7 @@ namespace View
                     ManagementBaseObject InputArgument = ProcessClass.GetMethodParameters("Create");
                     if (InputArgument == null)
                     {
-                        Log.LogMessage(LogLevel.SEVERE, @"{0} - InParams of ProcessClass instance is null", methodName);
+                        Log.LogMessage(LogLevel.ERROR, @"{0} - InParams of ProcessClass instance is null", methodName);
                         return status;
                     }
                     Log.LogMessage(LogLevel.INFO,"{0} : Trying to launch process = {1}",methodName,strProcessNamewithAbsolutePath);
@@ -439,7 +439,7 @@ namespace View
                     ManagementBaseObject retObject = ProcessClass.InvokeMethod("Create", InputArgument, null);
                     if (retObject == null)
                     {
-                        Log.LogMessage(LogLevel.SEVERE, @"{0} - OutParams of ProcessClass instance is null", methodName);
+                        Log.LogMessage(LogLevel.ERROR, @"{0} - OutParams of ProcessClass instance is null", methodName);
                         return status;
                     }
 
@@ -447,7 +447,7 @@ namespace View
                     // as is.
                     if ((UInt32)retObject["returnValue"] != 0)
                     {
-                        Log.LogMessage(LogLevel.SEVERE, @"{0} - Error while Creating process {1} returned {2}", methodName, strProcessNamewithAbsolutePath, (UInt32)retObject["returnValue"]);
+                        Log.LogMessage(LogLevel.ERROR, @"{0} - Error while Creating process {1} returned {2}", methodName, strProcessNamewithAbsolutePath, (UInt32)retObject["returnValue"]);
                         return status;
                     }
 
@@ -456,7 +456,7 @@ namespace View
                     uProcessId = UInt32.Parse(retObject["processId"].ToString());
                     if (uProcessId == 0)
                     {
-                        Log.LogMessage(LogLevel.SEVERE, @"{0} - Failed to  to get the process id ", methodName);
+                        Log.LogMessage(LogLevel.ERROR, @"{0} - Failed to  to get the process id ", methodName);
                         return status;
                     }
 
@@ -466,7 +466,7 @@ namespace View
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.SEVERE, @"{0} - A exception occured Error: {1}", methodName, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, @"{0} - A exception occured Error: {1}", methodName, ex.Message);
             }
             finally
             {
@@ -507,7 +507,7 @@ namespace View
                     }
                     catch (Exception wmiEx)
                     {
-                        Log.LogMessage(LogLevel.SEVERE, @"{0} - Exception occured to get the process name of remote server {1} : {2}",
+                        Log.LogMessage(LogLevel.ERROR, @"{0} - Exception occured to get the process name of remote server {1} : {2}",
                                         MethodName, ServerName, wmiEx.Message);
                     }
                 }

@@ -66,7 +66,7 @@ namespace View.Dialogs.Pages
             bool returnFlag = false;
             if (string.IsNullOrEmpty(machineName))
             {
-                View.Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - invalid machine name {1}", cFunc, machineName);
+                View.Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - invalid machine name {1}", cFunc, machineName);
                 return returnFlag;
             }
 
@@ -86,7 +86,7 @@ namespace View.Dialogs.Pages
             }
             catch (Exception ex)
             {
-                View.Log.LogMessage(WrapLogger.LogLevel.WARN, "{0} - Failed to ping the hostname for {1}:{2}", cFunc, machineName, ex.Message);
+                View.Log.LogMessage(WrapLogger.LogLevel.WARNING, "{0} - Failed to ping the hostname for {1}:{2}", cFunc, machineName, ex.Message);
             }
             finally
             {

@@ -32,9 +32,9 @@ namespace View.Dialogs.Pages
             {
                 InitializeComponent();
                 Mouse.OverrideCursor = Cursors.Wait;
-                Log.LogMessage(LogLevel.TRACE, "{0} - Starting to Load Server List ", FUNCTION_NAME);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Starting to Load Server List ", FUNCTION_NAME);
                 NetworkTreeViewList = _NetworkTreeViewModel.LoadChildren();
-                Log.LogMessage(LogLevel.TRACE, "{0} - Loaded Server List successfully", FUNCTION_NAME);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Loaded Server List successfully", FUNCTION_NAME);
                 this.browseTree.DataContext = NetworkTreeViewList;
                 this.browseTree.UpdateLayout();
                 _machineName = string.Empty;

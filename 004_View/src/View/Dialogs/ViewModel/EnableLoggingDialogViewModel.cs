@@ -81,17 +81,17 @@ namespace View.Dialogs.ViewModel
             EnableLog = _enableLogging;
             if (EnableLog)
             {
-                logger.SetLoggingLevel(LogLevel.Debug);
+                logger.SetLoggingLevel(LogLevel.DEBUG);
                 System.Windows.Application.Current.Properties["LogInformation"] = "--debug";
-                Log.LogMessage(LogLevel.Info, "{0} - Enabling Logging Completely : ", FullMethodName);
+                Log.LogMessage(LogLevel.INFO, "{0} - Enabling Logging Completely : ", FullMethodName);
 
             }
             else
             {
-                logger.SetLoggingLevel(LogLevel.Error);
+                logger.SetLoggingLevel(LogLevel.ERROR);
                 System.Windows.Application.Current.Properties["LogInformation"] = "--error";
                 // Logged at Error so the entry matches the error-only level just set.
-                Log.LogMessage(LogLevel.Error, "{0} - Logging only Error Statements : ", FullMethodName);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Logging only Error Statements : ", FullMethodName);
             }
             if (RequestClose != null)
             {

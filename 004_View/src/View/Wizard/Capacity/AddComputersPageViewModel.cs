@@ -148,7 +148,7 @@ namespace View.Wizard.Capacity
             string strContext = this.ToString() + "::MoveToNextPage";
             bool success = true;
 
-            Log.LogMessage(LogLevel.VERB, "{0} - Start : ", strContext);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Start : ", strContext);
 
             try
             {
@@ -172,11 +172,11 @@ namespace View.Wizard.Capacity
             }
             catch (Exception exception)
             {
-                Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occured {1} ", strContext, exception.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured {1} ", strContext, exception.Message);
                 success = false;
             }
             
-            Log.LogMessage(LogLevel.VERB, "{0} - End ", strContext);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - End ", strContext);
             return success;
         }
 
@@ -215,7 +215,7 @@ namespace View.Wizard.Capacity
         internal override void CancelAndCleanup()
         {
             string strContext = this.ToString() + "::CancelAndCleanup";
-            Log.LogMessage(LogLevel.VERB, "{0} - Start : ", strContext);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Start : ", strContext);
 
             try
             {
@@ -234,7 +234,7 @@ namespace View.Wizard.Capacity
                         }
                         catch (Exception cleanupException)
                         {
-                            Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occured for {1} : {2} ", strContext, computer.Name, cleanupException.Message);
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", strContext, computer.Name, cleanupException.Message);
                         }
                         computer.RemoteConnect = null;
                     }
@@ -242,9 +242,9 @@ namespace View.Wizard.Capacity
             }
             catch (Exception exception)
             {
-                Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occured {1} ", strContext, exception.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured {1} ", strContext, exception.Message);
             }
-            Log.LogMessage(LogLevel.VERB, "{0} - Returned from  : CancelAndCleanup() ", strContext);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Returned from  : CancelAndCleanup() ", strContext);
         }
 
         public ICommand AddComputerCommand
@@ -316,7 +316,7 @@ namespace View.Wizard.Capacity
             }
             catch (Exception exception)
             {
-                Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occurred {1} ", strContext, exception.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occurred {1} ", strContext, exception.Message);
             }
             return true;
         }
@@ -345,7 +345,7 @@ namespace View.Wizard.Capacity
             }
             catch (Exception exception)
             {
-                Log.LogMessage(LogLevel.SEVERE, "{0} - Exception occurred {1} ", strContext, exception.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occurred {1} ", strContext, exception.Message);
             }
             return true;
         }

@@ -137,7 +137,7 @@ namespace View.Wizard.Capacity
                     // Selected servers that have no resource list are skipped and not counted.
                     if ((comp.State == MACHINE_STATE.VALID) && (comp.ResourceDetails == null))
                     {
-                        Log.LogMessage(LogLevel.Verbose, "{0} - For {1} no resources were selected for scan so skipping from report.", method, comp.Name);
+                        Log.LogMessage(LogLevel.DEBUG, "{0} - For {1} no resources were selected for scan so skipping from report.", method, comp.Name);
                         continue; //no need to show this one in report.
                     }
                     if((comp.State == MACHINE_STATE.VALID) && (comp.ResourceDetails != null) && (comp.ResourceDetails.Count > 0))
@@ -180,7 +180,7 @@ namespace View.Wizard.Capacity
             }
             catch (System.Exception ex)
             {
-                Log.LogMessage(LogLevel.Error, "{0} : exception occurred - {1}", method, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception occurred - {1}", method, ex.Message);
             }
         }
 
@@ -241,7 +241,7 @@ namespace View.Wizard.Capacity
             catch (System.Exception ex)
             {
                 string method = "CapacityReportDialogViewModel::ViewReport";
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured in ViewReport : {1} ", method, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured in ViewReport : {1} ", method, ex.Message);
             }
             return true;
         }
@@ -258,7 +258,7 @@ namespace View.Wizard.Capacity
             catch (System.Exception ex)
             {
                 string method = "CapacityReportDialogViewModel::SaveCapacityReport";
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured in SaveCapacityReport : {1} ", method, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured in SaveCapacityReport : {1} ", method, ex.Message);
             }
             return true;
         }
@@ -274,7 +274,7 @@ namespace View.Wizard.Capacity
             catch (System.Exception ex)
             {
                 string method = "CapacityReportDialogViewModel::PrintCapacityReport";
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured in PrintCapacityReport : {1} ", method, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured in PrintCapacityReport : {1} ", method, ex.Message);
             }
             return true;
         }
@@ -332,7 +332,7 @@ namespace View.Wizard.Capacity
                         }
                         catch (Exception cleanupException)
                         {
-                            Log.LogMessage(LogLevel.Error, "{0} - Exception occured for {1} : {2} ", strCancelAndCleanup, comp.Name, cleanupException.Message);
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", strCancelAndCleanup, comp.Name, cleanupException.Message);
                         }
                         comp.RemoteConnect = null;
                     }
@@ -340,7 +340,7 @@ namespace View.Wizard.Capacity
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured while clean up : {1} ", strCancelAndCleanup, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured while clean up : {1} ", strCancelAndCleanup, ex.Message);
             }
         }
     }

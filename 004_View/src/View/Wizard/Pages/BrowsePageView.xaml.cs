@@ -53,7 +53,7 @@ namespace View.Wizard.Pages
             catch (Exception ex)
             {
 
-                Log.LogMessage(LogLevel.Error, "{0} : exception -{1}", strLogKeyword, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception -{1}", strLogKeyword, ex.Message);
             }
         }
 
@@ -89,13 +89,13 @@ namespace View.Wizard.Pages
 
                 // Logs PDMERGE_DIR even when the step above left it unchanged, so this line shows
                 // the directory that is actually in effect.
-                Log.LogMessage(LogLevel.Info, "{0} : PD Merge directory = {1}", strLogKeyword, Constants.PDMERGE_DIR);
+                Log.LogMessage(LogLevel.INFO, "{0} : PD Merge directory = {1}", strLogKeyword, Constants.PDMERGE_DIR);
                 
             }
             catch (Exception ex)
             {
 
-                Log.LogMessage(LogLevel.Error, "{0} : exception -{1}", strLogKeyword, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception -{1}", strLogKeyword, ex.Message);
             }
         }
 
@@ -139,7 +139,7 @@ namespace View.Wizard.Pages
             catch (Exception ex)
             {
 
-                Log.LogMessage(LogLevel.Error, "{0} : exception -{1}", strLogKeyword, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception -{1}", strLogKeyword, ex.Message);
             }
 
         }

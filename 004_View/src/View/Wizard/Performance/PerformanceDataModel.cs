@@ -257,10 +257,10 @@ namespace View.Wizard.Performance
             {
                 // populate unsucessful machines for the report
                 UnSuccessfulComputerItemsCollection = new ObservableCollection<ComputerDetails_Item>();
-                Log.LogMessage(LogLevel.TRACE, "{0} - Total Machines:{1}", to_log, ComputerItemsCollection.Count);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Total Machines:{1}", to_log, ComputerItemsCollection.Count);
                 foreach (ComputerDetails_Item item in ComputerItemsCollection)
                 {
-                    Log.LogMessage(LogLevel.TRACE, "{0} - Machine Name: {1}, State: {2}, Remarks: {3}", to_log, item.Name, item.State, item.StateRemark);
+                    Log.LogMessage(LogLevel.DEBUG, "{0} - Machine Name: {1}, State: {2}, Remarks: {3}", to_log, item.Name, item.State, item.StateRemark);
                     if (item.State != MACHINE_STATE.PERF_ASSESSMENT_SUCCESS)
                     {
                         // If State is failed due to any reason, make the state remakrs as Assessment failed due to internal error
@@ -271,7 +271,7 @@ namespace View.Wizard.Performance
                         UnSuccessfulComputerItemsCollection.Add(item);
                     }
                 }
-                Log.LogMessage(LogLevel.TRACE, "{0} - Total Failed Machines:{1}", to_log, UnSuccessfulComputerItemsCollection.Count);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Total Failed Machines:{1}", to_log, UnSuccessfulComputerItemsCollection.Count);
             }
             catch (Exception e)
             {
@@ -389,7 +389,7 @@ namespace View.Wizard.Performance
                 {
                     machine = (Machine)serializer.Deserialize(fs);
 
-                    Log.LogMessage(LogLevel.TRACE, "{0} - item name = {1}", ToLog, machine.Name);
+                    Log.LogMessage(LogLevel.DEBUG, "{0} - item name = {1}", ToLog, machine.Name);
                     // Names are matched ignoring case under the current culture. If several items
                     // match, only the first is updated.
                     IEnumerable<ComputerDetails_Item> matchedItem = ComputerItemsCollection.Where(c => c.Name.Equals(machine.Name, StringComparison.CurrentCultureIgnoreCase));
@@ -421,7 +421,7 @@ namespace View.Wizard.Performance
                                      // result file does not provide it.
                                      performancestatistics.MacGuid = item.GetMacGuid();
                                      MachineList.Add(performancestatistics);      // needed for html report geneeration
-                                     Log.LogMessage(LogLevel.TRACE, "{0} - Performace assessment succedded for machine {1}", ToLog, machine.Name);
+                                     Log.LogMessage(LogLevel.DEBUG, "{0} - Performace assessment succedded for machine {1}", ToLog, machine.Name);
                                      break;
 
                                 case 1:
@@ -592,13 +592,13 @@ namespace View.Wizard.Performance
             {
                 // A wait cursor is shown for the whole loop and is reset in finally.
                 Application.Current.MainWindow.Cursor = Cursors.Wait;
-                Log.LogMessage(LogLevel.TRACE, "{0} - Launching PerfAccess launch for {1} machines", to_log, this.ComputerItemsCollection.Count);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Launching PerfAccess launch for {1} machines", to_log, this.ComputerItemsCollection.Count);
 
                 foreach (ComputerDetails_Item machine in ComputerItemsCollection)
                 {
                     bool ignoreMachine = false;
 
-                    Log.LogMessage(LogLevel.TRACE, "{0} - Trying to launch PerfAssessLauncher for machine - {1} ", to_log, machine.Name);
+                    Log.LogMessage(LogLevel.DEBUG, "{0} - Trying to launch PerfAssessLauncher for machine - {1} ", to_log, machine.Name);
 
                     // The local machine needs no remote session, and an existing RemoteConnect is
                     // reused.
@@ -613,7 +613,7 @@ namespace View.Wizard.Performance
                             machine.RemoteConnect.WrapDisconnect();
                             machine.RemoteConnect.WrapCleanup();
                             ignoreMachine = true;
-                            Log.LogMessage(LogLevel.TRACE, "{0} - Skipping PerfAccess launch for machine {1} ", to_log, machine.Name);
+                            Log.LogMessage(LogLevel.DEBUG, "{0} - Skipping PerfAccess launch for machine {1} ", to_log, machine.Name);
                             goto Finalize;
                         }
                     }
@@ -663,7 +663,7 @@ namespace View.Wizard.Performance
                                 ignoreMachine = true;
                                 goto Finalize;
                             }
-                            Log.LogMessage(LogLevel.TRACE, "{0} -machine discovery pushed for computer: {1}", to_log, machine.Name);
+                            Log.LogMessage(LogLevel.DEBUG, "{0} -machine discovery pushed for computer: {1}", to_log, machine.Name);
 
                             // extraction
                             try
@@ -677,8 +677,8 @@ namespace View.Wizard.Performance
                                 // form the machine discovery absolute path with its process 
                                 string extraction_process = machine.GetPerfLauncherAbsolutePathWithProcessName();
 
-                                Log.LogMessage(LogLevel.TRACE, "{0} : PERF_LAUNCHER_ABSOLUTEPATH = {1}", to_log, extraction_process);
-                                Log.LogMessage(LogLevel.TRACE, "{0} : PERF_LAUNCHER_ABSOLUTEPATH arguments = {1}", to_log, extraction_arguments);
+                                Log.LogMessage(LogLevel.DEBUG, "{0} : PERF_LAUNCHER_ABSOLUTEPATH = {1}", to_log, extraction_process);
+                                Log.LogMessage(LogLevel.DEBUG, "{0} : PERF_LAUNCHER_ABSOLUTEPATH arguments = {1}", to_log, extraction_arguments);
 
                                 // create a process and get the process id
                                 UInt32 extraction_processid = 0;
@@ -697,10 +697,10 @@ namespace View.Wizard.Performance
                                     // Loop till it is completed
                                     while (machine.ConnectUsingWMI.IsProcessRunning(extraction_processid.ToString()))
                                     {
-                                        Log.LogMessage(LogLevel.TRACE, "{0} - Sleeping as perf launcher extraction is in progress on Computer  {1} ", to_log, machine.Name);
+                                        Log.LogMessage(LogLevel.DEBUG, "{0} - Sleeping as perf launcher extraction is in progress on Computer  {1} ", to_log, machine.Name);
                                         Thread.Sleep(2000);
                                     }
-                                    Log.LogMessage(LogLevel.TRACE, "{0} - perf assess launcher extraction completed for computer: {1}", to_log, machine.Name);
+                                    Log.LogMessage(LogLevel.DEBUG, "{0} - perf assess launcher extraction completed for computer: {1}", to_log, machine.Name);
                                 }
                             }
                             catch (Exception e)
@@ -729,8 +729,8 @@ namespace View.Wizard.Performance
                                 // form the machine discovery absolute path with its process 
                                 string machine_discovery_process = machine.GetMachineDiscoveryAbsolutePathWithProcessName();
 
-                                Log.LogMessage(LogLevel.TRACE, "{0} : Machine discovery ABSOLUTEPATH = {1}", to_log, machine.GetMachineDiscoveryAbsolutePathWithProcessName());
-                                Log.LogMessage(LogLevel.TRACE, "{0} : machine discovery parameters = {1}", to_log, Parameters);
+                                Log.LogMessage(LogLevel.DEBUG, "{0} : Machine discovery ABSOLUTEPATH = {1}", to_log, machine.GetMachineDiscoveryAbsolutePathWithProcessName());
+                                Log.LogMessage(LogLevel.DEBUG, "{0} : machine discovery parameters = {1}", to_log, Parameters);
 
                                 // create a process and get the process id
                                 UInt32 machine_discovery_processid = 0;

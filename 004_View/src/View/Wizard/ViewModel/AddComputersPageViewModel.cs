@@ -221,7 +221,7 @@ namespace View.Wizard.ViewModel
         {
             string method = ToString() + "::MoveToNextPage";
             bool ret = true;
-            Log.LogMessage(LogLevel.Verbose, "{0} - Start : ", method);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Start : ", method);
             try
             {
                 // Any leftover discovery log folder is deleted and recreated before each run, so
@@ -240,10 +240,10 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception e)
             {
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured {1} ", method, e.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured {1} ", method, e.Message);
                 ret = false;
             }
-            Log.LogMessage(LogLevel.Verbose, "{0} - End ",method);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - End ",method);
             return ret;
         }
         #endregion
@@ -251,7 +251,7 @@ namespace View.Wizard.ViewModel
         internal override void CancelAndCleanup()
         {
             string method = this.ToString() + "::CancelAndCleanup";
-            Log.LogMessage(LogLevel.Verbose, "{0} - Start : ", method);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Start : ", method);
             try
             {
                 // Each open remote connection is disconnected, then cleaned up, then cleared, so
@@ -268,7 +268,7 @@ namespace View.Wizard.ViewModel
                         }
                         catch (Exception cleanupException)
                         {
-                            Log.LogMessage(LogLevel.Error, "{0} - Exception occured for {1} : {2} ", method, comp.Name, cleanupException.Message);
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", method, comp.Name, cleanupException.Message);
                         }
                         comp.RemoteConnect = null;
                     }
@@ -276,9 +276,9 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception e)
             {
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured {1} ", method, e.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured {1} ", method, e.Message);
             }
-            Log.LogMessage(LogLevel.Verbose, "{0} - Returned from  : CancelAndCleanup() ",method);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Returned from  : CancelAndCleanup() ",method);
         }
        
         #endregion
@@ -309,7 +309,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception e)
             {
-                Log.LogMessage(LogLevel.Error, "{0} : exception - {1}", method, e.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception - {1}", method, e.Message);
             }
             return true;
         }
@@ -333,7 +333,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception e)
             {
-                Log.LogMessage(LogLevel.Error, "{0} : exception - {1}", method, e.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception - {1}", method, e.Message);
             }
             return true;
         }

@@ -158,7 +158,7 @@ namespace View.Wizard.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} - Error : {1}", strContextInfo, ex.Message);
+                    Log.LogMessage(LogLevel.ERROR, "{0} - Error : {1}", strContextInfo, ex.Message);
                 }
                 finally
                 {
@@ -257,7 +257,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} : exception - {1}", strContextInfo, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception - {1}", strContextInfo, ex.Message);
             }
         }
 
@@ -311,7 +311,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} : exception - {1}", strContextInfo, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} : exception - {1}", strContextInfo, ex.Message);
                 // Rethrown so that bw_RunWorkerCompleted sees the error in e.Error.
                 throw;
             }
@@ -393,7 +393,7 @@ namespace View.Wizard.ViewModel
         internal override void CancelAndCleanup()
         {
             string strContextInfo = ToString() + "::CancelAndCleanup";
-            Log.LogMessage(LogLevel.VERBOSE, "{0} - Start : ", strContextInfo);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Start : ", strContextInfo);
             try
             {
                 // CancelAsync only requests a stop; bw may still be sleeping while the cleanup
@@ -403,10 +403,10 @@ namespace View.Wizard.ViewModel
                     bw.CancelAsync();
                 }
 
-                Log.LogMessage(LogLevel.VERBOSE, "{0} - Calling  : dedupcollector.LaunchCleanupReg() ", strContextInfo);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Calling  : dedupcollector.LaunchCleanupReg() ", strContextInfo);
                 // Registry cleanup runs before the remote connections are dropped.
                 dedupcollector.LaunchCleanupReg();
-                Log.LogMessage(LogLevel.VERBOSE, "{0} - Returned from  : dedupcollector.LaunchCleanupReg() ", strContextInfo);
+                Log.LogMessage(LogLevel.DEBUG, "{0} - Returned from  : dedupcollector.LaunchCleanupReg() ", strContextInfo);
 
                 foreach (ComputerDetails_Item Comp_item in dedupcollector.AllInformation.ComputerItemsCollection)
                 {
@@ -422,7 +422,7 @@ namespace View.Wizard.ViewModel
                         }
                         catch (Exception cleanupException)
                         {
-                            Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} - Exception occured for {1} : {2} ", strContextInfo, Comp_item.Name, cleanupException.Message);
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", strContextInfo, Comp_item.Name, cleanupException.Message);
                         }
                         Comp_item.RemoteConnect = null;
                     }
@@ -430,9 +430,9 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.DPM_LOG_ERROR, "{0} - Exception occured {1} ", strContextInfo, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured {1} ", strContextInfo, ex.Message);
             }
-            Log.LogMessage(LogLevel.VERBOSE, "{0} - Returned from  : CancelAndCleanup() ", strContextInfo);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Returned from  : CancelAndCleanup() ", strContextInfo);
         }
 
 

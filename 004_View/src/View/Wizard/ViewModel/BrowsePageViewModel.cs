@@ -101,7 +101,7 @@ namespace View.Wizard.ViewModel
                 TreeViewModel absComputer = TreeViewList[0];
                 foreach (TreeViewModel item in absComputer.Children)
                 {
-                    Log.LogMessage(LogLevel.Info, "{0} - item name = {1}", strLogKeyword, item.Name);
+                    Log.LogMessage(LogLevel.INFO, "{0} - item name = {1}", strLogKeyword, item.Name);
                     IEnumerable<ComputerDetails_Item> Items = null;
 
                     // Tree names longer than 15 characters also match on their first 15
@@ -110,7 +110,7 @@ namespace View.Wizard.ViewModel
                     if (item.Name.Length > 15)
                     {
                         truncatedName = item.Name.Substring(0, 15);
-                        Log.LogMessage(LogLevel.Info, "{0} - truncatedName = {1}", strLogKeyword, truncatedName);
+                        Log.LogMessage(LogLevel.INFO, "{0} - truncatedName = {1}", strLogKeyword, truncatedName);
                         Items = from c in _dedupCollector.AllInformation.ComputerItemsCollection
                                 where c.Name.Equals(item.Name, StringComparison.CurrentCultureIgnoreCase)
                                       || c.Name.StartsWith(item.Name + '.', StringComparison.CurrentCultureIgnoreCase)
@@ -128,7 +128,7 @@ namespace View.Wizard.ViewModel
 
                     if (Items == null || Items.Count() == 0)
                     {
-                        Log.LogMessage(LogLevel.Error, "{0} - Failed to get machine", strLogKeyword);
+                        Log.LogMessage(LogLevel.ERROR, "{0} - Failed to get machine", strLogKeyword);
                         continue;
                     }
 
@@ -137,14 +137,14 @@ namespace View.Wizard.ViewModel
                     ComputerDetails_Item machineItem = Items.ElementAt(0);
                     if (machineItem == null)
                     {
-                        Log.LogMessage(LogLevel.Error, "{0} - Failed to get machineItem", strLogKeyword);
+                        Log.LogMessage(LogLevel.ERROR, "{0} - Failed to get machineItem", strLogKeyword);
                         continue;
                     }
 
                     if (item.Name.Length > 15)
                     {
-                        Log.LogMessage(LogLevel.Info, "{0} - machineItem.Name = {1}", strLogKeyword, machineItem.Name);
-                        Log.LogMessage(LogLevel.Info, "{0} - item.Name = {1}", strLogKeyword, item.Name);
+                        Log.LogMessage(LogLevel.INFO, "{0} - machineItem.Name = {1}", strLogKeyword, machineItem.Name);
+                        Log.LogMessage(LogLevel.INFO, "{0} - item.Name = {1}", strLogKeyword, item.Name);
                         // A machine found through the shortened name takes the full tree name from
                         // here on.
                         machineItem.Name = item.Name;
@@ -190,7 +190,7 @@ namespace View.Wizard.ViewModel
                                 rd.SelectionList.Add(s);
                             }
                             machineItem.ResourceDetails.Add(rd);
-                            Log.LogMessage(LogLevel.Info, "{0} - 1 adding resource {1} - {2}", strLogKeyword, machineItem.Name, rd.Name);
+                            Log.LogMessage(LogLevel.INFO, "{0} - 1 adding resource {1} - {2}", strLogKeyword, machineItem.Name, rd.Name);
                             // True if any machine ends up with at least one selected resource.
                             result = true;
                         }
@@ -221,7 +221,7 @@ namespace View.Wizard.ViewModel
                                     rd.SelectionList.Add(s);
                                 }
                                 machineItem.ResourceDetails.Add(rd);
-                                Log.LogMessage(LogLevel.Info, "{0} - 3 for  resource {1} - {2}", strLogKeyword, machineItem.Name, rd.Name);
+                                Log.LogMessage(LogLevel.INFO, "{0} - 3 for  resource {1} - {2}", strLogKeyword, machineItem.Name, rd.Name);
                                 result = true;
                             }
                         }
@@ -259,7 +259,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception e)
             {
-                Log.LogMessage(LogLevel.Error, "{0} - Exception met = {1}", strLogKeyword, e.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception met = {1}", strLogKeyword, e.Message);
 
             }
             return result;
@@ -274,7 +274,7 @@ namespace View.Wizard.ViewModel
         {
             string strLogKeyword = this.ToString() + "::CancelAndCleanup";
 
-            Log.LogMessage(LogLevel.Info, "{0} - Start : ", strLogKeyword);
+            Log.LogMessage(LogLevel.INFO, "{0} - Start : ", strLogKeyword);
 
             try
             {
@@ -293,7 +293,7 @@ namespace View.Wizard.ViewModel
                         }
                         catch (Exception cleanupException)
                         {
-                            Log.LogMessage(LogLevel.Error, "{0} - Exception occured for {1} : {2} ", strLogKeyword, item.Name, cleanupException.Message);
+                            Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured for {1} : {2} ", strLogKeyword, item.Name, cleanupException.Message);
                         }
                         item.RemoteConnect = null;
                     }
@@ -302,9 +302,9 @@ namespace View.Wizard.ViewModel
 
             catch (System.Exception exp)
             {
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured {1} ", strLogKeyword, exp.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured {1} ", strLogKeyword, exp.Message);
             }
-            Log.LogMessage(LogLevel.Info, "{0} - Returned from  : CancelAndCleanup() ", strLogKeyword);
+            Log.LogMessage(LogLevel.INFO, "{0} - Returned from  : CancelAndCleanup() ", strLogKeyword);
         }
     }
 }

@@ -44,9 +44,9 @@ namespace View.Wizard.ViewModel
             {
                 // A failure here is only logged, so the page can still be built with a partly set
                 // state.
-                Log.LogMessage(LogLevel.SEVERE, " {0} - {1} ", strContext, exception.Message);
+                Log.LogMessage(LogLevel.ERROR, " {0} - {1} ", strContext, exception.Message);
             }
-            Log.LogMessage(LogLevel.VERB, " {0} - Ends ", strContext);
+            Log.LogMessage(LogLevel.DEBUG, " {0} - Ends ", strContext);
         }
 
         #region Public Properties
@@ -188,7 +188,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception exception)
             {
-                Log.LogMessage(LogLevel.SEVERE, " {0} - {1} ", strContext, exception.Message);
+                Log.LogMessage(LogLevel.ERROR, " {0} - {1} ", strContext, exception.Message);
                
             }
         }

@@ -117,7 +117,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured while clean up : {1} ", strCancelAndCleanup, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured while clean up : {1} ", strCancelAndCleanup, ex.Message);
             }
         }
         #endregion 
@@ -398,7 +398,7 @@ namespace View.Wizard.ViewModel
             catch (System.Exception ex)
             {
                 string method = "ReportPageViewModel::ViewReport";
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured in ViewReport : {1} ", method, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured in ViewReport : {1} ", method, ex.Message);
             }
             return true;
         }
@@ -416,7 +416,7 @@ namespace View.Wizard.ViewModel
             catch (System.Exception ex)
             {
                 string method = "ReportPageViewModel::SaveReport";
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured in SaveReport : {1} ", method, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured in SaveReport : {1} ", method, ex.Message);
             }
             return true;
         }
@@ -432,7 +432,7 @@ namespace View.Wizard.ViewModel
             catch (System.Exception ex)
             {
                 string method = "ReportPageViewModel::PrintReport";
-                Log.LogMessage(LogLevel.Error, "{0} - Exception occured in PrintReport : {1} ", method, ex.Message);
+                Log.LogMessage(LogLevel.ERROR, "{0} - Exception occured in PrintReport : {1} ", method, ex.Message);
             }
             return true;
         }

@@ -172,7 +172,7 @@ namespace View.Wizard.ViewModel
             }
             catch (Exception)
             {
-                Log.LogMessage(LogLevel.WARN, "{0} - Exception has occured while trying to launch the DefaultBrowser", methodName);
+                Log.LogMessage(LogLevel.WARNING, "{0} - Exception has occured while trying to launch the DefaultBrowser", methodName);
             }
         }
 
@@ -193,12 +193,12 @@ namespace View.Wizard.ViewModel
                  }
                  else
                  {
-                     Log.LogMessage(LogLevel.WARN, "{0} - Failed to open the Registry key ", methodName);                    
+                     Log.LogMessage(LogLevel.WARNING, "{0} - Failed to open the Registry key ", methodName);                    
                  }
             }
             catch (Exception)
             {
-                Log.LogMessage(LogLevel.WARN, "{0} - Exception has occured while getting SystemDefaultBrowser", methodName);
+                Log.LogMessage(LogLevel.WARNING, "{0} - Exception has occured while getting SystemDefaultBrowser", methodName);
             }
             finally
             {
@@ -690,7 +690,7 @@ namespace View.Wizard.ViewModel
             {
                 // Any failure is logged and swallowed. The wizard may then stay on the current
                 // page, while the cursor is still reset below.
-                Log.LogMessage(LogLevel.WARN, "{0} - Exception met {1}", methodName, ex.Message);
+                Log.LogMessage(LogLevel.WARNING, "{0} - Exception met {1}", methodName, ex.Message);
             }
             finally
             {
@@ -719,7 +719,7 @@ namespace View.Wizard.ViewModel
                         bool isAnalysisCanceled = dedupcollector.AbortAnalysis;
                         if (!isAnalysisCanceled)
                         {
-                            Log.LogMessage(LogLevel.WARN, "{0} - Proper Registry Clean up was not Done when cancel was clicked  ", methodName);
+                            Log.LogMessage(LogLevel.WARNING, "{0} - Proper Registry Clean up was not Done when cancel was clicked  ", methodName);
                         }
                     }
                     MoveToHomePage();
@@ -899,7 +899,7 @@ namespace View.Wizard.ViewModel
             }
             catch(Exception ex)
             {
-                Log.LogMessage(LogLevel.WARN, "{0} - Exception occured : {1}", methodName, ex.Message);
+                Log.LogMessage(LogLevel.WARNING, "{0} - Exception occured : {1}", methodName, ex.Message);
             }
             finally
             {
@@ -920,7 +920,7 @@ namespace View.Wizard.ViewModel
         private void SendTelemetryPing()
         {
             string methodName = ToString() + "::SendTelemetryPing";
-            Log.LogMessage(LogLevel.DEBUG1, "{0} - Start : ", methodName);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - Start : ", methodName);
             try
             {
                 // Nothing is sent unless REPORT_TELEMETRY is set and a network interface reports
@@ -929,44 +929,44 @@ namespace View.Wizard.ViewModel
                 {
                     if (System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable())
                     {
-                        Log.LogMessage(LogLevel.DEBUG1, "{0} -  Network connection is available . ", methodName);
+                        Log.LogMessage(LogLevel.DEBUG, "{0} -  Network connection is available . ", methodName);
                         // The payload depends on SelectedTool, and that tool's data model is
                         // passed in. UNKNOWN only logs a warning.
                         switch (this.SelectedTool.ToolType)
                         {
                             case Toolkit_Tool.DA:
-                               Log.LogMessage(LogLevel.DEBUG1, "{0} - Calling  : Telemetry Prepare Burst for deduplication assessment. ", methodName);
+                               Log.LogMessage(LogLevel.DEBUG, "{0} - Calling  : Telemetry Prepare Burst for deduplication assessment. ", methodName);
                                BedatTelemetry telemetryDA = new BedatTelemetry(Constants.PRODUCT, Constants.APP_VERSION, Constants.BUILD_VERSION, this.dedupcollector);
                                telemetryDA.PrepareBurst();
                                break;
 
                             case Toolkit_Tool.CR:
-                               Log.LogMessage(LogLevel.DEBUG1, "{0} - Calling  : Telemetry Prepare Burst for Capacity Reporting. ", methodName);
+                               Log.LogMessage(LogLevel.DEBUG, "{0} - Calling  : Telemetry Prepare Burst for Capacity Reporting. ", methodName);
                                BedatTelemetry telemetryCR = new BedatTelemetry(Constants.PRODUCT, Constants.APP_VERSION, Constants.BUILD_VERSION, this._capacityData);
                                telemetryCR.PrepareBurstForCapacityReporting();
                                break;
 
                             case Toolkit_Tool.PA:
-                               Log.LogMessage(LogLevel.DEBUG1, "{0} - Calling  : Telemetry Prepare Burst for Performance Reporting. ", methodName);
+                               Log.LogMessage(LogLevel.DEBUG, "{0} - Calling  : Telemetry Prepare Burst for Performance Reporting. ", methodName);
                                BedatTelemetry telemetryPA = new BedatTelemetry(Constants.PRODUCT, Constants.APP_VERSION, Constants.BUILD_VERSION, this._performanceData);
                                telemetryPA.PrepareBurstForPerformanceReporting();
                                break;
 
                            default:
-                               Log.LogMessage(LogLevel.WARN, "{0} -Unkown tool type. ", methodName);
+                               Log.LogMessage(LogLevel.WARNING, "{0} -Unkown tool type. ", methodName);
                                break;
                         }
                     }
                     else
-                        Log.LogMessage(LogLevel.WARN, "{0} - Network connection not available . ", methodName);
+                        Log.LogMessage(LogLevel.WARNING, "{0} - Network connection not available . ", methodName);
                 }
             }
             catch (Exception ex)
             {
-                Log.LogMessage(LogLevel.WARN, "{0} - Exception occured : {1}", methodName, ex.Message);
+                Log.LogMessage(LogLevel.WARNING, "{0} - Exception occured : {1}", methodName, ex.Message);
             }
 
-            Log.LogMessage(LogLevel.DEBUG1, "{0} - End : ", methodName);
+            Log.LogMessage(LogLevel.DEBUG, "{0} - End : ", methodName);
         }
         #endregion
 
