@@ -6,7 +6,7 @@ namespace WrapSelfUpdate
 {
     /// <summary>
     /// The native self-update object: whether its config file was read, and the current version
-    /// read from it (an unmanaged string, released by Module1.jh).
+    /// read from it (an unmanaged string, released by SelfUpdateExports.Cleanup).
     /// </summary>
     public struct SelfUpdate
     {
@@ -17,7 +17,7 @@ namespace WrapSelfUpdate
     /// <summary>
     /// The self-update calls that WrapperSelfUpdate makes on its SelfUpdate object.
     /// </summary>
-    internal static unsafe partial class Module1
+    internal static unsafe partial class SelfUpdateExports
     {
         /// <summary>
         /// Creates the object and reads the current version from the config file, an XML file
@@ -45,7 +45,7 @@ namespace WrapSelfUpdate
         /// Is the object valid (its config file was read)?
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        public static bool jd(SelfUpdate* pSelfUpdater)
+        public static bool IsValid(SelfUpdate* pSelfUpdater)
         {
             return pSelfUpdater->Valid;
         }
@@ -67,7 +67,7 @@ namespace WrapSelfUpdate
         /// <summary>
         /// Releases what the object holds; it is invalid afterwards.
         /// </summary>
-        public static void jh(SelfUpdate* pSelfUpdater)
+        public static void Cleanup(SelfUpdate* pSelfUpdater)
         {
             if (pSelfUpdater->CurrentVersion != IntPtr.Zero)
             {
@@ -80,7 +80,7 @@ namespace WrapSelfUpdate
         /// <summary>
         /// Frees the object itself.
         /// </summary>
-        public static void delete(SelfUpdate* pSelfUpdater)
+        public static void DeleteSelfUpdate(SelfUpdate* pSelfUpdater)
         {
             Marshal.FreeHGlobal((IntPtr)pSelfUpdater);
         }

@@ -23,7 +23,7 @@ namespace WrapSelfUpdate
         /// </summary>
         public WrapperSelfUpdate(string configPath)
         {
-            m_pSelfUpdater = Module1.CreateSelfUpdate(configPath);
+            m_pSelfUpdater = SelfUpdateExports.CreateSelfUpdate(configPath);
         }
 
         /// <summary>
@@ -31,19 +31,16 @@ namespace WrapSelfUpdate
         /// </summary>
         private void ReleaseSelfUpdater()
         {
-            SelfUpdate* pSelfUpdater = null;
-            SelfUpdate* pCurrent = m_pSelfUpdater;
-            if (pCurrent != null)
+            if (m_pSelfUpdater != null)
             {
-                pSelfUpdater = pCurrent;
-                Module1.jh(pSelfUpdater);
-                // jh must run before delete, since the pointer is dangling once deleted.
-                Module1.delete(pSelfUpdater);
+                SelfUpdateExports.Cleanup(m_pSelfUpdater);
+                // Cleanup must run before DeleteSelfUpdate, since the pointer is dangling once
+                // deleted.
+                SelfUpdateExports.DeleteSelfUpdate(m_pSelfUpdater);
                 // Clearing the field makes any later call to this method, WrapCleanup or Dispose
                 // do nothing, so the native object is deleted at most once.
                 m_pSelfUpdater = null;
             }
-            return;
         }
 
         /// <summary>
@@ -56,7 +53,7 @@ namespace WrapSelfUpdate
             SelfUpdate* pSelfUpdater = m_pSelfUpdater;
             if (pSelfUpdater != null)
             {
-                return Module1.jd(pSelfUpdater);
+                return SelfUpdateExports.IsValid(pSelfUpdater);
             }
 
             // A null pointer, whether never set or already released, reports invalid.
@@ -68,16 +65,12 @@ namespace WrapSelfUpdate
         /// </summary>
         public void WrapCleanup()
         {
-            SelfUpdate* pSelfUpdater = null;
-            SelfUpdate* pCurrent = m_pSelfUpdater;
-            if (pCurrent != null)
+            if (m_pSelfUpdater != null)
             {
-                pSelfUpdater = pCurrent;
-                Module1.jh(pCurrent);
-                Module1.delete(pSelfUpdater);
+                SelfUpdateExports.Cleanup(m_pSelfUpdater);
+                SelfUpdateExports.DeleteSelfUpdate(m_pSelfUpdater);
                 m_pSelfUpdater = null;
             }
-            return;
         }
 
         /// <summary>
@@ -88,10 +81,10 @@ namespace WrapSelfUpdate
             SelfUpdate* pSelfUpdater = m_pSelfUpdater;
             if (pSelfUpdater != null)
             {
-                return Module1.jg(pSelfUpdater);
+                return SelfUpdateExports.IsBEPTAvailable(pSelfUpdater);
             }
-            // Once released, 0 is returned without calling jg.
-            return (long)0L;
+            // Once released, 0 is returned without calling IsBEPTAvailable.
+            return 0L;
         }
 
         /// <summary>
@@ -103,9 +96,9 @@ namespace WrapSelfUpdate
             SelfUpdate* pSelfUpdater = m_pSelfUpdater;
             if (pSelfUpdater != null)
             {
-                return Module1.ShowCurrentVersion(pSelfUpdater, ref version);
+                return SelfUpdateExports.ShowCurrentVersion(pSelfUpdater, ref version);
             }
-            return (long)1L;
+            return 1L;
         }
 
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]bool bDisposing)
@@ -113,17 +106,13 @@ namespace WrapSelfUpdate
             // When bDisposing is false, the native object is neither released nor cleared.
             if (bDisposing)
             {
-                SelfUpdate* pSelfUpdater = null;
-                SelfUpdate* pCurrent = m_pSelfUpdater;
-                if (pCurrent != null)
+                if (m_pSelfUpdater != null)
                 {
-                    pSelfUpdater = pCurrent;
-                    Module1.jh(pSelfUpdater);
-                    Module1.delete(pSelfUpdater);
+                    SelfUpdateExports.Cleanup(m_pSelfUpdater);
+                    SelfUpdateExports.DeleteSelfUpdate(m_pSelfUpdater);
                     m_pSelfUpdater = null;
                 }
             }
-            return;
         }
 
         public void Dispose()

@@ -3,12 +3,12 @@
 // version". It is compiled into 006_WrapSelfUpdate.
 namespace WrapSelfUpdate
 {
-    internal static unsafe partial class Module1
+    internal static unsafe partial class SelfUpdateExports
     {
         /// <summary>
         /// Is a newer version available? 0: no newer version.
         /// </summary>
-        public static long jg(SelfUpdate* pSelfUpdater)
+        public static long IsBEPTAvailable(SelfUpdate* pSelfUpdater)
         {
             return 0L;
         }
