@@ -119,9 +119,7 @@ namespace View
                                                FUNCTION_NAME, _UsageInfo.PercentChangeInData.ToString());
                 
                 record.ActualMegabytes = ip_dedup_record.ProcessedMegabytes;
-                View.Structures.DedupMegabytesRecord returnrecord;
-
-                returnrecord = GetTotalBackupDataforRetentionPeriod(ip_dedup_record, GetMultiplyFactor());
+                View.Structures.DedupMegabytesRecord returnrecord = GetTotalBackupDataforRetentionPeriod(ip_dedup_record, GetMultiplyFactor());
 
                 record.ProcessedMegabytes = returnrecord.ProcessedMegabytes;
                 
