@@ -23,7 +23,7 @@ namespace Progress
         public TimeSpan FindTimeRemaining(int timeelapsed, int percentage)
         {
             string szFName = @"ProgressXMLParser::FindTimeRemaining";
-            TimeSpan seconds = TimeSpan.FromMilliseconds(0);
+            TimeSpan remaining = TimeSpan.FromMilliseconds(0);
             try
             {
                 // At zero percent no rate can be derived, so the result stays zero rather than
@@ -34,7 +34,7 @@ namespace Progress
                     // milliseconds. At 25 percent after 60000 ms the result is (75 * 60000) / 25 =
                     // 180000 ms. The product is computed in long, so long runs do not wrap.
                     long time_mseconds = ((100L - percentage) * timeelapsed) / percentage;
-                    seconds = TimeSpan.FromMilliseconds(time_mseconds);
+                    remaining = TimeSpan.FromMilliseconds(time_mseconds);
                 }
             }
             catch (Exception e)
@@ -43,7 +43,7 @@ namespace Progress
                 // value.
                 Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occurred  {1} ", szFName, e.Message);
             }
-            return seconds;
+            return remaining;
         }
 
         public ProgressXMLParser(AnalyzerAlgorithm dedupcollector)
@@ -226,20 +226,20 @@ namespace Progress
         public TimeSpan FindTimeRemaining(int timeelapsed, int percentage)
         {
             string szFName = @"PerfProgressParser::FindTimeRemaining";
-            TimeSpan seconds = TimeSpan.FromMilliseconds(0);
+            TimeSpan remaining = TimeSpan.FromMilliseconds(0);
             try
             {
                 if (percentage != 0)
                 {
                     long time_mseconds = ((100L - percentage) * timeelapsed) / percentage;
-                    seconds = TimeSpan.FromMilliseconds(time_mseconds);
+                    remaining = TimeSpan.FromMilliseconds(time_mseconds);
                 }
             }
             catch (Exception e)
             {
                 Log.LogMessage(WrapLogger.LogLevel.ERROR, "{0} - Exception occurred  {1} ", szFName, e.Message);
             }
-            return seconds;
+            return remaining;
         }
 
         public PerfProgressParser(View.Wizard.Performance.PerformanceDataModel p)
